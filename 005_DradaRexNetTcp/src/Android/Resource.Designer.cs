@@ -1,0 +1,47 @@
+#pragma warning disable 1591
+
+namespace DradaRex.Net.Tcp.Android {
+    
+    
+    /// <summary>
+    ///  Helper class that exposes all GENERATED ResourceIds 
+    ///   He keeps track of all resources that are compiled with this library.
+    /// </summary>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.0.0.73")]
+    public class Resource {
+        
+        static Resource() {
+            global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+        }
+        
+        public Resource() {
+        }
+        
+        public class Attribute {
+            
+            static Attribute() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Attribute() {
+            }
+        }
+        
+        public class String {
+            
+            // aapt resource value: 0x7f010001
+            public static int library_name = 2130771969;
+            
+            // aapt resource value: 0x7f010000
+            public static int MSG_ServiceUnreachable = 2130771968;
+            
+            static String() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private String() {
+            }
+        }
+    }
+}
+#pragma warning restore 1591

@@ -1,0 +1,8 @@
+namespace DradaRex.Net.Tcp
+{
+	class LoginInfo
+	{
+		public string Login;
+		public string Password;
+	}
+}

@@ -1,0 +1,241 @@
+using System.Linq;
+
+using Xamarin.Forms;
+
+using DradaRex.GO.Models.TradeIndicators;
+
+
+namespace DradaRex.GO.Models.Indicators
+{
+    public class Parabolic : TradeIndicator
+    {
+        public static string Name = "Parabolic SAR";
+
+        private IndicatorBuffer SARBuffer;
+
+        public double SARStep => GetParameterValueAsDouble("Step");
+        public double SARMaximum => GetParameterValueAsDouble("Maximum");
+
+        public Parabolic()
+        {
+            AddParameter("Step", "IND_Step", "Float", 0.02);
+            AddParameter("Maximum", "IND_Maximum", "Float", 0.2);
+            AddParameter("Color", "IND_Color", "Color", "#00FF00");
+        }
+
+        public override string Header => $"{Name} ({SARStep:F2}, {SARMaximum:F2})";
+        public override int Precision => QuotationsPrecision;
+        public override bool SeparatePane => false;
+
+        public override void Init()
+        {
+            CreateIndicatorBuffers(1);
+
+            this.SARBuffer = Buffers[0];
+            SARBuffer.Style = BufferStyle.Dot;
+            SARBuffer.ColorHex = GetParameterValueAsString("Color");
+            SARBuffer.Name = Header;
+        }
+
+        double ExtSarStep { get; set; }
+        double ExtSarMaximum { get; set; }
+        int ExtLastReverse { get; set; }
+        bool ExtDirectionLong { get; set; }
+        double ExtLastStep { get; set; }
+        double ExtLastEP { get; set; }
+        double ExtLastSAR { get; set; }
+        double ExtLastHigh { get; set; }
+        double ExtLastLow { get; set; }
+
+        public override void Start(double Bid, double Ask)
+        {
+            int i, start;
+            int counted_bars = BarsCounted;
+            int bars = Bars;
+            bool bFirstLow;
+            double dLow, dHigh, dStep, dMax, dCurrentEP, dCurrentSAR;
+
+            // The step needs bars i - 1 and i - 2, so at least three bars are required.
+            if (bars < 3) return;
+
+            // A zero or negative step or maximum would stall or invert acceleration, so nothing is
+            // drawn.
+            if (SARStep <= 0.0) return;
+
+            if (SARMaximum <= 0.0) return;
+
+            ExtSarStep = SARStep;
+            ExtSarMaximum = SARMaximum;
+
+            double[] LowHourly = Quotations.Select(q => (double)q.Low).ToArray();
+            double[] HighHourly = Quotations.Select(q => (double)q.High).ToArray();
+
+            // Last counted bar will be recounted
+            i = counted_bars - 1;
+            // No saved state yet: find an initial direction by scanning for the first bar that
+            // breaks above or below its predecessor.
+            if (i < 1)
+            {
+                ExtLastReverse = 0;
+                // First bars will be empty!
+                bFirstLow = true;
+                dStep = ExtSarStep;
+                // Sentinel extremes so the first real high and low replace them.
+                dHigh = -10000000.0;
+                dLow = 10000000.0;
+                dCurrentSAR = 0.0;
+                int j = 1;
+                for (; j < bars - 1; j++)
+                {
+                    ExtLastReverse = j;
+                    if (dLow > LowHourly[j]) dLow = LowHourly[j];
+                    if (dHigh < HighHourly[j]) dHigh = HighHourly[j];
+                    // A higher high and a higher low starts an uptrend; the reverse starts a
+                    // downtrend. With neither, the scan ends at bars - 2 still assuming up.
+                    if (HighHourly[j] > HighHourly[j - 1] && LowHourly[j] > LowHourly[j - 1]) break;
+                    if (HighHourly[j] < HighHourly[j - 1] && LowHourly[j] < LowHourly[j - 1])
+                    {
+                        bFirstLow = false;
+                        break;
+                    }
+                }
+                if (bFirstLow)
+                {
+                    // The first SAR sits on the previous bar's extreme opposite to the trend, and
+                    // the extreme point is this bar's.
+                    SARBuffer[j] = LowHourly[j - 1];
+                    dCurrentEP = HighHourly[j];
+                }
+                else
+                {
+                    SARBuffer[j] = HighHourly[j - 1];
+                    dCurrentEP = LowHourly[j];
+                }
+                i = j + 1;
+            }
+            else
+            {
+                // Incremental runs resume from the last reversal with the state saved there,
+                // recomputing every bar after it since SAR depends on history.
+                i = ExtLastReverse;
+                dStep = ExtLastStep;
+                bFirstLow = ExtDirectionLong;
+                dHigh = ExtLastHigh;
+                dLow = ExtLastLow;
+                dCurrentEP = ExtLastEP;
+                dCurrentSAR = ExtLastSAR;
+            }
+            start = i;
+
+            // Main loop
+            for (i = start; i < bars;)
+            {
+                // Price crossing the previous SAR flips the trend; the new SAR is the extreme of
+                // the ended trend and the step resets.
+                if (bFirstLow &&
+                    LowHourly[i] < SARBuffer[i - 1])
+                {
+                    SaveLastReverse(i, true, dStep, LowHourly[i], dHigh, dCurrentEP, dCurrentSAR);
+                    dStep = ExtSarStep;
+                    // Switch to downtrend
+                    bFirstLow = false;
+                    dCurrentEP = LowHourly[i];
+                    dLow = LowHourly[i];
+                    SARBuffer[i++] = dHigh;
+                }
+                else
+                if (!bFirstLow && HighHourly[i] > SARBuffer[i - 1])
+                {
+                    SaveLastReverse(i, false, dStep, dLow, HighHourly[i], dCurrentEP, dCurrentSAR);
+                    dStep = ExtSarStep;
+                    // Switch to uptrend
+                    bFirstLow = true;
+                    dCurrentEP = HighHourly[i];
+                    dHigh = HighHourly[i];
+                    SARBuffer[i++] = dLow;
+                }
+                else
+                {
+                    // Standard update: move the SAR toward the extreme point by the step; step
+                    // 0.02, SAR 1.1000, EP 1.1050 gives 1.1001.
+                    dCurrentSAR = SARBuffer[i - 1] + dStep * (dCurrentEP - SARBuffer[i - 1]);
+                    // Search Highest High or Lowest Low
+                    if (bFirstLow)
+                    {
+                        // A new extreme grows the step by one increment, never past the maximum:
+                        // 0.02, 0.04 up to 0.2.
+                        if (dCurrentEP < HighHourly[i] && dStep + ExtSarStep <= ExtSarMaximum) dStep += ExtSarStep;
+                        if (HighHourly[i] < HighHourly[i - 1] && i == 2) dCurrentSAR = SARBuffer[i - 1];
+                        // In an uptrend the SAR may not rise above the lows of the last two bars.
+                        if (dCurrentSAR > LowHourly[i - 1]) dCurrentSAR = LowHourly[i - 1];
+                        if (dCurrentSAR > LowHourly[i - 2]) dCurrentSAR = LowHourly[i - 2];
+                        // Check for reverse
+                        if (dCurrentSAR > LowHourly[i])
+                        {
+                            SaveLastReverse(i, true, dStep, LowHourly[i], dHigh, dCurrentEP, dCurrentSAR);
+                            dStep = ExtSarStep;
+                            // Switch to downtrend
+                            bFirstLow = false;
+                            dCurrentEP = LowHourly[i];
+                            dLow = LowHourly[i];
+                            SARBuffer[i++] = dHigh;
+                            continue;
+                        }
+                        if (dCurrentEP < HighHourly[i]) dCurrentEP = dHigh = HighHourly[i];
+                    }
+                    else
+                    {
+                        if (dCurrentEP > LowHourly[i] && dStep + ExtSarStep <= ExtSarMaximum) dStep += ExtSarStep;
+                        if (LowHourly[i] < LowHourly[i - 1] && i == 2) dCurrentSAR = SARBuffer[i - 1];
+                        // In a downtrend the SAR may not fall below the highs of the last two
+                        // bars.
+                        if (dCurrentSAR < HighHourly[i - 1]) dCurrentSAR = HighHourly[i - 1];
+                        if (dCurrentSAR < HighHourly[i - 2]) dCurrentSAR = HighHourly[i - 2];
+                        // Check for reverse
+                        if (dCurrentSAR < HighHourly[i])
+                        {
+                            SaveLastReverse(i, false, dStep, dLow, HighHourly[i], dCurrentEP, dCurrentSAR);
+                            dStep = ExtSarStep;
+                            // Switch to uptrend
+                            bFirstLow = true;
+                            dCurrentEP = HighHourly[i];
+                            dHigh = HighHourly[i];
+                            SARBuffer[i++] = dLow;
+                            continue;
+                        }
+                        if (dCurrentEP > LowHourly[i]) dCurrentEP = dLow = LowHourly[i];
+                    }
+                    SARBuffer[i++] = dCurrentSAR;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Stores the state at a reversal so the next run restarts there; clamped to 2 because the
+        /// loop reads two bars back.
+        /// </summary>
+        private void SaveLastReverse(int reverse, bool dir, double step, double last_low, double last_high, double ep, double sar)
+        {
+            ExtLastReverse = reverse;
+            if (ExtLastReverse < 2) ExtLastReverse = 2;
+            ExtDirectionLong = dir;
+            ExtLastStep = step;
+            ExtLastLow = last_low;
+            ExtLastHigh = last_high;
+            ExtLastEP = ep;
+            ExtLastSAR = sar;
+        }
+
+        public override void Restart()
+        {
+            SARBuffer.ColorHex = GetParameterValueAsString("Color");
+            SARBuffer.Name = Header;
+
+            // Clearing and resetting BarsCounted makes Start redo the direction scan, as the saved
+            // reversal would not fit the new step or maximum.
+            SARBuffer.Clear();
+            BarsCounted = 0;
+            Start(0, 0);
+        }
+    }
+}
