@@ -45,5 +45,7 @@ namespace DradaRex.Core
         /// </summary>
         [Display(ResourceType = typeof(Strings), Description = "POS_TakeProfit")]
         TakeProfit = 5,
+
+        Undefined = -1,
     }
 }

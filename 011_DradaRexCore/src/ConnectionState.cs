@@ -23,6 +23,11 @@ namespace DradaRex.Core
         /// <summary>
         /// Client is trying to reconnect
         /// </summary>
-        Reconnecting
+        Reconnecting,
+
+        /// <summary>
+        /// State not known
+        /// </summary>
+        Unknown
     }
 }

@@ -58,5 +58,7 @@ namespace DradaRex.Core
         /// </summary>
         [Display(ResourceType = typeof(Strings), Description = "ERR_NotEnoughFreeMargin")]
         NotEnoughFreemargin = 7,
+
+        Undefined = -1,
     }
 }

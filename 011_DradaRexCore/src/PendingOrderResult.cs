@@ -32,6 +32,8 @@ namespace DradaRex.Core
         /// Pending order modified
         /// </summary>
         [Display(ResourceType = typeof(Strings), Description = "GEN_Modified")]
-        Modified = 3
+        Modified = 3,
+
+        Undefined = -1
     }
 }

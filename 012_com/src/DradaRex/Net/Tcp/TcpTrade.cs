@@ -726,9 +726,9 @@ namespace DradaRex.Net.Tcp
 
         private void ProcessCloseOrderResponse(Response response)
         {
-            // Every result other than INVALID_RESPONSE and SENT_TO_DEALER carries a position, and
+            // Every result other than ERROR and SENT_TO_DEALER carries a position, and
             // its type is mapped to a close reason.
-            if (response.response_close_order.type == ResponseCloseOrder.CloseOrderResponseType.INVALID_RESPONSE)
+            if (response.response_close_order.type == ResponseCloseOrder.CloseOrderResponseType.ERROR)
             {
                 OnGotResponse(new ErrorEventArgs(response.request_id, Strings.ERR_Error));
             }
@@ -768,7 +768,7 @@ namespace DradaRex.Net.Tcp
 
         private void ProcessUpdatePositionOrderResponse(Response response)
         {
-            if (response.response_update_position_order.type == ResponseUpdatePositionOrder.UpdatePositionOrderResponseType.INVALID_RESPONSE)
+            if (response.response_update_position_order.type == ResponseUpdatePositionOrder.UpdatePositionOrderResponseType.ERROR)
             {
                 OnGotResponse(new ErrorEventArgs(response.request_id, Strings.ERR_Error));
             }
@@ -813,7 +813,7 @@ namespace DradaRex.Net.Tcp
 
         private void ProcessPendingOrderResponse(Response response)
         {
-            if (response.response_pending_order.type == ResponsePendingOrder.PendingOrderResponseType.INVALID_RESPONSE)
+            if (response.response_pending_order.type == ResponsePendingOrder.PendingOrderResponseType.ERROR)
             {
                 OnGotResponse(new ErrorEventArgs(response.request_id, Strings.ERR_Error));
             }
@@ -860,7 +860,7 @@ namespace DradaRex.Net.Tcp
 
         private void ProcessUpdatePendingOrderResponse(Response response)
         {
-            if (response.response_update_pending_order.type == ResponseUpdatePendingOrder.PendingOrderResponseType.INVALID_RESPONSE)
+            if (response.response_update_pending_order.type == ResponseUpdatePendingOrder.PendingOrderResponseType.ERROR)
             {
                 OnGotResponse(new ErrorEventArgs(response.request_id, Strings.ERR_Error));
             }
@@ -1088,7 +1088,7 @@ namespace DradaRex.Net.Tcp
                                 break;
                             case ResponseOpenOrder.OpenOrderResponseType.STOP_OUT: openOrderResult = OpenOrderResult.StopOut;
                                 break;
-                            case ResponseOpenOrder.OpenOrderResponseType.NOT_ENOUGH_FREEMARGIN: openOrderResult = OpenOrderResult.NotEnoughFreeMargin;
+                            case ResponseOpenOrder.OpenOrderResponseType.NOT_ENOUGH_FREEMARGIN: openOrderResult = OpenOrderResult.NotEnoughFreemargin;
                                 break;
                         }
                     }
@@ -1102,7 +1102,7 @@ namespace DradaRex.Net.Tcp
                     CloseOrderResult closeOrderResult = Convert(item.response_close_order.type);
                     // An unknown close type carries no position. The close price is still read
                     // from the request part.
-                    if (closeOrderResult != CloseOrderResult.InvalidResponse)
+                    if (closeOrderResult != CloseOrderResult.Undefined)
                         closePositionInfo = NewPositionInfo(item.response_close_order.position);
                     operationInfo = new OperationCloseOrderInfo(item.entry_id, DateTimeFromUnixTime(item.timestamp),
                                 closeOrderResult, closePositionInfo,
@@ -1116,7 +1116,7 @@ namespace DradaRex.Net.Tcp
                     // An entry without order data is kept, with an Undefined result.
                     if (item.pending_order != null)
                     {
-                        pendingOrderResult = PendingOrderResult.Opened;
+                        pendingOrderResult = PendingOrderResult.Created;
                         pendingOrderInfo = NewPendingOrderInfo(item.pending_order);
                     }
                     operationInfo = new OperationPendingOrderInfo(item.entry_id, DateTimeFromUnixTime(item.timestamp), pendingOrderResult, pendingOrderInfo);
@@ -1140,7 +1140,7 @@ namespace DradaRex.Net.Tcp
                     PendingOrderResult pendingOrderResult = PendingOrderResult.Undefined;
                     if (item.pending_order != null)
                     {
-                        pendingOrderResult = PendingOrderResult.Updated;
+                        pendingOrderResult = PendingOrderResult.Modified;
                         pendingOrderInfo = NewPendingOrderInfo(item.pending_order);
                     }
                     operationInfo = new OperationPendingOrderInfo(item.entry_id, DateTimeFromUnixTime(item.timestamp), pendingOrderResult, pendingOrderInfo);
@@ -1666,7 +1666,7 @@ namespace DradaRex.Net.Tcp
                 case PendingOrder.PendingOrderType.SELL_STOP_LIMIT: return TradeCommand.SellStopLimit;
             }
             // Unmapped pending types become Undefined.
-            return TradeCommand.Undefined;
+            return TradeCommand.None;
         }
 
         private RequestUpdatePendingOrder.PendingOrderType Convert(TradeCommand command)
@@ -1696,7 +1696,7 @@ namespace DradaRex.Net.Tcp
             }
             // Any other type, including SENT_TO_DEALER, maps to InvalidResponse. The operations
             // log checks for this value.
-            return CloseOrderResult.InvalidResponse;
+            return CloseOrderResult.Undefined;
         }
 
         private ExecutionType Convert(InstrumentExecution instrumentExecution)
@@ -1718,20 +1718,20 @@ namespace DradaRex.Net.Tcp
                 case com.solralio.tradeplatform.commons.protobufs.InstrumentTradeMode.CLOSE_ONLY: return DradaRex.Core.InstrumentTradeMode.CloseOnly;
             }
             // An unknown trade mode disables trading.
-            return DradaRex.Core.InstrumentTradeMode.Disabled;
+            return DradaRex.Core.InstrumentTradeMode.No;
         }
 
         private BinaryPositionStatus Convert(BinaryOptionsPositionInfo.BinaryOptionsPositionType positionType)
         {
             switch (positionType)
             {
-                case BinaryOptionsPositionInfo.BinaryOptionsPositionType.LIVE: return BinaryPositionStatus.Live;
-                case BinaryOptionsPositionInfo.BinaryOptionsPositionType.DRAW: return BinaryPositionStatus.Draw;
-                case BinaryOptionsPositionInfo.BinaryOptionsPositionType.WIN: return BinaryPositionStatus.Win;
-                case BinaryOptionsPositionInfo.BinaryOptionsPositionType.LOSS: return BinaryPositionStatus.Loss;
+                case BinaryOptionsPositionInfo.BinaryOptionsPositionType.LIVE: return BinaryPositionStatus.LIVE;
+                case BinaryOptionsPositionInfo.BinaryOptionsPositionType.DRAW: return BinaryPositionStatus.DRAW;
+                case BinaryOptionsPositionInfo.BinaryOptionsPositionType.WIN: return BinaryPositionStatus.WIN;
+                case BinaryOptionsPositionInfo.BinaryOptionsPositionType.LOSS: return BinaryPositionStatus.LOSS;
             }
             // An unknown status is shown as Live.
-            return BinaryPositionStatus.Live;
+            return BinaryPositionStatus.LIVE;
         }
 
         private BinaryPositionManualCloseMode Convert(BinaryOptionsPositionInfo.BinaryOptionsPositionManualCloseMode manualCloseMode)
@@ -1754,15 +1754,15 @@ namespace DradaRex.Net.Tcp
                 case SubAccountAllocationType.BALANCE: return MatAllocationType.Balance;
                 case SubAccountAllocationType.EQUITY: return MatAllocationType.Equity;
                 case SubAccountAllocationType.PERCENT: return MatAllocationType.Percent;
-                case SubAccountAllocationType.MIRROR_TRADING: return MatAllocationType.MirrorTrader;
-                case SubAccountAllocationType.TRADE_COPY: return MatAllocationType.TradeCopyTrader;
+                case SubAccountAllocationType.MIRROR_TRADING: return MatAllocationType.MirrorTrading;
+                case SubAccountAllocationType.TRADE_COPY: return MatAllocationType.TradeCopy;
                 case SubAccountAllocationType.EQUITY_PL: return MatAllocationType.EquityPL;
                 case SubAccountAllocationType.LOTS_PL: return MatAllocationType.LotsPL;
                 case SubAccountAllocationType.BALANCE_PL: return MatAllocationType.BalancePL;
                 case SubAccountAllocationType.BALANCE_POST_TRADE: return MatAllocationType.BalancePostTrade;
                 case SubAccountAllocationType.EQUITY_POST_TRADE: return MatAllocationType.EquityPostTrade;
             }
-            return MatAllocationType.Undefined;
+            return MatAllocationType.Unknown;
         }
 
         private SubAccountAllocationType Convert(MatAllocationType allocationType)
@@ -1774,8 +1774,8 @@ namespace DradaRex.Net.Tcp
                 case MatAllocationType.Balance: return SubAccountAllocationType.BALANCE;
                 case MatAllocationType.Equity: return SubAccountAllocationType.EQUITY;
                 case MatAllocationType.Percent: return SubAccountAllocationType.PERCENT;
-                case MatAllocationType.MirrorTrader: return SubAccountAllocationType.MIRROR_TRADING;
-                case MatAllocationType.TradeCopyTrader: return SubAccountAllocationType.TRADE_COPY;
+                case MatAllocationType.MirrorTrading: return SubAccountAllocationType.MIRROR_TRADING;
+                case MatAllocationType.TradeCopy: return SubAccountAllocationType.TRADE_COPY;
                 case MatAllocationType.EquityPL: return SubAccountAllocationType.EQUITY_PL;
                 case MatAllocationType.LotsPL: return SubAccountAllocationType.LOTS_PL;
                 case MatAllocationType.BalancePL: return SubAccountAllocationType.BALANCE_PL;
@@ -1789,34 +1789,34 @@ namespace DradaRex.Net.Tcp
         {
             switch (binaryKind)
             {
-                case ExtendedBinaryOptionsKind.UP: return TradeCommand.BOUp;
-                case ExtendedBinaryOptionsKind.DOWN: return TradeCommand.BODown;
-                case ExtendedBinaryOptionsKind.BIG: return TradeCommand.BOBid;
-                case ExtendedBinaryOptionsKind.SMALL: return TradeCommand.BOSmall;
-                case ExtendedBinaryOptionsKind.EVEN: return TradeCommand.BOEven;
-                case ExtendedBinaryOptionsKind.ODD: return TradeCommand.BOOdd;
-                case ExtendedBinaryOptionsKind.RANGE: return TradeCommand.BORange;
+                case ExtendedBinaryOptionsKind.UP: return TradeCommand.UP;
+                case ExtendedBinaryOptionsKind.DOWN: return TradeCommand.DOWN;
+                case ExtendedBinaryOptionsKind.BIG: return TradeCommand.BIG;
+                case ExtendedBinaryOptionsKind.SMALL: return TradeCommand.SMALL;
+                case ExtendedBinaryOptionsKind.EVEN: return TradeCommand.EVEN;
+                case ExtendedBinaryOptionsKind.ODD: return TradeCommand.ODD;
+                case ExtendedBinaryOptionsKind.RANGE: return TradeCommand.RANGE;
                 // Older positions carry no kind, so the direction comes from the up flag. Without
-                // that flag the result is Undefined.
+                // that flag the result is None.
                 case ExtendedBinaryOptionsKind.BO_KIND_UNKNOWN: 
                     if (!up.HasValue)
-                        return TradeCommand.Undefined;
-                    return up == true ? TradeCommand.BOUp : TradeCommand.BODown;
+                        return TradeCommand.None;
+                    return up == true ? TradeCommand.UP : TradeCommand.DOWN;
             }
-            return TradeCommand.Undefined;
+            return TradeCommand.None;
         }
 
         private ExtendedBinaryOptionsKind GetBinaryPositionKind(TradeCommand command)
         {
             switch (command)
             {
-                case TradeCommand.BOUp: return ExtendedBinaryOptionsKind.UP;
-                case TradeCommand.BODown: return ExtendedBinaryOptionsKind.DOWN;
-                case TradeCommand.BOBid: return ExtendedBinaryOptionsKind.BIG;
-                case TradeCommand.BOSmall: return ExtendedBinaryOptionsKind.SMALL;
-                case TradeCommand.BOEven: return ExtendedBinaryOptionsKind.EVEN;
-                case TradeCommand.BOOdd: return ExtendedBinaryOptionsKind.ODD;
-                case TradeCommand.BORange: return ExtendedBinaryOptionsKind.RANGE;
+                case TradeCommand.UP: return ExtendedBinaryOptionsKind.UP;
+                case TradeCommand.DOWN: return ExtendedBinaryOptionsKind.DOWN;
+                case TradeCommand.BIG: return ExtendedBinaryOptionsKind.BIG;
+                case TradeCommand.SMALL: return ExtendedBinaryOptionsKind.SMALL;
+                case TradeCommand.EVEN: return ExtendedBinaryOptionsKind.EVEN;
+                case TradeCommand.ODD: return ExtendedBinaryOptionsKind.ODD;
+                case TradeCommand.RANGE: return ExtendedBinaryOptionsKind.RANGE;
             }
             // Non-binary commands are sent as BO_KIND_UNKNOWN.
             return ExtendedBinaryOptionsKind.BO_KIND_UNKNOWN;
