@@ -105,9 +105,9 @@ namespace RSI
 
                 PosBuffer[limit] = pos;
                 NegBuffer[limit] = neg;
-                // With no losses the result is written as 0, not 100.
+                // With no losses the result is 100.
                 if (neg == 0.0)
-                    RSIBuffer[limit] = 0.0;
+                    RSIBuffer[limit] = 100.0;
                 else
                     RSIBuffer[limit] = 100.0 - 100.0 / (1 + pos / neg);
                 limit--;
