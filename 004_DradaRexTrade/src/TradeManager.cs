@@ -186,7 +186,7 @@ namespace DradaRex.Trade
                 {
                     Disconnect();
                     ConnectionStateChanged?.Invoke(this,
-                        new ConnectionStateEventArgs(new TradeException("Operation timed out", TradeError.Timeout)));
+                        new ConnectionStateEventArgs(new TradeException("Operation timed out", TradeError.TimeOut)));
                 }
             });
         }
@@ -208,12 +208,12 @@ namespace DradaRex.Trade
         public void Disconnect()
         {
             // This flag tells Trader_Disconnected that the drop was requested, so it goes to
-            // Disconnected instead of ReConnecting.
+            // Disconnected instead of Reconnecting.
             _manualDisconnect = true;
             _trader.Disconnect();
             // When reconnecting, the flag is cleared and the Disconnected state is applied here
             // directly, so the reconnect loop stops whatever the client does next.
-            if (_connectionState == ConnectionState.ReConnecting)
+            if (_connectionState == ConnectionState.Reconnecting)
             {
                 _manualDisconnect = false;
                 ChangeConnectionState(new ConnectionStateEventArgs(ConnectionState.Disconnected));
@@ -238,18 +238,18 @@ namespace DradaRex.Trade
             // Try reconnect
             if (_connectionState == ConnectionState.Connected)
             {
-                ChangeConnectionState(new ConnectionStateEventArgs(ConnectionState.ReConnecting));
+                ChangeConnectionState(new ConnectionStateEventArgs(ConnectionState.Reconnecting));
                 _lastReconnectDateTime = DateTime.UtcNow;
             }
         }
 
         void ChangeConnectionState(ConnectionStateEventArgs e)
         {
-            if (e.State == ConnectionState.Error)
+            if (e.State == ConnectionState.Failed)
             {
                 // While reconnecting, an error only pushes the next attempt one second later. The
-                // state stays ReConnecting, so a failed attempt does not end the retry loop.
-                if (_connectionState == ConnectionState.ReConnecting) // no canceling reconnect
+                // state stays Reconnecting, so a failed attempt does not end the retry loop.
+                if (_connectionState == ConnectionState.Reconnecting) // no canceling reconnect
                 {
                     _lastReconnectDateTime = DateTime.UtcNow;
                     return;
@@ -263,7 +263,7 @@ namespace DradaRex.Trade
                 // On a reconnect the request processor, timers and the disconnect token already
                 // exist and are reused. They are created only when coming from a fresh or
                 // disconnected state, which avoids duplicate timers.
-                if (_connectionState != ConnectionState.ReConnecting)
+                if (_connectionState != ConnectionState.Reconnecting)
                 {
                     // This short blocking pause runs before the processor and timers start, on the
                     // thread that raised the Connected event.
@@ -316,9 +316,9 @@ namespace DradaRex.Trade
                 AccountChanged?.Invoke(this, EventArgs.Empty);
             }
 
-            if (e.State == ConnectionState.ReConnecting)
+            if (e.State == ConnectionState.Reconnecting)
             {
-                _connectionState = ConnectionState.ReConnecting;
+                _connectionState = ConnectionState.Reconnecting;
             }
 
             // Any change of state, including an error, ends the 30-second connect timeout wait
@@ -446,7 +446,7 @@ namespace DradaRex.Trade
             _requestedHighLowPrices.TryAdd(symbol, true);
 
             // This asks for one monthly bar and uses its High and Low.
-            var requestId = _trader.RequestQuotationHistory(symbol, HistoryPeriod.Month, 1);
+            var requestId = _trader.RequestQuotationHistory(symbol, HistoryPeriod.MN, 1);
             _requestProcessor.WaitResponse(requestId, 30000, e =>
             {
                 var response = e as QuotationHistoryEventArgs;
@@ -705,7 +705,7 @@ namespace DradaRex.Trade
                     if (e is ErrorEventArgs)
                     {
                         // An account error is treated as a dropped link. If the state is
-                        // Connected, Reconnect moves it to ReConnecting and arms the one-second
+                        // Connected, Reconnect moves it to Reconnecting and arms the one-second
                         // reconnect.
                         Reconnect(); // reconnect
                         return;
@@ -826,7 +826,7 @@ namespace DradaRex.Trade
                             foreach (var positionInfo in positions)
                             {
                                 // check positions close by rollers
-                                if (positionInfo.Status != BinaryPositionStatus.Open)
+                                if (positionInfo.Status != BinaryPositionStatus.LIVE)
                                 {
                                     var roller = _borollers.FirstOrDefault(r => r.LastOpenedPosition != null &&
                                                                                 r.LastOpenedPosition.Id == positionInfo.Id);
@@ -1162,7 +1162,7 @@ namespace DradaRex.Trade
                     position.UpdatePositionInfo(responseCloseOrder.Position);
                     // A partially closed position stays listed with its updated info. Any other
                     // result removes it.
-                    if (responseCloseOrder.CloseOrderResult != CloseOrderResult.PartiallyClosed)
+                    if (responseCloseOrder.CloseOrderResult != CloseOrderResult.PartialClose)
                         TradeItemRemove(position);
                 }
 

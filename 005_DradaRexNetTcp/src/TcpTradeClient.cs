@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Net;
 using ProtoBuf;
 using DradaRex.Core;
-using DradaRex.DTO;
 using ErrorEventArgs = DradaRex.Core.ErrorEventArgs;
 
 namespace DradaRex.Net.Tcp
@@ -16,7 +15,7 @@ namespace DradaRex.Net.Tcp
     {
         private const int TradeServerDefaultPort = 4520;
 
-        private readonly Serializer _dtoSerializer;
+        private readonly ProtoBuf.Meta.TypeModel _dtoSerializer;
 
         private bool _authenticated = false;
 
@@ -32,7 +31,7 @@ namespace DradaRex.Net.Tcp
         public TcpTradeClient()
             : base()
         {
-            _dtoSerializer = new Serializer();
+            _dtoSerializer = ProtoBuf.Meta.RuntimeTypeModel.Default;
 
             _serverConnector = new TcpConnector();
             // Handlers are attached once, for the connector's whole lifetime. Redirects and new
@@ -102,11 +101,14 @@ namespace DradaRex.Net.Tcp
             {
                 using (var wc = new WebClient())
                 {
-                    var myip = wc.DownloadString("http://api.ipify.org");
+                    // The lookup gets one second, so a closed or slow network cannot hold up the
+                    // login; without an answer by then the address is null.
+                    var lookup = wc.DownloadStringTaskAsync("http://api.ipify.org");
+                    var myip = lookup.Wait(1000) ? lookup.Result : null;
                     // Any reply longer than 16 characters is discarded, so the server then
                     // receives a null client address. A dotted IPv4 address is at most 15
                     // characters.
-                    if (myip.Length > 16) myip = null;
+                    if (myip != null && myip.Length > 16) myip = null;
                     return myip;
                 }
             }
@@ -236,151 +238,151 @@ namespace DradaRex.Net.Tcp
             {
                 switch (response.response_type)
                 {
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeError:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ERROR:
                         ProcessErrorResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeRedirect:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.REDIRECT:
                         ProcessRedirectResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeStartEncryption:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.START_ENCRYPTION:
                         ProcessStartEncryptionResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeCreateDemoUser:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.CREATE_DEMO_USER:
                         ProcessCreateDemoUserResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeAuthenticate:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.AUTHENTICATE:
                         ProcessAuthenticateResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeTick:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.TICK:
                         ProcessTickResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeGetServerInfo:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.SERVER_INFO:
                         ProcessServerInfoResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeGetAccountInfo:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ACCOUNT_INFO:
                         ProcessAccountInfoResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeGetInstrumentInfo:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.INSTRUMENT_INFO:
                         ProcessInstrumentInfoResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeGetPositionInfo:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.POSITION_INFO:
                         ProcessPositionInfoResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeGetQuotationHistory:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.QUOTATION_HISTORY:
                         ProcessQuotationHistoryResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeOpenOrder:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.OPEN_ORDER:
                         ProcessOpenOrderResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeCloseOrder:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.CLOSE_ORDER:
                         ProcessCloseOrderResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeUpdatePositionOrder:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.UPDATE_POSITION_ORDER:
                         ProcessUpdatePositionOrderResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypePendingOrder:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.PENDING_ORDER:
                         ProcessPendingOrderResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeUpdatePendingOrder:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.UPDATE_PENDING_ORDER:
                         ProcessUpdatePendingOrderResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeRemovePendingOrder:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.REMOVE_PENDING_ORDER:
                         ProcessRemovePendingOrderResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeListPendingOrders:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.LIST_PENDING_ORDERS:
                         ProcessListPendingOrdersResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeListClobs:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.LIST_CLOBS:
                         ProcessListClobsResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeLoadClob:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.LOAD_CLOB:
                         ProcessLoadClobResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeSaveClob:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.SAVE_CLOB:
                         ProcessSaveClobResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeDeleteClob:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.DELETE_CLOB:
                         ProcessDeleteClobResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeOperationsLog:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.OPERATIONS_LOG:
                         ProcessOperationsLogResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeListSubAccounts:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.LIST_SUB_ACCOUNTS:
                         ProcessMatSubAccountsResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeChangePassword:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.CHANGE_PASSWORD:
                         ProcessChangePasswordResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeDealerProposal:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.DEALER_PROPOSAL:
                         ProcessDealerProposalResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeBinaryOptionsInstrumentInfo:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_INSTRUMENT_INFO:
                         ProcessBinaryInstrumentInfoResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeBinaryOptionsExpirationInfo:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_EXPIRATION_INFO:
                         ProcessBinaryExpirationInfoResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeBinaryOptionsPositionInfo:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_POSITION_INFO:
                         ProcessBinaryPositionInfoResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeBinaryOptionsOpenPosition:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_OPEN_ORDER:
                         ProcessBinaryOpenPositionResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeBinaryOptionsManualClose:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_MANUAL_CLOSE:
                         ProcessBinaryClosePositionResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeBinaryOptionsPendingOrders:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_PENDING_ORDERS:
                         ProcessBinaryPendingOrdersResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeBinaryOptionsPendingPending_order:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_OPEN_PENDING_ORDER:
                         ProcessBinaryOpenPendingOrderResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeBinaryOptionsPendingRemove_pending_order:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_REMOVE_PENDING_ORDER:
                         ProcessBinaryRemovePendingOrderResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeUpdateAllocationAndSubAccounts:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.UPDATE_ALLOCATION_AND_SUBACCOUNTS:
                         ProcessUpdateMatSubAccountsResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeListSubPositions:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.LIST_SUB_POSITIONS:
                         ProcessMatSubPositionsResponse(response);
                         break;
 
-                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ResponseTypeListMatLog:
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.LIST_MAT_LOG:
                         ProcessMatActivityLogResponse(response);
                         break;
 
@@ -483,7 +485,7 @@ namespace DradaRex.Net.Tcp
                 var loginInfo = (LoginInfo)_serverConnector.UserToken;
 
                 var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-                request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeAuthenticate;
+                request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.AUTHENTICATE;
                 request.request_authenticate = new com.solralio.tradeplatform.commons.protobufs.RequestAuthenticate();
                 request.request_authenticate.login = loginInfo.Login;
                 request.request_authenticate.password = loginInfo.Password;
@@ -508,7 +510,7 @@ namespace DradaRex.Net.Tcp
                 var demouserInfo = (DemoUserInfo)_serverConnector.UserToken;
 
                 var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-                request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeCreateDemouser;
+                request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.CREATE_DEMO_USER;
                 request.request_create_demo_user = new com.solralio.tradeplatform.commons.protobufs.RequestCreateDemouser();
                 request.request_create_demo_user.login = demouserInfo.Login;
                 request.request_create_demo_user.password = demouserInfo.Password;
@@ -562,7 +564,7 @@ namespace DradaRex.Net.Tcp
         {
             // Only an Ok reply switches the connector to encryption using the server key. Any
             // other reply leaves the stream unencrypted.
-            if (response.response_start_encryption.type == com.solralio.tradeplatform.commons.protobufs.ResponseStartEncryption.StartEncryptionResponseType.Ok)
+            if (response.response_start_encryption.type == com.solralio.tradeplatform.commons.protobufs.ResponseStartEncryption.StartEncryptionResponseType.OK)
             {
                 _serverConnector.SetCryptPassword(response.response_start_encryption.encryption_parameters.server_key);
             }
@@ -570,7 +572,7 @@ namespace DradaRex.Net.Tcp
 
         private void ProcessCreateDemoUserResponse(com.solralio.tradeplatform.commons.protobufs.Response response)
         {
-            if (response.response_create_demo_user.response == com.solralio.tradeplatform.commons.protobufs.ResponseCreateDemouser.ResponseCreateDemouserType.Ok)
+            if (response.response_create_demo_user.response == com.solralio.tradeplatform.commons.protobufs.ResponseCreateDemouser.ResponseCreateDemouserType.USER_CREATED)
             {
                 OnDemoUserCreated(new LoginEventArgs(response.response_create_demo_user.login, response.response_create_demo_user.mt_login));
             }
@@ -587,7 +589,7 @@ namespace DradaRex.Net.Tcp
 
             // The authenticated flag is set before the event is raised, so error replies received
             // after this point are routed per request.
-            if (response.response_authenticate.result == com.solralio.tradeplatform.commons.protobufs.ResponseAuthenticate.AUTHENTICATION_RESULT.Ok)
+            if (response.response_authenticate.result == com.solralio.tradeplatform.commons.protobufs.ResponseAuthenticate.AUTHENTICATION_RESULT.LOGIN_OK)
             {
                 _authenticated = true;
                 OnConnected(new LoginEventArgs(response.response_authenticate.login, response.response_authenticate.mt_login));
@@ -618,7 +620,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestServerInfo()
         {
             com.solralio.tradeplatform.commons.protobufs.Request request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeGetServerInfo;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.SERVER_INFO;
 
             return SendRequest(request);
         }
@@ -638,7 +640,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestAccountInfo()
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeGetAccountInfo;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.ACCOUNT_INFO;
 
             return SendRequest(request);
         }
@@ -669,7 +671,7 @@ namespace DradaRex.Net.Tcp
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request
                               {
-                                  request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeGetInstrumentInfo
+                                  request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.INSTRUMENT_INFO
                               };
 
             return SendRequest(request);
@@ -708,7 +710,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestPositionsInfo()
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeGetPositionInfo;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.POSITION_INFO;
 
             return SendRequest(request);
         }
@@ -729,30 +731,29 @@ namespace DradaRex.Net.Tcp
         /// Requests the quotation history.
         /// </summary>
         /// <param name="symbol">Symbol.</param>
-        /// <param name="period">Type of period OHLC : M1,..., Ticks.</param>
+        /// <param name="period">Type of period OHLC : M1,..., MN.</param>
         /// <param name="count">The nums of last buffer items to request.</param>
         /// <returns></returns>
         public override long RequestQuotationHistory(string symbol, HistoryPeriod period, long count)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request {
-                request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeGetQuotationHistory, 
+                request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.QUOTATION_HISTORY, 
                 request_quotation_history = new com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory()
             };
             request.request_quotation_history.symbol = symbol;
             request.request_quotation_history.count = count;
-            // Any period without a mapping here is sent as OHLCRangeUnknown.
+            // Any period without a mapping here (M10, H2) is sent by Core's numbering, MINUTE1 = 100.
             request.request_quotation_history.time_range =
-                (period == HistoryPeriod.M1) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.OHLCRangeM1
-                    : (period == HistoryPeriod.M5) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.OHLCRangeM5
-                    : (period == HistoryPeriod.M15) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.OHLCRangeM15
-                    : (period == HistoryPeriod.M30) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.OHLCRangeM30
-                    : (period == HistoryPeriod.H1) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.OHLCRangeH1
-                    : (period == HistoryPeriod.H4) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.OHLCRangeH4
-                    : (period == HistoryPeriod.D1) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.OHLCRangeD
-                    : (period == HistoryPeriod.W1) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.OHLCRangeW
-                    : (period == HistoryPeriod.MN1) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.OHLCRangeMN
-                    : (period == HistoryPeriod.Ticks) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.OHLCRangeTicks
-                    : com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.OHLCRangeUnknown;
+                (period == HistoryPeriod.M1) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.MINUTE1
+                    : (period == HistoryPeriod.M5) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.MINUTE5
+                    : (period == HistoryPeriod.M15) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.MINUTE15
+                    : (period == HistoryPeriod.M30) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.MINUTE30
+                    : (period == HistoryPeriod.H1) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.HOUR1
+                    : (period == HistoryPeriod.H4) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.HOUR4
+                    : (period == HistoryPeriod.D1) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.DAY1
+                    : (period == HistoryPeriod.W1) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.WEEK1
+                    : (period == HistoryPeriod.MN) ? com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange.MONTH1
+                    : (com.solralio.tradeplatform.commons.protobufs.RequestQuotationHistory.OHLCRange)((int)period + 100);
             
 
             return SendRequest(request);
@@ -788,7 +789,7 @@ namespace DradaRex.Net.Tcp
         {
             
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeOpenOrder;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.OPEN_ORDER;
 
             request.request_open_order = new com.solralio.tradeplatform.commons.protobufs.RequestOpenOrder();
             request.request_open_order.open_order = new com.solralio.tradeplatform.commons.protobufs.OpenOrder();
@@ -813,13 +814,13 @@ namespace DradaRex.Net.Tcp
         {
             // Ok carries a finished position, and InProgress carries only the dealer order id. A
             // later dealer proposal or reply is expected to complete an InProgress order.
-            if (response.response_open_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.Ok)
+            if (response.response_open_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.POSITION_OPENED)
             {
                 var posInfo = NewPositionInfo(response.response_open_order.position);
                 OnGotResponse(new OpenOrderEventArgs(response.request_id, posInfo));
                 return;
             }
-            if (response.response_open_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.InProgress)
+            if (response.response_open_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.SENT_TO_DEALER)
             {
                 var dealerOrderId = response.response_open_order.dealer_order_id;
                 OnGotResponse(new OpenOrderEventArgs(response.request_id, dealerOrderId));
@@ -833,27 +834,27 @@ namespace DradaRex.Net.Tcp
 
             switch (response.response_open_order.type)
             {
-                case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.Rejected:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.REJECTED:
                     error = "Rejected";
                     errorCode = TradeError.InvalidTrade;
                     break;
-                case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.Timeout:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.TIMEOUT:
                     error = "Timeout";
-                    errorCode = TradeError.Timeout;
+                    errorCode = TradeError.TimeOut;
                     break;
-                case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.Forbidden:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.FORBIDDEN:
                     error = "Forbidden";
                     errorCode = TradeError.Forbidden;
                     break;
-                case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.MarginCall:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.MARGIN_CALL:
                     error = "Margin call";
                     errorCode = TradeError.MarginCall;
                     break;
-                case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.StopOut:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.STOP_OUT:
                     error = "Stop out";
                     errorCode = TradeError.StopOut;
                     break;
-                case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.NotEnoughFreeMargin:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.NOT_ENOUGH_FREEMARGIN:
                     error = "Not enough free margin";
                     errorCode = TradeError.OutOfMoney;
                     break;
@@ -871,7 +872,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestCloseOrder(long orderId, decimal volume, decimal price)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeCloseOrder;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.CLOSE_ORDER;
 
             request.request_close_order = new com.solralio.tradeplatform.commons.protobufs.RequestCloseOrder();
             request.request_close_order.close_order = new com.solralio.tradeplatform.commons.protobufs.CloseOrder();
@@ -887,7 +888,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestCloseSubOrder(long subAccountId, long orderId, decimal volume, decimal price)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeCloseOrder;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.CLOSE_ORDER;
 
             request.request_close_order = new com.solralio.tradeplatform.commons.protobufs.RequestCloseOrder();
             request.request_close_order.close_order = new com.solralio.tradeplatform.commons.protobufs.CloseOrder();
@@ -905,12 +906,12 @@ namespace DradaRex.Net.Tcp
         {
             // Undefined is the only close type treated as an error here. Every other type,
             // including Rejected and Timeout, is passed on with its position and converted result.
-            if (response.response_close_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType.Undefined)
+            if (response.response_close_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType.ERROR)
             {
                 OnGotResponse(new ErrorEventArgs(response.request_id, "Error", TradeError.Unknown));
                 return;
             }
-            if (response.response_close_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType.InProgress)
+            if (response.response_close_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType.SENT_TO_DEALER)
             {
                 var dealerOrderId = response.response_close_order.dealer_order_id;
                 OnGotResponse(new CloseOrderEventArgs(response.request_id, dealerOrderId));
@@ -935,7 +936,7 @@ namespace DradaRex.Net.Tcp
             decimal takeProfit, decimal trailingStop)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeUpdatePositionOrder;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.UPDATE_POSITION_ORDER;
 
             request.request_update_position_order = new com.solralio.tradeplatform.commons.protobufs.RequestUpdatePositionOrder();
             request.request_update_position_order.update_position_order = new com.solralio.tradeplatform.commons.protobufs.UpdatePositionOrder();
@@ -949,13 +950,13 @@ namespace DradaRex.Net.Tcp
 
         private void ProcessUpdatePositionOrderResponse(com.solralio.tradeplatform.commons.protobufs.Response response)
         {
-            if (response.response_update_position_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseUpdatePositionOrder.UpdatePositionOrderResponseType.Undefined)
+            if (response.response_update_position_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseUpdatePositionOrder.UpdatePositionOrderResponseType.ERROR)
             {
                 OnGotResponse(new ErrorEventArgs(response.request_id, "Error", TradeError.Unknown));
                 return;
             }
 
-            if (response.response_update_position_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseUpdatePositionOrder.UpdatePositionOrderResponseType.InProgress)
+            if (response.response_update_position_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseUpdatePositionOrder.UpdatePositionOrderResponseType.SENT_TO_DEALER)
             {
                 var dealerOrderId = response.response_update_position_order.dealer_order_id;
                 // A position update is reported with OpenOrderEventArgs, the same event type used
@@ -985,9 +986,11 @@ namespace DradaRex.Net.Tcp
             decimal stopLoss, decimal takeProfit, decimal trailingStop, string comment, DateTime? expiration)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypePendingOrder;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.PENDING_ORDER;
 
             request.request_pending_order = new com.solralio.tradeplatform.commons.protobufs.RequestPendingOrder();
+            // The order type travels in the request itself; left unset it would always be BUY_LIMIT.
+            request.request_pending_order.type = (com.solralio.tradeplatform.commons.protobufs.RequestPendingOrder.PendingOrderType)Convert(command);
             request.request_pending_order.pending_open_order = new com.solralio.tradeplatform.commons.protobufs.OpenOrder();
             request.request_pending_order.pending_open_order.sell = command == TradeCommand.Sell;
             request.request_pending_order.pending_open_order.symbol = symbol;
@@ -1009,13 +1012,13 @@ namespace DradaRex.Net.Tcp
         {
             // Undefined is an error, and InProgress yields only a dealer id. Every other type is
             // treated as carrying a pending order.
-            if (response.response_pending_order.type == com.solralio.tradeplatform.commons.protobufs.ResponsePendingOrder.PendingOrderResponseType.Undefined)
+            if (response.response_pending_order.type == com.solralio.tradeplatform.commons.protobufs.ResponsePendingOrder.PendingOrderResponseType.ERROR)
             {
                 OnGotResponse(new ErrorEventArgs(response.request_id, "Error", TradeError.Unknown));
                 return;
             }
 
-            if (response.response_pending_order.type == com.solralio.tradeplatform.commons.protobufs.ResponsePendingOrder.PendingOrderResponseType.InProgress)
+            if (response.response_pending_order.type == com.solralio.tradeplatform.commons.protobufs.ResponsePendingOrder.PendingOrderResponseType.SENT_TO_DEALER)
             {
                 var dealerOrderId = response.response_pending_order.dealer_order_id;
                 OnGotResponse(new PendingOrderEventArgs(response.request_id, dealerOrderId));
@@ -1043,10 +1046,10 @@ namespace DradaRex.Net.Tcp
             decimal stopLoss, decimal takeProfit, decimal trailingStop, DateTime? expiration)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeUpdatePendingOrder;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.UPDATE_PENDING_ORDER;
 
             request.request_update_pending_order = new com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder();
-            // A command that is not a pending-order type is sent as Buylimit by the Convert
+            // A command that is not a pending-order type is sent as BUY_LIMIT by the Convert
             // overload below.
             request.request_update_pending_order.type = Convert(command);
             request.request_update_pending_order.pending_order_id = orderId;
@@ -1068,14 +1071,14 @@ namespace DradaRex.Net.Tcp
 
         private void ProcessUpdatePendingOrderResponse(com.solralio.tradeplatform.commons.protobufs.Response response)
         {
-            if (response.response_update_pending_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseUpdatePendingOrder.PendingOrderResponseType.Undefined)
+            if (response.response_update_pending_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseUpdatePendingOrder.PendingOrderResponseType.ERROR)
             {
                 OnGotResponse(new ErrorEventArgs(response.request_id, "Error", TradeError.Unknown));
                 return;
             }
 
             if (response.response_update_pending_order.type == 
-                com.solralio.tradeplatform.commons.protobufs.ResponseUpdatePendingOrder.PendingOrderResponseType.InProgress)
+                com.solralio.tradeplatform.commons.protobufs.ResponseUpdatePendingOrder.PendingOrderResponseType.SENT_TO_DEALER)
             {
                 var dealerOrderId = response.response_update_pending_order.dealer_order_id;
                 OnGotResponse(new PendingOrderEventArgs(response.request_id, dealerOrderId));
@@ -1094,7 +1097,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestRemovePendingOrder(long orderId)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeRemovePendingOrder;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.REMOVE_PENDING_ORDER;
 
             request.request_remove_pending_order = new com.solralio.tradeplatform.commons.protobufs.RequestRemovePendingOrder();
             request.request_remove_pending_order.pending_order_id = orderId;
@@ -1104,7 +1107,7 @@ namespace DradaRex.Net.Tcp
 
         private void ProcessRemovePendingOrderResponse(com.solralio.tradeplatform.commons.protobufs.Response response)
         {
-            if (response.response_remove_pending_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseRemovePendingOrder.ResponseRemovePendingOrderType.Ok)
+            if (response.response_remove_pending_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseRemovePendingOrder.ResponseRemovePendingOrderType.ORDER_REMOVED)
             {
                 // A successful removal returns no order data, so the event carries a null
                 // PendingOrderInfo.
@@ -1114,7 +1117,7 @@ namespace DradaRex.Net.Tcp
             
             // InProgress reports only the dealer order id, and any other type falls through to a
             // generic error.
-            if (response.response_remove_pending_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseRemovePendingOrder.ResponseRemovePendingOrderType.InProgress)
+            if (response.response_remove_pending_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseRemovePendingOrder.ResponseRemovePendingOrderType.SENT_TO_DEALER)
             {
                 var dealerOrderId = response.response_remove_pending_order.dealer_order_id;
                 OnGotResponse(new PendingOrderEventArgs(response.request_id, dealerOrderId));
@@ -1131,7 +1134,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestListPendingOrders()
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeListPendingOrders;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.LIST_PENDING_ORDERS;
 
             return SendRequest(request);
         }
@@ -1156,7 +1159,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestListClobs()
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeListClobs;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.LIST_CLOBS;
 
             return SendRequest(request);
         }
@@ -1182,7 +1185,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestLoadClob(string key)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeLoadClob;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.LOAD_CLOB;
 
 
             request.request_load_clob_item = new com.solralio.tradeplatform.commons.protobufs.RequestLoadClobItem();
@@ -1196,7 +1199,7 @@ namespace DradaRex.Net.Tcp
 
             // Only a NotFound reply gets a specific message and code. Every other failure is
             // reported as Unknown.
-            if (response.response_load_clob_item.response_type == com.solralio.tradeplatform.commons.protobufs.ResponseLoadClobItem.LoadClobItemResponseType.Ok)
+            if (response.response_load_clob_item.response_type == com.solralio.tradeplatform.commons.protobufs.ResponseLoadClobItem.LoadClobItemResponseType.OK)
             {
                 OnGotResponse(new ClobDataEventArgs(response.request_id, response.response_load_clob_item.data.key, response.response_load_clob_item.data.data));
             }
@@ -1205,7 +1208,7 @@ namespace DradaRex.Net.Tcp
                 var error = "Error";
                 var errorCode = TradeError.Unknown;
 
-                if (response.response_load_clob_item.response_type == com.solralio.tradeplatform.commons.protobufs.ResponseLoadClobItem.LoadClobItemResponseType.NotFound)
+                if (response.response_load_clob_item.response_type == com.solralio.tradeplatform.commons.protobufs.ResponseLoadClobItem.LoadClobItemResponseType.KEY_NOT_FOUND)
                 {
                     // This is the only load failure given its own message and code.
                     error = "Key not found";
@@ -1224,7 +1227,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestSaveClob(string key, string data)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeSaveClob;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.SAVE_CLOB;
 
             request.request_save_clob_item = new com.solralio.tradeplatform.commons.protobufs.RequestSaveClobItem();
             request.request_save_clob_item.data = new com.solralio.tradeplatform.commons.protobufs.ClobItem();
@@ -1238,7 +1241,7 @@ namespace DradaRex.Net.Tcp
         {
             // A save reply has no specific failure codes. Anything other than Ok is reported as
             // Unknown.
-            if (response.response_save_clob_item.response_type == com.solralio.tradeplatform.commons.protobufs.ResponseSaveClobItem.SaveClobItemResponseType.Ok)
+            if (response.response_save_clob_item.response_type == com.solralio.tradeplatform.commons.protobufs.ResponseSaveClobItem.SaveClobItemResponseType.OK)
             {
                 OnGotResponse(new SuccessEventArgs(response.request_id));
             }
@@ -1256,7 +1259,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestDeleteClob(string key)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeDeleteClob;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.DELETE_CLOB;
 
             request.request_delete_clob_item = new com.solralio.tradeplatform.commons.protobufs.RequestDeleteClobItem();
             request.request_delete_clob_item.key = key;
@@ -1266,7 +1269,7 @@ namespace DradaRex.Net.Tcp
 
         private void ProcessDeleteClobResponse(com.solralio.tradeplatform.commons.protobufs.Response response)
         {
-            if (response.response_delete_clob_item.response_type == com.solralio.tradeplatform.commons.protobufs.ResponseDeleteClobItem.DeleteClobItemResponseType.Ok)
+            if (response.response_delete_clob_item.response_type == com.solralio.tradeplatform.commons.protobufs.ResponseDeleteClobItem.DeleteClobItemResponseType.OK)
             {
                 OnGotResponse(new SuccessEventArgs(response.request_id));
             }
@@ -1277,7 +1280,7 @@ namespace DradaRex.Net.Tcp
 
                 // This follows the same error mapping as loading an item. A missing key maps to
                 // NotExists.
-                if (response.response_delete_clob_item.response_type == com.solralio.tradeplatform.commons.protobufs.ResponseDeleteClobItem.DeleteClobItemResponseType.NotFound)
+                if (response.response_delete_clob_item.response_type == com.solralio.tradeplatform.commons.protobufs.ResponseDeleteClobItem.DeleteClobItemResponseType.KEY_NOT_FOUND)
                 {
                     error = "Key not found";
                     errorCode = TradeError.NotExists;
@@ -1294,7 +1297,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestOperationsLog(long count)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeOperationsLog;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.OPERATIONS_LOG;
             request.request_operations_log = new com.solralio.tradeplatform.commons.protobufs.RequestOperationsLog();
             // Only a count is set, with no time range and no type filter.
             request.request_operations_log.count = count;
@@ -1305,13 +1308,13 @@ namespace DradaRex.Net.Tcp
         public override long RequestOperationsLogDeposits(DateTime from, DateTime to)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeOperationsLog;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.OPERATIONS_LOG;
             request.request_operations_log = new com.solralio.tradeplatform.commons.protobufs.RequestOperationsLog();
             request.request_operations_log.start_timestamp = UnixTimeFromDateTime(from);
             request.request_operations_log.stop_timestamp = UnixTimeFromDateTime(to);
             // The filter limits the log to finance operations, which are parsed below as deposit
             // entries.
-            request.request_operations_log.include_filter.Add(com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryFinanceOperation);
+            request.request_operations_log.include_filter.Add(com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.DEPOSIT);
 
             return SendRequest(request);
         }
@@ -1319,14 +1322,14 @@ namespace DradaRex.Net.Tcp
         public override long RequestOperationsLogClosedTrades(DateTime from, DateTime to)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeOperationsLog;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.OPERATIONS_LOG;
             request.request_operations_log = new com.solralio.tradeplatform.commons.protobufs.RequestOperationsLog();
             request.request_operations_log.start_timestamp = UnixTimeFromDateTime(from);
             request.request_operations_log.stop_timestamp = UnixTimeFromDateTime(to);
             // Closed trades include both binary manual closes and ordinary closes. Partial closes
             // are not in this filter.
-            request.request_operations_log.include_filter.Add(com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryBinaryOptionsManualClose);
-            request.request_operations_log.include_filter.Add(com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryCloseOrder);
+            request.request_operations_log.include_filter.Add(com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.BINARY_OPTIONS_CLOSE_ORDER);
+            request.request_operations_log.include_filter.Add(com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.CLOSE_ORDER);
 
             return SendRequest(request);
         }
@@ -1340,7 +1343,7 @@ namespace DradaRex.Net.Tcp
                 // is still added to the list.
                 OperationInfo operation = null;
 
-                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryText)
+                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.CLIENT_LOG_ENTRY)
                 {
                     // Binary
                     if (item.client_log_entry_type_override == "BO")
@@ -1356,7 +1359,7 @@ namespace DradaRex.Net.Tcp
                     }
                 }
 
-                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryFinanceOperation)
+                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.DEPOSIT)
                 {
                     long positionId = 0;
                     // A finance entry may lack a close-order part, and the position id then stays
@@ -1369,43 +1372,43 @@ namespace DradaRex.Net.Tcp
                         DateTimeFromUnixTime(item.timestamp), positionId, ServerMoneyToClient(item.balance_change), item.client_log_entry);
                 }
 
-                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryOpenOrder)
+                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.OPEN_ORDER)
                 {
                     // Result types that are not listed below, including InProgress, are kept as
                     // Undefined with no position.
                     OpenOrderResult openOrderResult = OpenOrderResult.Undefined;
                     PositionInfo posInfo = null;
-                    if (item.response_open_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.Ok)
+                    if (item.response_open_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.POSITION_OPENED)
                     {
-                        openOrderResult = OpenOrderResult.Ok;
+                        openOrderResult = OpenOrderResult.PositionOpened;
                         posInfo = NewPositionInfo(item.response_open_order.position);
                     }
                     else
                     {
                         switch (item.response_open_order.type)
                         {
-                            case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.Rejected:
+                            case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.REJECTED:
                                 openOrderResult = OpenOrderResult.Rejected;
                                 break;
 
-                            case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.Timeout:
+                            case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.TIMEOUT:
                                 openOrderResult = OpenOrderResult.Timeout;
                                 break;
 
-                            case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.Forbidden:
+                            case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.FORBIDDEN:
                                 openOrderResult = OpenOrderResult.Forbidden;
                                 break;
 
-                            case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.MarginCall:
+                            case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.MARGIN_CALL:
                                 openOrderResult = OpenOrderResult.MarginCall;
                                 break;
 
-                            case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.StopOut:
+                            case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.STOP_OUT:
                                 openOrderResult = OpenOrderResult.StopOut;
                                 break;
 
-                            case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.NotEnoughFreeMargin:
-                                openOrderResult = OpenOrderResult.NotEnoughFreeMargin;
+                            case com.solralio.tradeplatform.commons.protobufs.ResponseOpenOrder.OpenOrderResponseType.NOT_ENOUGH_FREEMARGIN:
+                                openOrderResult = OpenOrderResult.NotEnoughFreemargin;
                                 break;
                         }
 
@@ -1415,7 +1418,7 @@ namespace DradaRex.Net.Tcp
                         DateTimeFromUnixTime(item.timestamp), openOrderResult, posInfo);
                 }
 
-                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryCloseOrder)
+                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.CLOSE_ORDER)
                 {
                     PositionInfo posInfo = null;
                     CloseOrderResult closeOrderResult = Convert(item.response_close_order.type);
@@ -1433,7 +1436,7 @@ namespace DradaRex.Net.Tcp
 
                 }
 
-                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryCreatePendingOrder)
+                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.PENDING_ORDER)
                 {
                     PendingOrderInfo pendOrderInfo = null;
                     PendingOrderResult pendOrderResult = PendingOrderResult.Undefined;
@@ -1449,13 +1452,13 @@ namespace DradaRex.Net.Tcp
                         DateTimeFromUnixTime(item.timestamp), pendOrderResult, pendOrderInfo);
                 }
 
-                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryUpdatePendingOrder)
+                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.UPDATE_PENDING_ORDER)
                 {
                     PendingOrderInfo pendOrderInfo = null;
                     PendingOrderResult pendOrderResult = PendingOrderResult.Undefined;
                     if (item.pending_order != null)
                     {
-                        pendOrderResult = PendingOrderResult.Updated;
+                        pendOrderResult = PendingOrderResult.Modified;
                         pendOrderInfo = NewPendingOrderInfo(item.pending_order);
                     }
 
@@ -1463,7 +1466,7 @@ namespace DradaRex.Net.Tcp
                         DateTimeFromUnixTime(item.timestamp), pendOrderResult, pendOrderInfo);
                 }
 
-                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryDeletePendingOrder)
+                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.REMOVE_PENDING_ORDER)
                 {
                     PendingOrderInfo pendOrderInfo = null;
                     PendingOrderResult pendOrderResult = PendingOrderResult.Undefined;
@@ -1477,7 +1480,7 @@ namespace DradaRex.Net.Tcp
                         DateTimeFromUnixTime(item.timestamp), pendOrderResult, pendOrderInfo);
                 }
 
-                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryCloseOrderPartial)
+                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.PARTIAL_CLOSE_ORDER)
                 {
                     // When the closed volume equals the position volume, the logged profit is kept
                     // as it is. Otherwise it is scaled by closed / (position - closed). For
@@ -1502,16 +1505,16 @@ namespace DradaRex.Net.Tcp
                     item.response_close_order.position.volume = item.response_close_order.close_order.volume;
                     PositionInfo posInfo = NewPositionInfo(item.response_close_order.position);
                     operation = new OperationCloseOrderInfo(item.entry_id,
-                        DateTimeFromUnixTime(item.timestamp), CloseOrderResult.Partial, posInfo,
+                        DateTimeFromUnixTime(item.timestamp), CloseOrderResult.PartialClose, posInfo,
                         ProtocolLongToDecimal(item.response_close_order.close_order.price));
                 }
 
-                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryUpdatePositionOrder)
+                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.UPDATE_ORDER)
                 {
                     PositionInfo posInfo = null;
                     // Only an Ok update carries a position, and other results are logged with a
                     // null one.
-                    if (item.response_update_position_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseUpdatePositionOrder.UpdatePositionOrderResponseType.Ok)
+                    if (item.response_update_position_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseUpdatePositionOrder.UpdatePositionOrderResponseType.POSITION_UPDATED)
                     { 
                         posInfo = NewPositionInfo(item.response_update_position_order.position);
                     }
@@ -1520,7 +1523,7 @@ namespace DradaRex.Net.Tcp
                         DateTimeFromUnixTime(item.timestamp), posInfo);
                 }
 
-                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryBinaryOptionsOpenPosition)
+                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.BINARY_OPTIONS_OPEN_ORDER)
                 {
                     // The server time that comes with the open entry supplies the offset used for
                     // the position's clock.
@@ -1531,7 +1534,7 @@ namespace DradaRex.Net.Tcp
                         DateTimeFromUnixTime(item.timestamp), posInfo);
                 }
                 
-                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryBinaryOptionsManualClose)
+                if (item.operation_type == com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.BINARY_OPTIONS_CLOSE_ORDER)
                 {
                     // This log entry carries no server time, so "now" is estimated from UTC plus
                     // the server time zone. When server info has not been received yet, local time
@@ -1556,7 +1559,7 @@ namespace DradaRex.Net.Tcp
             var loginInfo = (LoginInfo)_serverConnector.UserToken;
 
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeChangePassword;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.CHANGE_PASSWORD;
             request.request_change_password = new com.solralio.tradeplatform.commons.protobufs.RequestChangePassword();
             request.request_change_password.login = loginInfo.Login;
             request.request_change_password.old_password = oldPassword;
@@ -1571,25 +1574,25 @@ namespace DradaRex.Net.Tcp
             // result.
             switch (response.response_change_password.response)
             {
-                case com.solralio.tradeplatform.commons.protobufs.ResponseChangePassword.ResponseChangePasswordType.Ok:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseChangePassword.ResponseChangePasswordType.PASSWORD_CHANGED_OK:
                     OnGotResponse(new SuccessEventArgs(response.request_id));
                     break;
                 
-                case com.solralio.tradeplatform.commons.protobufs.ResponseChangePassword.ResponseChangePasswordType.ErrorOldPassword:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseChangePassword.ResponseChangePasswordType.OLD_PASSWORD_INCORRECT:
                     OnGotResponse(new ErrorEventArgs(response.request_id, "Current password incorrect", TradeError.WrongOldPassword));
                     break;
                 
-                case com.solralio.tradeplatform.commons.protobufs.ResponseChangePassword.ResponseChangePasswordType.ErrorNewPassword:
-                    OnGotResponse(new ErrorEventArgs(response.request_id, "New password invalid", TradeError.InvalidNewPassord));
+                case com.solralio.tradeplatform.commons.protobufs.ResponseChangePassword.ResponseChangePasswordType.NEW_PASSWORD_INVALID:
+                    OnGotResponse(new ErrorEventArgs(response.request_id, "New password invalid", TradeError.InvalidNewPassword));
                     break;
                 
-                case com.solralio.tradeplatform.commons.protobufs.ResponseChangePassword.ResponseChangePasswordType.ErrorAccountNotFound:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseChangePassword.ResponseChangePasswordType.LOGIN_INCORRECT:
                     // The "account not found" and "disabled" replies share the BusyTrade code and
                     // differ only in their text.
                     OnGotResponse(new ErrorEventArgs(response.request_id, "Account not found", TradeError.BusyTrade));
                     break;
                 
-                case com.solralio.tradeplatform.commons.protobufs.ResponseChangePassword.ResponseChangePasswordType.Denied:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseChangePassword.ResponseChangePasswordType.ERROR:
                     OnGotResponse(new ErrorEventArgs(response.request_id, "Change password disabled", TradeError.BusyTrade));
                     break;
             }
@@ -1608,11 +1611,11 @@ namespace DradaRex.Net.Tcp
         public override long RequestClientDealerConfirmation(long dealerRequestId, bool confirm)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeClientDealerConfirmation;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.CLIENT_DEALER_CONFIRMATION;
             request.request_client_dealer_confirmation = new com.solralio.tradeplatform.commons.protobufs.RequestClientDealerConfirmation();
             request.request_client_dealer_confirmation.dealer_order_id = dealerRequestId;
             // A false value cancels the dealer request instead of accepting the offered rates.
-            request.request_client_dealer_confirmation.type = (confirm ? com.solralio.tradeplatform.commons.protobufs.RequestClientDealerConfirmation.RequestClientDealerConfirmationType.ConfirmRates : com.solralio.tradeplatform.commons.protobufs.RequestClientDealerConfirmation.RequestClientDealerConfirmationType.CancelRequest);
+            request.request_client_dealer_confirmation.type = (confirm ? com.solralio.tradeplatform.commons.protobufs.RequestClientDealerConfirmation.RequestClientDealerConfirmationType.CLIENT_CONFIRM : com.solralio.tradeplatform.commons.protobufs.RequestClientDealerConfirmation.RequestClientDealerConfirmationType.CLIENT_CANCEL);
 
             return SendRequest(request);
         }
@@ -1620,7 +1623,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestBinaryInstrumentsInfo()
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeBinaryOptionsInstrumentInfo;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_INSTRUMENT_INFO;
             return SendRequest(request);
         }
 
@@ -1633,7 +1636,7 @@ namespace DradaRex.Net.Tcp
             {
                 var allowedOperations = new List<TradeCommand>();
                 // Each enabled extended operation is mapped without the "up" flag, so unknown
-                // kinds appear as Undefined commands.
+                // kinds appear as None commands.
                 foreach (var operation in response.response_binary_options_instrument_info.instrument_infos[i].enabled_extended_operations)
                 {
                     allowedOperations.Add(GetBinaryPositionCommand(operation));
@@ -1656,7 +1659,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestBinaryExpirationsInfo(string symbol)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeBinaryOptionsExpirationInfo;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_EXPIRATION_INFO;
             request.request_binary_options_expiration_info = new com.solralio.tradeplatform.commons.protobufs.RequestBinaryOptionsExpirationInfo();
             request.request_binary_options_expiration_info.symbol = symbol;
             return SendRequest(request);
@@ -1688,7 +1691,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestBinaryPositionsInfo()
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeBinaryOptionsPositionInfo;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_POSITION_INFO;
             return SendRequest(request);
         }
 
@@ -1712,7 +1715,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestBinaryOpenPosition(TradeCommand command, string symbol, decimal volume, long seconds, decimal priceMin, decimal priceMax)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeBinaryOptionsOpenPosition;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_OPEN_ORDER;
             request.request_binary_options_open_position = new com.solralio.tradeplatform.commons.protobufs.RequestBinaryOptionsOpenPosition();
             
             request.request_binary_options_open_position.extended_bo_kind = GetBinaryPositionKind(command);
@@ -1731,7 +1734,7 @@ namespace DradaRex.Net.Tcp
 
         private void ProcessBinaryOpenPositionResponse(com.solralio.tradeplatform.commons.protobufs.Response response)
         {
-            if (response.response_binary_options_open_position.type == com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPosition.BinaryOptionsOpenOrderResponseType.Ok)
+            if (response.response_binary_options_open_position.type == com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPosition.BinaryOptionsOpenOrderResponseType.POSITION_OPENED)
             {
                 // Only an Ok reply carries a position and a server time.
                 System.DateTime timeNow = DateTimeFromUnixTime(response.response_binary_options_open_position.server_local_unix_time);
@@ -1746,15 +1749,15 @@ namespace DradaRex.Net.Tcp
             // Reply types without a case here keep the generic "Error" text and the Unknown code.
             switch (response.response_binary_options_open_position.type)
             {
-                case com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPosition.BinaryOptionsOpenOrderResponseType.Rejected:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPosition.BinaryOptionsOpenOrderResponseType.REJECTED:
                     error = "Rejected";
                     errorCode = TradeError.InvalidTrade;
                     break;
-                case com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPosition.BinaryOptionsOpenOrderResponseType.Timeout:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPosition.BinaryOptionsOpenOrderResponseType.TIMEOUT:
                     error = "Timeout";
-                    errorCode = TradeError.Timeout;
+                    errorCode = TradeError.TimeOut;
                     break;
-                case com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPosition.BinaryOptionsOpenOrderResponseType.Forbidden:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPosition.BinaryOptionsOpenOrderResponseType.FORBIDDEN:
                     error = "Forbidden";
                     errorCode = TradeError.Forbidden;
                     break;
@@ -1766,7 +1769,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestBinaryClosePosition(long positionId)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeBinaryOptionsManualClose;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_MANUAL_CLOSE;
             request.request_binary_options_manual_close = new com.solralio.tradeplatform.commons.protobufs.RequestBinaryOptionsManualClose();
             request.request_binary_options_manual_close.position_id = positionId;
 
@@ -1776,7 +1779,7 @@ namespace DradaRex.Net.Tcp
         private void ProcessBinaryClosePositionResponse(com.solralio.tradeplatform.commons.protobufs.Response response)
         {
             if (response.response_binary_options_manual_close.type == 
-                com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsManualClose.BinaryOptionsManualCloseType.Ok)
+                com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsManualClose.BinaryOptionsManualCloseType.POSITION_CLOSED)
             {
                 OnGotResponse(new SuccessEventArgs(response.request_id));
                 return;
@@ -1787,7 +1790,7 @@ namespace DradaRex.Net.Tcp
 
             // Only AlreadyExpired gets a specific code. Every other failure is Unknown.
             if (response.response_binary_options_manual_close.type == 
-                com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsManualClose.BinaryOptionsManualCloseType.AlreadyExpired)
+                com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsManualClose.BinaryOptionsManualCloseType.POSITION_ALREADY_EXPIRED)
             {
                 error = "Position already expired";
                 errorCode = TradeError.AlreadyExpired;
@@ -1802,11 +1805,11 @@ namespace DradaRex.Net.Tcp
         public override long RequestBinaryClosedPosition(DateTime from, DateTime to)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeOperationsLog;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.OPERATIONS_LOG;
             request.request_operations_log = new com.solralio.tradeplatform.commons.protobufs.RequestOperationsLog();
             request.request_operations_log.start_timestamp = UnixTimeFromDateTime(from);
             request.request_operations_log.stop_timestamp = UnixTimeFromDateTime(to);
-            request.request_operations_log.include_filter.Add(com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.LogEntryBinaryOptionsManualClose);
+            request.request_operations_log.include_filter.Add(com.solralio.tradeplatform.commons.protobufs.AccountLogEntryInfo.AccountLogEntryType.BINARY_OPTIONS_CLOSE_ORDER);
 
             return SendRequest(request);
         }
@@ -1814,7 +1817,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestBinaryPendingOrders()
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeBinaryOptionsPendingOrders;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_PENDING_ORDERS;
             return SendRequest(request);
         }
 
@@ -1839,7 +1842,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestBinaryOpenPendingOrder(TradeCommand command, string symbol, decimal volume, long seconds, decimal openPrice)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeBinaryOptionsPendingPending_order;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_OPEN_PENDING_ORDER;
             request.request_binary_options_open_pending_order = new com.solralio.tradeplatform.commons.protobufs.RequestBinaryOptionsOpenPendingOrder();
 
             request.request_binary_options_open_pending_order.extended_bo_kind = GetBinaryPositionKind(command);
@@ -1853,7 +1856,7 @@ namespace DradaRex.Net.Tcp
 
         private void ProcessBinaryOpenPendingOrderResponse(com.solralio.tradeplatform.commons.protobufs.Response response)
         {
-            if (response.response_binary_open_pending_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPendingOrder.ResponseOpenPendingOrderType.Ok)
+            if (response.response_binary_open_pending_order.type == com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPendingOrder.ResponseOpenPendingOrderType.POSITION_OPENED)
             {
                 // Only an Ok reply carries the order and a server time.
                 System.DateTime timeNow = DateTimeFromUnixTime(response.response_binary_open_pending_order.server_local_unix_time);
@@ -1867,15 +1870,15 @@ namespace DradaRex.Net.Tcp
 
             switch (response.response_binary_open_pending_order.type)
             {
-                case com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPendingOrder.ResponseOpenPendingOrderType.Rejected:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPendingOrder.ResponseOpenPendingOrderType.REJECTED:
                     error = "Rejected";
                     errorCode = TradeError.InvalidTrade;
                     break;
-                case com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPendingOrder.ResponseOpenPendingOrderType.Timeout:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPendingOrder.ResponseOpenPendingOrderType.TIMEOUT:
                     error = "Timeout";
-                    errorCode = TradeError.Timeout;
+                    errorCode = TradeError.TimeOut;
                     break;
-                case com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPendingOrder.ResponseOpenPendingOrderType.Forbidden:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsOpenPendingOrder.ResponseOpenPendingOrderType.FORBIDDEN:
                     error = "Forbidden";
                     errorCode = TradeError.Forbidden;
                     break;
@@ -1887,7 +1890,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestBinaryRemovePendingOrder(long orderId)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeBinaryOptionsPendingRemove_pending_order;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BINARY_OPTIONS_REMOVE_PENDING_ORDER;
             request.request_binary_options_remove_pending_order = new com.solralio.tradeplatform.commons.protobufs.RequestBinaryOptionsRemovePendingOrder();
             request.request_binary_options_remove_pending_order.order_id = orderId;
 
@@ -1898,7 +1901,7 @@ namespace DradaRex.Net.Tcp
         {
             // Every failure type is reported as one Unknown error.
             if (response.response_binary_options_remove_pending_order.type == 
-                com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsRemovePendingOrder.ResponseRemovePendingOrderType.Ok)
+                com.solralio.tradeplatform.commons.protobufs.ResponseBinaryOptionsRemovePendingOrder.ResponseRemovePendingOrderType.ORDER_REMOVED)
             {
                 OnGotResponse(new SuccessEventArgs(response.request_id));
                 return;
@@ -1913,7 +1916,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestMatSubAccounts()
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeListSubAccounts;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.LIST_SUB_ACCOUNTS;
             return SendRequest(request);
         }
 
@@ -1922,7 +1925,7 @@ namespace DradaRex.Net.Tcp
             // Only an Ok reply lists sub-accounts. They are reported with the same event type as
             // the main account list.
             if (response.response_list_sub_accounts.response ==
-                com.solralio.tradeplatform.commons.protobufs.ResponseListSubAccounts.ResponseListSubAccountsType.Ok)
+                com.solralio.tradeplatform.commons.protobufs.ResponseListSubAccounts.ResponseListSubAccountsType.SUCCESS)
             {
                 var list = new List<AccountInfo>();
 
@@ -1943,9 +1946,9 @@ namespace DradaRex.Net.Tcp
             bool preciseMode, bool enforceFullAllocation, bool prohibitSubAccountClosePositions)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeUpdateAllocationAndSubAccounts;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.UPDATE_ALLOCATION_AND_SUBACCOUNTS;
             request.request_update_allocation_and_subaccounts = new com.solralio.tradeplatform.commons.protobufs.RequestUpdateAllocationAndSubAccounts();
-            // An unmapped allocation type is sent as Undefined.
+            // An unmapped allocation type is sent as UNKNOWN.
             request.request_update_allocation_and_subaccounts.allocation_type = Convert(allocationType);
             request.request_update_allocation_and_subaccounts.precise_mode = preciseMode;
             request.request_update_allocation_and_subaccounts.enforce_full_allocation = enforceFullAllocation;
@@ -1969,7 +1972,7 @@ namespace DradaRex.Net.Tcp
             // On success the server returns the updated sub-accounts, and they are reported the
             // same way as a fresh list.
             if (response.response_update_allocation_and_subaccounts.response ==
-                com.solralio.tradeplatform.commons.protobufs.ResponseUpdateAllocationAndSubAccounts.ResponseUpdateAllocationAndSubAccountsType.Ok)
+                com.solralio.tradeplatform.commons.protobufs.ResponseUpdateAllocationAndSubAccounts.ResponseUpdateAllocationAndSubAccountsType.SUCCESS)
             {
                 var list = new List<AccountInfo>();
 
@@ -1989,7 +1992,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestMatSubPositions(long masterPositionId)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeListSubPositions;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.LIST_SUB_POSITIONS;
             request.request_list_sub_positions = new com.solralio.tradeplatform.commons.protobufs.RequestListSubPositions();
             request.request_list_sub_positions.master_position_id = masterPositionId;
 
@@ -2001,7 +2004,7 @@ namespace DradaRex.Net.Tcp
             // Sub-positions are reported with PositionInfoEventArgs, the same event type used for
             // the account's own positions.
             if (response.response_list_sub_positions.type ==
-                com.solralio.tradeplatform.commons.protobufs.ResponseListSubPositions.ResponseListSubPositionsType.Ok)
+                com.solralio.tradeplatform.commons.protobufs.ResponseListSubPositions.ResponseListSubPositionsType.SUCCESS)
             {
                 var list = new List<PositionInfo>();
 
@@ -2021,7 +2024,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestMatActivityLog(DateTime from, DateTime to, long count)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeListMatLog;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.LIST_MAT_LOG;
             request.request_list_mat_log = new com.solralio.tradeplatform.commons.protobufs.RequestListMatLog();
             // Both a count limit and a time range are sent, and the server applies both.
             request.request_list_mat_log.max_count = count;
@@ -2048,7 +2051,7 @@ namespace DradaRex.Net.Tcp
         public override long RequestBalanceOperation(decimal amount, string addressTo)
         {
             var request = new com.solralio.tradeplatform.commons.protobufs.Request();
-            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.RequestTypeBalanceOperation;
+            request.request_type = com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BALANCE_OPERATION;
             request.request_balance_operation = new com.solralio.tradeplatform.commons.protobufs.RequestBalanceOperation();
             // The amount is money and uses the money conversion, not the price scale.
             request.request_balance_operation.amount = ClientMoneyToServer(amount);
@@ -2063,7 +2066,7 @@ namespace DradaRex.Net.Tcp
             // On failure the server's info string becomes the error text, always with the
             // BusyTrade code.
             if (response.response_balance_operation.type == 
-                com.solralio.tradeplatform.commons.protobufs.ResponseBalanceOperation.ResponseBalanceOperationType.Ok)
+                com.solralio.tradeplatform.commons.protobufs.ResponseBalanceOperation.ResponseBalanceOperationType.SUCCESS)
             {
                 OnGotResponse(new SuccessEventArgs(response.request_id));
             }
@@ -2164,8 +2167,8 @@ namespace DradaRex.Net.Tcp
 
         private BinaryPendingOrderInfo NewBinaryPendingOrderInfo(com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPendingOrderInfo pendingOrder, System.DateTime nowServerTime)
         {
-            // The pending-order kind is read without the "up" flag, so ExtBoUnknown maps to
-            // Undefined here.
+            // The pending-order kind is read without the "up" flag, so BO_KIND_UNKNOWN maps to
+            // None here.
             return new BinaryPendingOrderInfo(pendingOrder.pending_order_id, 
                 GetBinaryPositionCommand(pendingOrder.extended_bo_kind),
                 pendingOrder.symbol,
@@ -2174,32 +2177,32 @@ namespace DradaRex.Net.Tcp
         }
 
         /// <summary>
-        /// Maps the server pending-order type to a client command. Unknown types become Undefined.
+        /// Maps the server pending-order type to a client command. Unknown types become None.
         /// </summary>
         private TradeCommand Convert(com.solralio.tradeplatform.commons.protobufs.PendingOrder.PendingOrderType pendingOrderType)
         {
             switch (pendingOrderType)
             {
-                case com.solralio.tradeplatform.commons.protobufs.PendingOrder.PendingOrderType.Buylimit:
+                case com.solralio.tradeplatform.commons.protobufs.PendingOrder.PendingOrderType.BUY_LIMIT:
                     return TradeCommand.BuyLimit;
                     
-                    case com.solralio.tradeplatform.commons.protobufs.PendingOrder.PendingOrderType.Buystop:
+                    case com.solralio.tradeplatform.commons.protobufs.PendingOrder.PendingOrderType.BUY_STOP:
                     return TradeCommand.BuyStop;
                     
-                    case com.solralio.tradeplatform.commons.protobufs.PendingOrder.PendingOrderType.Buystoplimit:
+                    case com.solralio.tradeplatform.commons.protobufs.PendingOrder.PendingOrderType.BUY_STOP_LIMIT:
                     return TradeCommand.BuyStopLimit;
                     
-                    case com.solralio.tradeplatform.commons.protobufs.PendingOrder.PendingOrderType.Selllimit:
+                    case com.solralio.tradeplatform.commons.protobufs.PendingOrder.PendingOrderType.SELL_LIMIT:
                     return TradeCommand.SellLimit;
                     
-                    case com.solralio.tradeplatform.commons.protobufs.PendingOrder.PendingOrderType.Sellstop:
+                    case com.solralio.tradeplatform.commons.protobufs.PendingOrder.PendingOrderType.SELL_STOP:
                     return TradeCommand.SellStop;
                     
-                    case com.solralio.tradeplatform.commons.protobufs.PendingOrder.PendingOrderType.Sellstoplimit:
+                    case com.solralio.tradeplatform.commons.protobufs.PendingOrder.PendingOrderType.SELL_STOP_LIMIT:
                     return TradeCommand.SellStopLimit;
                     
                     default:
-                    return TradeCommand.Undefined;
+                    return TradeCommand.None;
             }
         }
 
@@ -2211,49 +2214,49 @@ namespace DradaRex.Net.Tcp
             switch (command)
             {
                 case TradeCommand.BuyLimit:
-                    return com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder.PendingOrderType.Buylimit;
+                    return com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder.PendingOrderType.BUY_LIMIT;
 
                 case TradeCommand.BuyStop:
-                    return com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder.PendingOrderType.Buystop;
+                    return com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder.PendingOrderType.BUY_STOP;
 
                 case TradeCommand.BuyStopLimit:
-                    return com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder.PendingOrderType.Buystoplimit;
+                    return com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder.PendingOrderType.BUY_STOP_LIMIT;
 
                 case TradeCommand.SellLimit:
-                    return com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder.PendingOrderType.Selllimit;
+                    return com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder.PendingOrderType.SELL_LIMIT;
 
                 case TradeCommand.SellStop:
-                    return com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder.PendingOrderType.Sellstop;
+                    return com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder.PendingOrderType.SELL_STOP;
 
                 case TradeCommand.SellStopLimit:
-                    return com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder.PendingOrderType.Sellstoplimit;
+                    return com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder.PendingOrderType.SELL_STOP_LIMIT;
             }
 
-            // Commands that are not pending-order types fall back to Buylimit instead of
+            // Commands that are not pending-order types fall back to BUY_LIMIT instead of
             // signalling an error.
-            return com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder.PendingOrderType.Buylimit;
+            return com.solralio.tradeplatform.commons.protobufs.RequestUpdatePendingOrder.PendingOrderType.BUY_LIMIT;
         }
 
         /// <summary>
-        /// Close results not listed here, including InProgress and Undefined, map to Undefined.
+        /// Close results not listed here, including SENT_TO_DEALER and ERROR, map to Undefined.
         /// </summary>
         private CloseOrderResult Convert(com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType closeOrderResponseType)
         {
             switch (closeOrderResponseType)
             {
-                case com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType.Ok:
-                    return CloseOrderResult.Ok;
+                case com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType.POSITION_CLOSED:
+                    return CloseOrderResult.PositionClosed;
 
-                case com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType.Rejected:
-                    return CloseOrderResult.Rejected;
+                case com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType.PARTIAL_CLOSE:
+                    return CloseOrderResult.PartialClose;
 
-                case com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType.Timeout:
-                    return CloseOrderResult.Timeout;
+                case com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType.STOP_LOSS:
+                    return CloseOrderResult.StopLoss;
 
-                case com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType.Forbidden:
-                    return CloseOrderResult.Forbidden;
+                case com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType.TAKE_PROFIT:
+                    return CloseOrderResult.TakeProfit;
 
-                case com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType.StopOut:
+                case com.solralio.tradeplatform.commons.protobufs.ResponseCloseOrder.CloseOrderResponseType.STOP_OUT:
                     return CloseOrderResult.StopOut;
 
             }
@@ -2268,9 +2271,9 @@ namespace DradaRex.Net.Tcp
         {
             switch (instrumentExecution)
             {
-                case com.solralio.tradeplatform.commons.protobufs.InstrumentExecution.SendAtMarket:
+                case com.solralio.tradeplatform.commons.protobufs.InstrumentExecution.MARKET:
                     return ExecutionType.Market;
-                case com.solralio.tradeplatform.commons.protobufs.InstrumentExecution.InstantExecution:
+                case com.solralio.tradeplatform.commons.protobufs.InstrumentExecution.INSTANT:
                     return ExecutionType.Instant;
                 default:
                     return ExecutionType.Request;
@@ -2278,18 +2281,18 @@ namespace DradaRex.Net.Tcp
         }
 
         /// <summary>
-        /// Any trade mode other than open-only or close-only is treated as fully enabled.
+        /// Any trade mode other than read-only or close-only is treated as fully enabled.
         /// </summary>
         private InstrumentTradeMode Convert(com.solralio.tradeplatform.commons.protobufs.InstrumentTradeMode tradeMode)
         {
             switch (tradeMode)
             {
-                case com.solralio.tradeplatform.commons.protobufs.InstrumentTradeMode.OpenOnly:
-                    return InstrumentTradeMode.OpenOnly;
-                case com.solralio.tradeplatform.commons.protobufs.InstrumentTradeMode.CloseOnly:
+                case com.solralio.tradeplatform.commons.protobufs.InstrumentTradeMode.READ_ONLY:
+                    return InstrumentTradeMode.No;
+                case com.solralio.tradeplatform.commons.protobufs.InstrumentTradeMode.CLOSE_ONLY:
                     return InstrumentTradeMode.CloseOnly;
                 default:
-                    return InstrumentTradeMode.Enabled;
+                    return InstrumentTradeMode.FullAccess;
             }
         }
 
@@ -2300,71 +2303,71 @@ namespace DradaRex.Net.Tcp
         {
             switch (positionType)
             {
-                case com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionType.StillOpen:
-                    return BinaryPositionStatus.StillOpen;
-                case com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionType.Profit:
-                    return BinaryPositionStatus.ClosedWithProfit;
-                case com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionType.Loss:
-                    return BinaryPositionStatus.ClosedWithLoss;
-                case com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionType.Manual:
-                    return BinaryPositionStatus.ManuallyClosed;
+                case com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionType.LIVE:
+                    return BinaryPositionStatus.LIVE;
+                case com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionType.WIN:
+                    return BinaryPositionStatus.WIN;
+                case com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionType.LOSS:
+                    return BinaryPositionStatus.LOSS;
+                case com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionType.DRAW:
+                    return BinaryPositionStatus.DRAW;
                 default:
-                    return BinaryPositionStatus.StillOpen;
+                    return BinaryPositionStatus.LIVE;
             }
         }
 
         /// <summary>
-        /// An unknown manual-close mode is reported as close allowed.
+        /// An unknown manual-close mode is reported as Static.
         /// </summary>
         private BinaryPositionManualCloseMode Convert(com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionManualCloseMode manualCloseMode)
         {
             switch (manualCloseMode)
             {
-                case com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionManualCloseMode.CloseAllowed:
-                    return BinaryPositionManualCloseMode.CloseAllowed;
-                case com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionManualCloseMode.FreezeSpecifiedTime:
-                    return BinaryPositionManualCloseMode.FreezeSpecifiedTime;
-                case com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionManualCloseMode.CloseDenied:
-                    return BinaryPositionManualCloseMode.CloseDenied;
+                case com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionManualCloseMode.STATIC:
+                    return BinaryPositionManualCloseMode.Static;
+                case com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionManualCloseMode.DYNAMIC:
+                    return BinaryPositionManualCloseMode.Dynamic;
+                case com.solralio.tradeplatform.commons.protobufs.BinaryOptionsPositionInfo.BinaryOptionsPositionManualCloseMode.DISABLED:
+                    return BinaryPositionManualCloseMode.Disabled;
                 default:
-                    return BinaryPositionManualCloseMode.CloseAllowed;
+                    return BinaryPositionManualCloseMode.Static;
             }
         }
 
         /// <summary>
-        /// Server allocation types missing from this list become Undefined. The reverse mapping
+        /// Server allocation types missing from this list become Unknown. The reverse mapping
         /// below matches this one case for case.
         /// </summary>
         private MatAllocationType Convert(com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType allocationType)
         {
             switch (allocationType)
             {
-                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.Balance:
+                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.BALANCE:
                     return MatAllocationType.Balance;
-                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.Equity:
+                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.EQUITY:
                     return MatAllocationType.Equity;
-                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.FreeMargin:
+                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.FREE_MARGIN:
                     return MatAllocationType.FreeMargin;
-                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.LotGlobal:
-                    return MatAllocationType.LotGlobal;
-                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.LotPerSubAccount:
-                    return MatAllocationType.LotPerSubAccount;
-                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.LotVirtual:
-                    return MatAllocationType.LotVirtual;
-                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.RatioGlobal:
-                    return MatAllocationType.RatioGlobal;
-                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.RatioPerSubAccount:
-                    return MatAllocationType.RatioPerSubAccount;
-                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.RatioVirtual:
-                    return MatAllocationType.RatioVirtual;
-                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.VirtualEquity:
-                    return MatAllocationType.VirtualEquity;
-                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.VirtualFreeMargin:
-                    return MatAllocationType.VirtualFreeMargin;
-                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.VirtualBalance:
-                    return MatAllocationType.VirtualBalance;
+                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.MIRROR_TRADING:
+                    return MatAllocationType.MirrorTrading;
+                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.LOTS:
+                    return MatAllocationType.Lots;
+                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.TRADE_COPY:
+                    return MatAllocationType.TradeCopy;
+                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.EQUITY_PL:
+                    return MatAllocationType.EquityPL;
+                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.PERCENT:
+                    return MatAllocationType.Percent;
+                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.LOTS_PL:
+                    return MatAllocationType.LotsPL;
+                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.BALANCE_POST_TRADE:
+                    return MatAllocationType.BalancePostTrade;
+                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.EQUITY_POST_TRADE:
+                    return MatAllocationType.EquityPostTrade;
+                case com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.BALANCE_PL:
+                    return MatAllocationType.BalancePL;
                 default:
-                    return MatAllocationType.Undefined;
+                    return MatAllocationType.Unknown;
             }
         }
 
@@ -2373,89 +2376,89 @@ namespace DradaRex.Net.Tcp
             switch (allocationType)
             {
                 case MatAllocationType.Balance:
-                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.Balance;
+                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.BALANCE;
                 case MatAllocationType.Equity:
-                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.Equity;
+                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.EQUITY;
                 case MatAllocationType.FreeMargin:
-                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.FreeMargin;
-                case MatAllocationType.LotGlobal:
-                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.LotGlobal;
-                case MatAllocationType.LotPerSubAccount:
-                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.LotPerSubAccount;
-                case MatAllocationType.LotVirtual:
-                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.LotVirtual;
-                case MatAllocationType.RatioGlobal:
-                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.RatioGlobal;
-                case MatAllocationType.RatioPerSubAccount:
-                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.RatioPerSubAccount;
-                case MatAllocationType.RatioVirtual:
-                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.RatioVirtual;
-                case MatAllocationType.VirtualEquity:
-                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.VirtualEquity;
-                case MatAllocationType.VirtualFreeMargin:
-                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.VirtualFreeMargin;
-                case MatAllocationType.VirtualBalance:
-                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.VirtualBalance;
+                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.FREE_MARGIN;
+                case MatAllocationType.MirrorTrading:
+                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.MIRROR_TRADING;
+                case MatAllocationType.Lots:
+                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.LOTS;
+                case MatAllocationType.TradeCopy:
+                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.TRADE_COPY;
+                case MatAllocationType.EquityPL:
+                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.EQUITY_PL;
+                case MatAllocationType.Percent:
+                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.PERCENT;
+                case MatAllocationType.LotsPL:
+                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.LOTS_PL;
+                case MatAllocationType.BalancePostTrade:
+                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.BALANCE_POST_TRADE;
+                case MatAllocationType.EquityPostTrade:
+                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.EQUITY_POST_TRADE;
+                case MatAllocationType.BalancePL:
+                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.BALANCE_PL;
                 default:
-                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.Undefined;
+                    return com.solralio.tradeplatform.commons.protobufs.SubAccountAllocationType.UNKNOWN;
             }
         }
 
         /// <summary>
-        /// The "up" flag matters only for ExtBoUnknown, where it chooses Call or Put. Without the
-        /// flag, or for any other unlisted kind, the result is Undefined.
+        /// The "up" flag matters only for BO_KIND_UNKNOWN, where it chooses UP or DOWN. Without the
+        /// flag, or for any other unlisted kind, the result is None.
         /// </summary>
         private TradeCommand GetBinaryPositionCommand(com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind binaryKind, bool? up = null)
         {
             switch (binaryKind)
             {
-                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoCall:
-                    return TradeCommand.BinaryCall;
-                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoPut:
-                    return TradeCommand.BinaryPut;
-                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoTunnelIn:
-                    return TradeCommand.BinaryTunnelIn;
-                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoTunnelOut:
-                    return TradeCommand.BinaryTunnelOut;
-                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoRangeIn:
-                    return TradeCommand.BinaryRangeIn;
-                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoRangeOut:
-                    return TradeCommand.BinaryRangeOut;
-                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoSprint:
-                    return TradeCommand.BinarySprint;
-                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoUnknown:
+                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.UP:
+                    return TradeCommand.UP;
+                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.DOWN:
+                    return TradeCommand.DOWN;
+                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.BIG:
+                    return TradeCommand.BIG;
+                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.SMALL:
+                    return TradeCommand.SMALL;
+                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.RANGE:
+                    return TradeCommand.RANGE;
+                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.EVEN:
+                    return TradeCommand.EVEN;
+                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ODD:
+                    return TradeCommand.ODD;
+                case com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.BO_KIND_UNKNOWN:
                     if (up == null)
                     {
-                        return TradeCommand.Undefined;
+                        return TradeCommand.None;
                     }
-                    return (up.Value == true) ? TradeCommand.BinaryCall : TradeCommand.BinaryPut;
+                    return (up.Value == true) ? TradeCommand.UP : TradeCommand.DOWN;
             }
-            return TradeCommand.Undefined;
+            return TradeCommand.None;
         }
 
         /// <summary>
-        /// Commands that are not binary kinds are sent as ExtBoUnknown.
+        /// Commands that are not binary kinds are sent as BO_KIND_UNKNOWN.
         /// </summary>
         private com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind GetBinaryPositionKind(TradeCommand command)
         {
             switch (command)
             {
-                case TradeCommand.BinaryCall:
-                    return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoCall;
-                case TradeCommand.BinaryPut:
-                    return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoPut;
-                case TradeCommand.BinaryTunnelIn:
-                    return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoTunnelIn;
-                case TradeCommand.BinaryTunnelOut:
-                    return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoTunnelOut;
-                case TradeCommand.BinaryRangeIn:
-                    return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoRangeIn;
-                case TradeCommand.BinaryRangeOut:
-                    return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoRangeOut;
-                case TradeCommand.BinarySprint:
-                    return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoSprint;                
+                case TradeCommand.UP:
+                    return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.UP;
+                case TradeCommand.DOWN:
+                    return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.DOWN;
+                case TradeCommand.BIG:
+                    return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.BIG;
+                case TradeCommand.SMALL:
+                    return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.SMALL;
+                case TradeCommand.RANGE:
+                    return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.RANGE;
+                case TradeCommand.EVEN:
+                    return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.EVEN;
+                case TradeCommand.ODD:
+                    return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ODD;                
             }
-            return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.ExtBoUnknown;
+            return com.solralio.tradeplatform.commons.protobufs.ExtendedBinaryOptionsKind.BO_KIND_UNKNOWN;
         }
     }
 }

@@ -11,6 +11,7 @@ namespace DradaRex.Core {
         private bool _readOnly;
         private bool _enableTrailingStops;
         private bool _enableExpirationPendingOrders;
+        private long _moneyPrecision;
 
 
         private string _currency;
@@ -35,6 +36,15 @@ namespace DradaRex.Core {
         /// this list in the same order.
         /// </summary>
         public AccountInfo(long id, bool isdemo, bool enabled, bool readOnly, bool enableTrailingStops, bool enableExpirationPendingOrders, string currency, string description, string paymentaddress, decimal leverage,
+            decimal balance, decimal credit, decimal equity, decimal margin, decimal freemargin, decimal marginlevel, decimal subaccountPercentOrLots)
+            : this(id, isdemo, enabled, readOnly, enableTrailingStops, enableExpirationPendingOrders, 2, currency, description, paymentaddress, leverage,
+                balance, credit, equity, margin, freemargin, marginlevel, subaccountPercentOrLots) {
+        }
+
+        /// <summary>
+        /// moneyPrecision: decimal places of money amounts (the overload above uses 2).
+        /// </summary>
+        public AccountInfo(long id, bool isdemo, bool enabled, bool readOnly, bool enableTrailingStops, bool enableExpirationPendingOrders, long moneyPrecision, string currency, string description, string paymentaddress, decimal leverage,
 decimal balance,
 decimal credit,
 decimal equity,
@@ -51,6 +61,7 @@ decimal subaccountPercentOrLots)
         _readOnly=readOnly;
         _enableTrailingStops=enableTrailingStops;
         _enableExpirationPendingOrders=enableExpirationPendingOrders;
+        _moneyPrecision=moneyPrecision;
 
 
         _currency=currency;
@@ -96,6 +107,9 @@ decimal subaccountPercentOrLots)
         }
         public bool EnableExpirationPendingOrders {
             get { return _enableExpirationPendingOrders; }
+        }
+        public long MoneyPrecision {
+            get { return _moneyPrecision; }
         }
 
         public string Currency {

@@ -7,8 +7,13 @@ namespace DradaRex.Core {
         private decimal _maxVolume;
         private decimal _stepVolume;
         private TradeCommand[] _enabledCommands;
-        public BinaryInstrumentInfo(string symbol, long precision, decimal minVolume, decimal maxVolume, decimal stepVolume, TradeCommand[] enabledCommands) {
+        private bool _enabledPendingOrders;
+        private long _limitStopLevel;
+        public BinaryInstrumentInfo(string symbol, long precision, decimal minVolume, decimal maxVolume, decimal stepVolume, TradeCommand[] enabledCommands,
+            bool enabledPendingOrders = false, long limitStopLevel = 0) {
             _symbol = symbol;
+            _enabledPendingOrders = enabledPendingOrders;
+            _limitStopLevel = limitStopLevel;
             _precision = precision;
             _enabledCommands = enabledCommands;
 
@@ -51,6 +56,17 @@ namespace DradaRex.Core {
 
         public TradeCommand[] EnabledCommands {
             get { return _enabledCommands; }
+        }
+
+        public bool EnabledPendingOrders {
+            get { return _enabledPendingOrders; }
+        }
+
+        /// <summary>
+        /// Minimum distance, in points, of a pending order's price from the current price.
+        /// </summary>
+        public long LimitStopLevel {
+            get { return _limitStopLevel; }
         }
     }
 }

@@ -87,5 +87,25 @@ namespace DradaRex.Core
         /// </summary>
         [Display(ResourceType = typeof(Strings), Description = "MAT_AllocationEquityPostTrade")]
         EquityPostTrade = 12,
+
+        /// <summary>
+        /// Leverage (terminal only, not on the wire)
+        /// </summary>
+        Leverage,
+
+        /// <summary>
+        /// Rebalance (terminal only, not on the wire)
+        /// </summary>
+        Rebalance,
+
+        /// <summary>
+        /// Distribution (terminal only, not on the wire)
+        /// </summary>
+        Distribution,
+
+        /// <summary>
+        /// Individual lots (terminal only, not on the wire)
+        /// </summary>
+        IndividualLots,
     }
 }

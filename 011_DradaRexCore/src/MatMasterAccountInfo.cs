@@ -14,6 +14,13 @@ namespace DradaRex.Core {
         private bool _prohibitSubAccountClosePositions;
 
         public MatMasterAccountInfo(long id, bool isdemo, bool enabled, bool readOnly, bool enableTrailingStops, bool enableExpirationPendingOrders, string currency, string description, string paymentaddress, decimal leverage,
+            decimal balance, decimal credit, decimal equity, decimal margin, decimal freemargin, decimal marginlevel,
+            MatAllocationType[] availableAllocations, MatAllocationType currentAllocation, bool preciseMode, bool enforceFullAllocation, bool prohibitSubAccountClosePositions)
+            : this(id, isdemo, enabled, readOnly, enableTrailingStops, enableExpirationPendingOrders, 2, currency, description, paymentaddress, leverage,
+                balance, credit, equity, margin, freemargin, marginlevel, availableAllocations, currentAllocation, preciseMode, enforceFullAllocation, prohibitSubAccountClosePositions) {
+        }
+
+        public MatMasterAccountInfo(long id, bool isdemo, bool enabled, bool readOnly, bool enableTrailingStops, bool enableExpirationPendingOrders, long moneyPrecision, string currency, string description, string paymentaddress, decimal leverage,
 decimal balance,
 decimal credit,
 decimal equity,
@@ -23,7 +30,7 @@ decimal marginlevel,
 MatAllocationType[] availableAllocations, MatAllocationType currentAllocation, bool preciseMode,
 bool enforceFullAllocation, bool prohibitSubAccountClosePositions)
             :
-            base(id, isdemo, enabled, readOnly, enableTrailingStops, enableExpirationPendingOrders, currency, description, paymentaddress, leverage, balance, credit, equity, margin, freemargin, marginlevel, 
+            base(id, isdemo, enabled, readOnly, enableTrailingStops, enableExpirationPendingOrders, moneyPrecision, currency, description, paymentaddress, leverage, balance, credit, equity, margin, freemargin, marginlevel, 
 new decimal(0)) {
 			
             // The array is kept and returned by reference, so changes made to it through the

@@ -2,7 +2,7 @@ using System;
 
 namespace DradaRex.Core {
     /// <summary>
-    /// One price bar. Prices are kept as decimal and handed out as double.
+    /// One price bar. The phone chart moves the last bar's High, Low and Close with each tick.
     /// </summary>
     public class QuotationInfo {
         private decimal _open;
@@ -21,14 +21,10 @@ namespace DradaRex.Core {
             _time = time;
         }
 
-        /// <summary>
-        /// The cast to double can lose the last digits of the decimal value, so compare the stored
-        /// decimals when exact values matter.
-        /// </summary>
-        public double Open { get { return (double)_open; } }
-        public double High { get { return (double)_high; } }
-        public double Low { get { return (double)_low; } }
-        public double Close { get { return (double)_close; } }
+        public decimal Open { get { return _open; } set { _open = value; } }
+        public decimal High { get { return _high; } set { _high = value; } }
+        public decimal Low { get { return _low; } set { _low = value; } }
+        public decimal Close { get { return _close; } set { _close = value; } }
         public long Volume { get { return _volume; } }
         public DateTime Time { get { return _time; } }
 
@@ -90,8 +86,6 @@ namespace DradaRex.Core {
         }
 
         public override String ToString() {
-            // Prints the decimal fields, not the double properties, so the text shows the exact
-            // stored values.
             return String.Format("{0}  o:{1} h:{2} l:{3} c:{4}", _time.ToString("yyyy.MM.dd HH:mm:ss"), _open, _high, _low, _close);
         }
     }

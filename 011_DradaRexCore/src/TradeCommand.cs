@@ -104,6 +104,11 @@ namespace DradaRex.Core
         /// Range
         /// </summary>
         [Display(ResourceType = typeof(Strings), Description = "GEN_RANGE")]
-        RANGE = 15
+        RANGE = 15,
+
+        /// <summary>
+        /// Balance operation (deposit or withdrawal)
+        /// </summary>
+        Balance = 16
     }
 }

@@ -19,7 +19,7 @@ namespace DradaRex.Tests
             throw new MissingMethodException(method);
         }
 
-        public static TheoryData<object> Clients => new TheoryData<object> { new TcpTrade("tests") };
+        public static TheoryData<object> Clients => new TheoryData<object> { new TcpTrade("tests"), new TcpTradeClient() };
 
         [Theory, MemberData(nameof(Clients))]
         public void MoneyIsSixDecimalFixedPointDividedByTheCurrencyMultiplier(object client)

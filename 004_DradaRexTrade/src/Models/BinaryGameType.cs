@@ -8,6 +8,7 @@ namespace DradaRex.Trade.Models
         None,
         UpDown,
         EvenOdd,
-        BigSmall
+        BigSmall,
+        Simple
     }
 }

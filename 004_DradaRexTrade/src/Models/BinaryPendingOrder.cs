@@ -15,8 +15,8 @@ namespace DradaRex.Trade.Models
         {
             _pendingOrderInfo = pendingOrderInfo;
             _symbol = symbol;
-            // Throws if the symbol given is not a BinarySymbol.
-            CurrentPrice = ((BinarySymbol)symbol).Price;
+            // The bid, as BinarySymbol.Price; the symbol may be the forex one of the same name.
+            CurrentPrice = symbol.Bid;
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace DradaRex.Trade.Models
         /// <summary>
         /// Reports a fixed status and zero profit for every pending order.
         /// </summary>
-        public BinaryPositionStatus Status { get { return BinaryPositionStatus.Opened; } }
+        public BinaryPositionStatus Status { get { return BinaryPositionStatus.LIVE; } }
         public decimal Profit { get { return 0; } }
 
         public override void UpdatePrice(decimal bid, decimal ask)

@@ -23,11 +23,11 @@ namespace DradaRex.Trade.Models
             _positionInfo = positionInfo;
             _symbol = symbol;
 
-            if(_positionInfo.Status == BinaryPositionStatus.Opened)
+            if(_positionInfo.Status == BinaryPositionStatus.LIVE)
             {
-                // A BinaryLess position follows the ask and every other command follows the bid;
+                // A DOWN position follows the ask and every other command follows the bid;
                 // this needs a non-null symbol.
-                CurrentPrice = Command == TradeCommand.BinaryLess ? symbol.Ask : symbol.Bid;
+                CurrentPrice = Command == TradeCommand.DOWN ? symbol.Ask : symbol.Bid;
             }
             else
             {
@@ -57,7 +57,7 @@ namespace DradaRex.Trade.Models
         public override long Id { get { return _positionInfo.Id; } }
 
         /// <summary>
-        /// The trade operation: BinaryMore, BinaryLess, BinaryTouch, BinaryNotTouch, BinaryEven, BinaryOdd, BinaryInOut, BinaryOutIn.
+        /// The trade operation: UP, DOWN, BIG, SMALL, EVEN, ODD, RANGE.
         /// </summary>
         public override TradeCommand Command { get { return _positionInfo.Command; } }
 
@@ -113,7 +113,7 @@ namespace DradaRex.Trade.Models
         {
             get
             {
-                if (_positionInfo.Status == BinaryPositionStatus.Opened)
+                if (_positionInfo.Status == BinaryPositionStatus.LIVE)
                 {
                     // null means a tie or an undecided command, and the profit is then 0.
                     bool? winState = GetWinState();
@@ -204,9 +204,9 @@ namespace DradaRex.Trade.Models
         public override void UpdatePrice(decimal bid, decimal ask)
         {
             // Closed positions keep their close price, so ticks are ignored for them.
-            if(Status == BinaryPositionStatus.Opened)
+            if(Status == BinaryPositionStatus.LIVE)
             {
-                CurrentPrice = Command == TradeCommand.BinaryLess ? ask : bid;
+                CurrentPrice = Command == TradeCommand.DOWN ? ask : bid;
 
                 OnPropertyChanged(nameof(Profit));
                 OnPropertyChanged(nameof(CurrentPrice));
@@ -235,7 +235,7 @@ namespace DradaRex.Trade.Models
 
             // When a position stops being open, the price is frozen and the countdown is set to
             // zero.
-            if (_positionInfo.Status != BinaryPositionStatus.Opened)
+            if (_positionInfo.Status != BinaryPositionStatus.LIVE)
             {
                 CurrentPrice = _positionInfo.ClosePrice;
 
@@ -258,7 +258,7 @@ namespace DradaRex.Trade.Models
         {
             switch (_positionInfo.Command)
             {
-                case TradeCommand.BinaryMore:
+                case TradeCommand.UP:
 
                     if (CurrentPrice > _positionInfo.OpenPrice)
                     {
@@ -271,7 +271,7 @@ namespace DradaRex.Trade.Models
 
                     return null;
 
-                case TradeCommand.BinaryLess:
+                case TradeCommand.DOWN:
 
                     if (CurrentPrice < _positionInfo.OpenPrice)
                     {
@@ -284,7 +284,7 @@ namespace DradaRex.Trade.Models
 
                     return null;
 
-                case TradeCommand.BinaryTouch:
+                case TradeCommand.BIG:
 
                     // Example: precision 5 and price 1.23456 give 12345.6; the first dropped digit
                     // is 6, which is 5 or more, so the result is true.
@@ -298,7 +298,7 @@ namespace DradaRex.Trade.Models
 
                     return false;
 
-                case TradeCommand.BinaryNotTouch:
+                case TradeCommand.SMALL:
 
                     decimal notTouchPrecisionD1 = (decimal)Math.Pow(10, _symbol.Precision - 1);
                     decimal notTouchPriceD1 = (decimal)CurrentPrice * notTouchPrecisionD1;
@@ -310,7 +310,7 @@ namespace DradaRex.Trade.Models
 
                     return false;
 
-                case TradeCommand.BinaryEven:
+                case TradeCommand.EVEN:
 
                     decimal evenPrecision = (decimal)Math.Pow(10, _symbol.Precision);
                     // Example: precision 5 and price 1.23456 give 123456, which is even; the cast
@@ -324,7 +324,7 @@ namespace DradaRex.Trade.Models
 
                     return false;
 
-                case TradeCommand.BinaryOdd:
+                case TradeCommand.ODD:
 
                     decimal oddPrecision = (decimal)Math.Pow(10, _symbol.Precision);
                     int oddValue = (int)(CurrentPrice * oddPrecision);
@@ -336,7 +336,7 @@ namespace DradaRex.Trade.Models
 
                     return false;
 
-                case TradeCommand.BinaryInOut:
+                case TradeCommand.RANGE:
 
                     // Range bounds are inclusive at both ends.
                     return CurrentPrice >= _positionInfo.RangePriceMin && CurrentPrice <= _positionInfo.RangePriceMax;

@@ -5,8 +5,10 @@ namespace DradaRex.Trade.Models
     /// <summary>
     /// Base for bindable models; raises PropertyChanged by name.
     /// </summary>
+    [System.Serializable]
     public class ModelBase : INotifyPropertyChanged
     {
+        [field: System.NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>

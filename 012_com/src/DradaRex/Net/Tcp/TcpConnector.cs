@@ -93,7 +93,7 @@ namespace DradaRex.Net.Tcp
                 _serverName = null;
                 _userToken = null;
 
-                OnConnected(new ResultEventArgs(err));
+                OnConnected(new ResultEventArgs(new TradeException(err.Message, TradeError.LostAccess)));
             }
         }
 
@@ -185,11 +185,11 @@ namespace DradaRex.Net.Tcp
                 if (e.SocketError == SocketError.OperationAborted) { }
                 else if (e.SocketError == SocketError.AccessDenied)
                 {
-                    OnConnected(new ResultEventArgs(new Exception(Strings.MSG_ServiceUnreachable)));
+                    OnConnected(new ResultEventArgs(new TradeException(Strings.MSG_ServiceUnreachable, TradeError.ServerNotFound)));
                 }
                 else
                 {
-                    OnConnected(new ResultEventArgs(e.ConnectByNameError));
+                    OnConnected(new ResultEventArgs(new TradeException((e.ConnectByNameError ?? new SocketException((int)e.SocketError)).Message, TradeError.LostAccess)));
                 }
             }
             else
@@ -198,8 +198,12 @@ namespace DradaRex.Net.Tcp
 
                 try
                 {
+                    // A receive still pending on the previous socket keeps its SocketAsyncEventArgs busy
+                    // ("operation already in progress"), so each connection receives with its own.
+                    _socketReceiveEventArgs = new SocketAsyncEventArgs();
+                    _socketReceiveEventArgs.Completed += new EventHandler<SocketAsyncEventArgs>(SocketReceive_Completed);
                     _chunkRecieveBuffer.FillOffset = 0;
-                    _socketReceiveEventArgs.SetBuffer(_chunkRecieveBuffer.FillOffset, _chunkRecieveBuffer.FreeSize);
+                    _socketReceiveEventArgs.SetBuffer(_chunkRecieveBuffer.RecieveBuffer, _chunkRecieveBuffer.FillOffset, _chunkRecieveBuffer.FreeSize);
                     if (!_socket.ReceiveAsync(_socketReceiveEventArgs))
                         SocketReceive_Completed(_socket, _socketReceiveEventArgs);
                 }
@@ -212,6 +216,7 @@ namespace DradaRex.Net.Tcp
 
         void SocketReceive_Completed(object sender, SocketAsyncEventArgs e)
         {
+            if (e != _socketReceiveEventArgs) return; // a previous connection's receive ending
             if (e.SocketError == SocketError.ConnectionReset || e.SocketError == SocketError.ConnectionAborted || e.SocketError == SocketError.TimedOut) Disconnect();
             else if (e.SocketError != SocketError.Success)
             {
