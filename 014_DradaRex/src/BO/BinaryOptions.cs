@@ -4,10 +4,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using DradaRex.Trade;
-using DradaRex.Trade.Controls;
-using DradaRex.Trade.Enums;
 using DradaRex.Trade.Models;
-using DradaRex.Trade.Utils;
 using Plugin.SimpleAudioPlayer;
 
 namespace DradaRex.BO

@@ -19,22 +19,22 @@ namespace DradaRex.BO
 				TradeCommand posType = (TradeCommand)value;
 				switch (posType)
 				{
-					case TradeCommand.BinaryBuy:
+					case TradeCommand.UP:
 						return LocaleStrings.GEN_UP;
 
-					case TradeCommand.BinarySell:
+					case TradeCommand.DOWN:
 						return LocaleStrings.GEN_DOWN;
 
-					case TradeCommand.BinaryBig:
+					case TradeCommand.BIG:
 						return LocaleStrings.GEN_BIG;
 
-					case TradeCommand.BinarySmall:
+					case TradeCommand.SMALL:
 						return LocaleStrings.GEN_SMALL;
 
-					case TradeCommand.BinaryEven:
+					case TradeCommand.EVEN:
 						return LocaleStrings.GEN_EVEN;
 
-					case TradeCommand.BinaryOdd:
+					case TradeCommand.ODD:
 						return LocaleStrings.GEN_ODD;
 
 					default:

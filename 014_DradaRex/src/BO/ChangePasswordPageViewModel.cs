@@ -48,7 +48,7 @@ namespace DradaRex.BO
 			// A mismatch is reported with the same text as a server rejection of the new password.
 			if (NewPassword != NewPasswordConfirm)
 			{
-				App.ShowErrorMessage(Utils.GetErrorDescription(TradeError.NewPasswordIsIncorrect));
+				App.ShowErrorMessage(Utils.GetErrorDescription(TradeError.InvalidNewPassword));
 				return;
 			}
 

@@ -29,8 +29,8 @@ namespace DradaRex.BO {
         }
 
         void viewIndicatorRemove_GestureRecognized(object sender, Controls.GestureEventArgs e) {
-            if (e.GestureType == GestureId.Start) {
-                // Acting only on the Start gesture means the remove command runs once per touch,
+            if (e.GestureType == Controls.GestureType.SingleTap) {
+                // Acting only on the single tap means the remove command runs once per touch,
                 // not again on later gesture phases.
                 _chartPageViewModel.RemoveIndicatorCommand.Execute(e.Param);
             }

@@ -35,7 +35,7 @@ namespace DradaRex.BO
         public ChartPageViewModel(TradeChart tradechart)
         {
             _symbol = null;
-            _period = HistoryPeriod.FIVE_MIN;
+            _period = HistoryPeriod.M5;
             _saveTime = DateTime.MinValue;
 
             _tradechart = tradechart;
@@ -418,15 +418,15 @@ namespace DradaRex.BO
         void DoSelectPeriod()
         {
             ActionSheetConfig actionSheet = new ActionSheetConfig();
-            actionSheet.Add("M1", () => Period = HistoryPeriod.ONE_MIN, null);
-            actionSheet.Add("M5", () => Period = HistoryPeriod.FIVE_MIN, null);
-            actionSheet.Add("M15", () => Period = HistoryPeriod.FIFTEEN_MIN, null);
-            actionSheet.Add("M30", () => Period = HistoryPeriod.THIRTY_MIN, null);
-            actionSheet.Add("H1", () => Period = HistoryPeriod.SIXTY_MIN, null);
-            actionSheet.Add("H4", () => Period = HistoryPeriod.FOUR_HS, null);
-            actionSheet.Add("D1", () => Period = HistoryPeriod.DAILY, null);
-            actionSheet.Add("W1", () => Period = HistoryPeriod.WEEKLY, null);
-            actionSheet.Add("MN", () => Period = HistoryPeriod.MONTHLY, null);
+            actionSheet.Add("M1", () => Period = HistoryPeriod.M1, null);
+            actionSheet.Add("M5", () => Period = HistoryPeriod.M5, null);
+            actionSheet.Add("M15", () => Period = HistoryPeriod.M15, null);
+            actionSheet.Add("M30", () => Period = HistoryPeriod.M30, null);
+            actionSheet.Add("H1", () => Period = HistoryPeriod.H1, null);
+            actionSheet.Add("H4", () => Period = HistoryPeriod.H4, null);
+            actionSheet.Add("D1", () => Period = HistoryPeriod.D1, null);
+            actionSheet.Add("W1", () => Period = HistoryPeriod.W1, null);
+            actionSheet.Add("MN", () => Period = HistoryPeriod.MN, null);
             App.Controller.UserDialogService.ActionSheet(actionSheet);
         }
 

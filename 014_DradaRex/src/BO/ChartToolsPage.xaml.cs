@@ -36,7 +36,7 @@ namespace DradaRex.BO
 
         private void viewToolRemove_GestureRecognized(object sender, GestureEventArgs e)
         {
-            if (e.GestureType == GestureType.Tap)
+            if (e.GestureType == GestureType.SingleTap)
             {
                 // e.Param carries the row's bound tool, from CommandParameter="{Binding .}".
                 _chartPageViewModel.RemoveToolCommand.Execute(e.Param);

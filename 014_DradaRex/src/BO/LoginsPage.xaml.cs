@@ -32,7 +32,7 @@ namespace DradaRex.BO
         private void Login_GestureRecognized(object sender, GestureEventArgs e)
         {
             // GesturesView can raise other gesture types; only a tap acts.
-            if (e.GestureType == GestureType.Tapped)
+            if (e.GestureType == GestureType.SingleTap)
             {
                 // e.Param carries the row's item bound through CommandParameter="{Binding .}".
                 _loginsPageViewModel.LoginCommand
@@ -42,7 +42,7 @@ namespace DradaRex.BO
 
         private void Delete_GestureRecognized(object sender, GestureEventArgs e)
         {
-            if (e.GestureType == GestureType.Tapped)
+            if (e.GestureType == GestureType.SingleTap)
             {
                 _loginsPageViewModel.DeleteLoginCommand.Execute(e.Param);
             }

@@ -10,6 +10,7 @@ using Acr.UserDialogs;
 using DradaRex.BO.Localization;
 using DradaRex.Core;
 using DradaRex.Trade;
+using DradaRex.Trade.Models;
 using Xamarin.Forms;
 
 namespace DradaRex.BO

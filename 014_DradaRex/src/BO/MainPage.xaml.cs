@@ -1,8 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using DradaRex.BO.Controls;
-using DradaRex.BO.Services;
-using DradaRex.BO.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

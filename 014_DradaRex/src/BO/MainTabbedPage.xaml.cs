@@ -1,6 +1,4 @@
 using DradaRex.BO.Controls;
-using DradaRex.BO.Services;
-using DradaRex.BO.ViewModels;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

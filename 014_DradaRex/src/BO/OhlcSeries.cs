@@ -267,7 +267,7 @@ namespace DradaRex.BO
                         return time.Date;
                     }
 
-                case HistoryPeriod.MN1:
+                case HistoryPeriod.MN:
                     {
                         // The month constructor yields Kind Unspecified regardless of the input's
                         // Kind.

@@ -65,7 +65,7 @@ namespace DradaRex.BO
         private void PositionVolumeChange_GestureRecognized(object sender, GestureEventArgs e)
         {
             // Only a tap opens the close-volume change; other gestures are ignored.
-            if (e.GestureType == GestureType.Tap)
+            if (e.GestureType == GestureType.SingleTap)
             {
                 _viewModel.ChangeCloseVolume();
             }

@@ -44,18 +44,18 @@ namespace DradaRex.BO
         {
             _binarySymbol = symbol;
             _expirations = expirations;
-            _period = HistoryPeriod.PERIOD_M5;
+            _period = HistoryPeriod.M5;
             _openOrderType = OpenOrderType.Market;
 
             _params = new ObservableCollection<PositionOpenParam>();
 
             var gameTypes = new List<BinaryGameType>();
-            if (_binarySymbol.InstrumentInfo.EnabledCommands.Contains(TradeCommand.TRADE_BO_CALL))
+            if (_binarySymbol.InstrumentInfo.EnabledCommands.Contains(TradeCommand.UP))
                 gameTypes.Add(BinaryGameType.UpDown);
-            if (_binarySymbol.InstrumentInfo.EnabledCommands.Contains(TradeCommand.TRADE_TOUCHES))
-                gameTypes.Add(BinaryGameType.Touches);
-            if (_binarySymbol.InstrumentInfo.EnabledCommands.Contains(TradeCommand.TRADE_RANGE))
-                gameTypes.Add(BinaryGameType.InOut);
+            if (_binarySymbol.InstrumentInfo.EnabledCommands.Contains(TradeCommand.EVEN))
+                gameTypes.Add(BinaryGameType.EvenOdd);
+            if (_binarySymbol.InstrumentInfo.EnabledCommands.Contains(TradeCommand.BIG))
+                gameTypes.Add(BinaryGameType.BigSmall);
 
             _params.Add(new PositionOpenParam(PositionOpenParamType.OrderType, $"{BOL.LocaleStrings.GEN_OrderType}:", BOL.LocaleStrings.GEN_MarketOrder, null));
             // The option kind row is shown only when more than one kind is enabled. Otherwise
@@ -151,7 +151,7 @@ namespace DradaRex.BO
 
         public bool EnabledPendingOrders { get { return _binarySymbol.InstrumentInfo.EnabledPendingOrders; } }
 
-        public int PricePrecision { get { return _binarySymbol.Precision; } }
+        public int PricePrecision { get { return (int)_binarySymbol.Precision; } }
 
         public ChartSeries[] ChartSeries { get { return new ChartSeries[] { _ohlcSeries, _bidLineSeries, _pendingLineSeries }; } }
 
@@ -221,12 +221,12 @@ namespace DradaRex.BO
             if (param.Type == PositionOpenParamType.GameType)
             {
                 actionSheetConfig = new ActionSheetConfig();
-                if (_binarySymbol.InstrumentInfo.EnabledCommands.Contains(TradeCommand.TRADE_BO_CALL))
+                if (_binarySymbol.InstrumentInfo.EnabledCommands.Contains(TradeCommand.UP))
                     actionSheetConfig.Add($"{BOL.LocaleStrings.GEN_UP}/{BOL.LocaleStrings.GEN_DOWN}", () => this.ChangeGameType(BinaryGameType.UpDown), null);
-                if (_binarySymbol.InstrumentInfo.EnabledCommands.Contains(TradeCommand.TRADE_TOUCHES))
-                    actionSheetConfig.Add($"{BOL.LocaleStrings.GEN_EVEN}/{BOL.LocaleStrings.GEN_ODD}", () => this.ChangeGameType(BinaryGameType.Touches), null);
-                if (_binarySymbol.InstrumentInfo.EnabledCommands.Contains(TradeCommand.TRADE_RANGE))
-                    actionSheetConfig.Add($"{BOL.LocaleStrings.GEN_BIG}/{BOL.LocaleStrings.GEN_SMALL}", () => this.ChangeGameType(BinaryGameType.InOut), null);
+                if (_binarySymbol.InstrumentInfo.EnabledCommands.Contains(TradeCommand.EVEN))
+                    actionSheetConfig.Add($"{BOL.LocaleStrings.GEN_EVEN}/{BOL.LocaleStrings.GEN_ODD}", () => this.ChangeGameType(BinaryGameType.EvenOdd), null);
+                if (_binarySymbol.InstrumentInfo.EnabledCommands.Contains(TradeCommand.BIG))
+                    actionSheetConfig.Add($"{BOL.LocaleStrings.GEN_BIG}/{BOL.LocaleStrings.GEN_SMALL}", () => this.ChangeGameType(BinaryGameType.BigSmall), null);
                 if (Device.RuntimePlatform == Device.iOS) actionSheetConfig.SetTitle(BOL.LocaleStrings.GEN_OptionType);
             }
             else if (param.Type == PositionOpenParamType.OrderType)
@@ -289,15 +289,15 @@ namespace DradaRex.BO
         private void DoSelectPeriod()
         {
             var actionSheetConfig = new ActionSheetConfig();
-            actionSheetConfig.Add("M1", () => this.Period = HistoryPeriod.PERIOD_M1);
-            actionSheetConfig.Add("M5", () => this.Period = HistoryPeriod.PERIOD_M5);
-            actionSheetConfig.Add("M15", () => this.Period = HistoryPeriod.PERIOD_M15);
-            actionSheetConfig.Add("M30", () => this.Period = HistoryPeriod.PERIOD_M30);
-            actionSheetConfig.Add("H1", () => this.Period = HistoryPeriod.PERIOD_H1);
-            actionSheetConfig.Add("H4", () => this.Period = HistoryPeriod.PERIOD_H4);
-            actionSheetConfig.Add("D1", () => this.Period = HistoryPeriod.PERIOD_D1);
-            actionSheetConfig.Add("W1", () => this.Period = HistoryPeriod.PERIOD_W1);
-            actionSheetConfig.Add("MN", () => this.Period = HistoryPeriod.PERIOD_MN1);
+            actionSheetConfig.Add("M1", () => this.Period = HistoryPeriod.M1);
+            actionSheetConfig.Add("M5", () => this.Period = HistoryPeriod.M5);
+            actionSheetConfig.Add("M15", () => this.Period = HistoryPeriod.M15);
+            actionSheetConfig.Add("M30", () => this.Period = HistoryPeriod.M30);
+            actionSheetConfig.Add("H1", () => this.Period = HistoryPeriod.H1);
+            actionSheetConfig.Add("H4", () => this.Period = HistoryPeriod.H4);
+            actionSheetConfig.Add("D1", () => this.Period = HistoryPeriod.D1);
+            actionSheetConfig.Add("W1", () => this.Period = HistoryPeriod.W1);
+            actionSheetConfig.Add("MN", () => this.Period = HistoryPeriod.MN);
             App.Controller.UserDialogService.ActionSheet(actionSheetConfig);
         }
 
@@ -305,18 +305,18 @@ namespace DradaRex.BO
         {
             // The chosen side maps to the command pair of the current option kind. Buy is the
             // first of each pair.
-            var cmd = TradeCommand.TRADE_BO_CALL;
+            var cmd = TradeCommand.UP;
             var navigation = ((Page)page).Navigation;
             switch (_gameType)
             {
                 case BinaryGameType.UpDown:
-                    cmd = buy ? TradeCommand.TRADE_BO_CALL : TradeCommand.TRADE_BO_PUT;
+                    cmd = buy ? TradeCommand.UP : TradeCommand.DOWN;
                     break;
-                case BinaryGameType.Touches:
-                    cmd = buy ? TradeCommand.TRADE_TOUCHES : TradeCommand.TRADE_NO_TOUCHES;
+                case BinaryGameType.EvenOdd:
+                    cmd = buy ? TradeCommand.EVEN : TradeCommand.ODD;
                     break;
-                case BinaryGameType.InOut:
-                    cmd = buy ? TradeCommand.TRADE_RANGE : TradeCommand.TRADE_NO_RANGE;
+                case BinaryGameType.BigSmall:
+                    cmd = buy ? TradeCommand.BIG : TradeCommand.SMALL;
                     break;
             }
 
@@ -521,11 +521,11 @@ namespace DradaRex.BO
                     _buttonBuyText = BOL.LocaleStrings.GEN_UP;
                     _buttonSellText = BOL.LocaleStrings.GEN_DOWN;
                     break;
-                case BinaryGameType.InOut:
+                case BinaryGameType.BigSmall:
                     _buttonBuyText = BOL.LocaleStrings.GEN_BIG;
                     _buttonSellText = BOL.LocaleStrings.GEN_SMALL;
                     break;
-                case BinaryGameType.Touches:
+                case BinaryGameType.EvenOdd:
                     _buttonBuyText = BOL.LocaleStrings.GEN_EVEN;
                     _buttonSellText = BOL.LocaleStrings.GEN_ODD;
                     break;

@@ -27,13 +27,13 @@ namespace DradaRex.BO
 		    {
 				switch (gameType)
 				{
-					case BinaryGameType.Side:
+					case BinaryGameType.UpDown:
 						return LocaleStrings.GEN_UP + "/" + LocaleStrings.GEN_DOWN;
 
-					case BinaryGameType.Parity:
+					case BinaryGameType.EvenOdd:
 						return LocaleStrings.GEN_EVEN + "/" + LocaleStrings.GEN_ODD;
 
-					case BinaryGameType.Size:
+					case BinaryGameType.BigSmall:
 						return LocaleStrings.GEN_BIG + "/" + LocaleStrings.GEN_SMALL;
 				}
 			}

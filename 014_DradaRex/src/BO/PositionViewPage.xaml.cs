@@ -1,4 +1,3 @@
-using DradaRex.Core.ViewModels;
 using System;
 using System.Linq;
 using Xamarin.Forms;

@@ -115,7 +115,7 @@ namespace DradaRex.BO
             var position = _tradeItem as BinaryPosition;
             if (position != null)
             {
-                if (position.Status == BinaryPositionStatus.Active)
+                if (position.Status == BinaryPositionStatus.LIVE)
                 {
                     _timer = new DradaRex.Trade.Timer(UpdatePositionState, null, 0, 500, false);
 
@@ -232,7 +232,7 @@ namespace DradaRex.BO
                 var symbol = App.Controller.TradeManager.FindSymbol(_tradeItem.Symbol);
                 // Falls back to a precision of 0 when the symbol is not known to the trade
                 // manager.
-                return symbol != null ? symbol.Precision : 0;
+                return symbol != null ? (int)symbol.Precision : 0;
             }
         }
 
@@ -285,19 +285,19 @@ namespace DradaRex.BO
                 var position = _tradeItem as BinaryPosition;
                 if (position != null)
                 {
-                    if (!_isFinalSoundPlayed && position.Status != BinaryPositionStatus.Active)
+                    if (!_isFinalSoundPlayed && position.Status != BinaryPositionStatus.LIVE)
                     {
                         // The looping tick-tock is stopped before the result sound. A status other
                         // than win or loss stops the sound and plays nothing.
                         _soundsController.Stop();
 
                         _isFinalSoundPlayed = true;
-                        if (position.Status == BinaryPositionStatus.IsWin)
+                        if (position.Status == BinaryPositionStatus.WIN)
                         {
                             _soundsController.Play(SoundType.Win, false);
                         }
                         
-                        if (position.Status == BinaryPositionStatus.IsLoss)
+                        if (position.Status == BinaryPositionStatus.LOSS)
                         {
                             _soundsController.Play(SoundType.Loss, false);
                         }
@@ -426,7 +426,7 @@ namespace DradaRex.BO
         {
             var position = (BinaryPosition)_tradeItem;
 
-            if (position.Status == BinaryPositionStatus.Active)
+            if (position.Status == BinaryPositionStatus.LIVE)
             {
                 var timeNow = DateTime.Now + position.ServerTimeDiff;
 
@@ -446,7 +446,7 @@ namespace DradaRex.BO
         {
             var position = (BinaryPosition)_tradeItem;
 
-            if (position.Status == BinaryPositionStatus.Active)
+            if (position.Status == BinaryPositionStatus.LIVE)
             {
                 var timeClose = DateTime.Now + position.ServerTimeDiff;
 
@@ -465,7 +465,7 @@ namespace DradaRex.BO
                     }
                 }
 
-                if (position.ManualCloseMode == BinaryPositionManualCloseMode.Refund)
+                if (position.ManualCloseMode == BinaryPositionManualCloseMode.Static)
                 {
                     // Refund mode returns the stake minus a commission. Example: volume 100 at
                     // 0.05 gives CloseNowProfit -5.
@@ -477,7 +477,7 @@ namespace DradaRex.BO
                     OnPropertyChanged("CanClosePosition");
                     OnPropertyChanged("CloseNowProfit");
                 }
-                else if (position.ManualCloseMode == BinaryPositionManualCloseMode.MarketPrice)
+                else if (position.ManualCloseMode == BinaryPositionManualCloseMode.Dynamic)
                 {
                     // The share of the position's lifetime that has passed, from 0 at open to 1 at
                     // expiry. Example: 30 s into a 60 s position gives 0.5.

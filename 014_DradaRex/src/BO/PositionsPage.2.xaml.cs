@@ -136,7 +136,7 @@ namespace DradaRex.BO
                 {
                     foreach (var position in binaryPositions)
                     {
-                        if (position.Status == BinaryPositionStatus.InProgress)
+                        if (position.Status == BinaryPositionStatus.LIVE)
                         {
                             // Shifts local time by the position's server offset; e.g. local
                             // 10:00:00 with a +2 s diff is 10:00:02 server time.

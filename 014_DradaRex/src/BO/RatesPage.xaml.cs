@@ -5,7 +5,6 @@ using DradaRex.Core;
 using Xamarin.Forms.Internals;
 using DradaRex.Trade.Models;
 using System.Runtime.CompilerServices;
-using DradaRex.Trade.Services;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.PlatformConfiguration;
 

@@ -2,8 +2,6 @@ using System;
 using System.Xml;
 using Xamarin.Forms;
 
-using DradaRex.Trade.Enums;
-using DradaRex.Trade.Utils;
 
 using System.Text;
 using System.IO;

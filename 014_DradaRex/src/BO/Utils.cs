@@ -13,7 +13,7 @@ namespace DradaRex.BO
 	/// Static helpers shared by the screens: error text, period and command labels, chart time
 	/// rounding and public IP lookup.
 	/// </summary>
-	public class Utils
+	public static class Utils
 	{
 		/// <summary>
 		/// Returns null when no ICryptography implementation is registered, so callers must handle
@@ -40,23 +40,34 @@ namespace DradaRex.BO
 			return null;
 		}
 
-		public static string GetErrorDescription(TradeException ex)
+		public static string GetErrorDescription(this TradeException ex)
 		{
 			// Server-specific errors carry their own text, so the message is shown as is instead
 			// of a generic label.
-			if (ex.ErrorCode == TradeError.ServerSpecificError)
+			if (ex.ErrorCode == TradeError.BusyTrade)
 				return ex.Message;
 
 			return GetErrorDescription(ex.ErrorCode);
 		}
 
 		/// <summary>
+		/// An exception without a trade error code gets the generic unknown-error text.
+		/// </summary>
+		public static string GetErrorDescription(this Exception ex)
+		{
+			if (ex is TradeException tradeException)
+				return GetErrorDescription(tradeException);
+
+			return DradaRex.BO.Localization.LocaleStrings.ERR_Unknown;
+		}
+
+		/// <summary>
 		/// Maps known server messages to localized text by substring match; the first match wins,
 		/// so order matters where one phrase contains another.
 		/// </summary>
-		public static string GetErrorDescription(ErrorEventArgs e)
+		public static string GetErrorDescription(this ErrorEventArgs e)
 		{
-			if (e.ErrorCode == TradeError.ServerSpecificError)
+			if (e.ErrorCode == TradeError.BusyTrade)
 			{
 				// "Off quotes" and "Unknown error" both map to the same off-quotes text.
 				if (e.Message.Contains("Off quotes"))
@@ -120,23 +131,25 @@ namespace DradaRex.BO
 		{
 			switch (errorCode)
 			{
-				case TradeError.Timeout:
+				case TradeError.TimeOut:
+				// A request that got no reply in time.
+				case TradeError.Internal:
 					return DradaRex.BO.Localization.LocaleStrings.ERR_TimeOut;
-				case TradeError.ServiceUnreachable:
+				case TradeError.ServerNotFound:
 					return DradaRex.BO.Localization.LocaleStrings.ERR_ServiceUnreachable;
-				case TradeError.ConnectionProblem:
+				case TradeError.LostAccess:
 					return DradaRex.BO.Localization.LocaleStrings.MSG_ConnectionProblem;
-				case TradeError.WrongPortNumber:
+				case TradeError.InvalidData:
 					return DradaRex.BO.Localization.LocaleStrings.ERR_WrongPortNumber;
-				case TradeError.InvalidLoginOrPassword:
+				case TradeError.Unauthorized:
 					return DradaRex.BO.Localization.LocaleStrings.ERR_InvalidLoginOrPassword;
 				case TradeError.AccountAlreadyExists:
 					return DradaRex.BO.Localization.LocaleStrings.ERR_AccountAlreadyExists;
-				case TradeError.InstrumentNotFound:
+				case TradeError.SymbolNotFound:
 					return DradaRex.BO.Localization.LocaleStrings.ERR_InstrumentNotFound;
-				case TradeError.KeyNotFound:
+				case TradeError.NotExists:
 					return DradaRex.BO.Localization.LocaleStrings.ERR_KeyNotFound;
-				case TradeError.Rejected:
+				case TradeError.InvalidTrade:
 					return DradaRex.BO.Localization.LocaleStrings.ERR_Rejected;
 				case TradeError.Forbidden:
 					return DradaRex.BO.Localization.LocaleStrings.ERR_Forbidden;
@@ -144,17 +157,17 @@ namespace DradaRex.BO
 					return DradaRex.BO.Localization.LocaleStrings.ERR_MarginCall;
 				case TradeError.StopOut:
 					return DradaRex.BO.Localization.LocaleStrings.ERR_StopOut;
-				case TradeError.NotEnoughMargin:
+				case TradeError.OutOfMoney:
 					return DradaRex.BO.Localization.LocaleStrings.ERR_NotEnoughFreeMargin;
-				case TradeError.PositionAlreadyExpired:
+				case TradeError.AlreadyExpired:
 					return DradaRex.BO.Localization.LocaleStrings.ERR_PositionAlreadyExpired;
-				case TradeError.PasswordIsIncorrect:
+				case TradeError.WrongOldPassword:
 					return DradaRex.BO.Localization.LocaleStrings.ERR_InvalidCurrentPassword;
-				case TradeError.NewPasswordIsIncorrect:
+				case TradeError.InvalidNewPassword:
 					return DradaRex.BO.Localization.LocaleStrings.ERR_InvalidNewPassword;
 			}
 
-			// Any code not listed above, including ServerSpecificError, gets the generic
+			// Any code not listed above, including BusyTrade, gets the generic
 			// unknown-error text.
 			return DradaRex.BO.Localization.LocaleStrings.ERR_Unknown;
 		}
@@ -189,7 +202,7 @@ namespace DradaRex.BO
 		}
 
 		/// <summary>
-		/// Returns 0 for any period not listed; MN1 is counted as 30 days (43200 min).
+		/// Returns 0 for any period not listed; MN is counted as 30 days (43200 min).
 		/// </summary>
 		public static int GetPeriodMinutes(HistoryPeriod period)
 		{
@@ -215,7 +228,7 @@ namespace DradaRex.BO
 					return 1440;
 				case HistoryPeriod.W1:
 					return 10080;
-				case HistoryPeriod.MN1:
+				case HistoryPeriod.MN:
 					return 43200;
 			}
 
@@ -224,7 +237,7 @@ namespace DradaRex.BO
 
 		/// <summary>
 		/// Rounds down to the start of the bar containing the time. Example: 10:37 with M15 gives
-		/// 10:30; 10:37 with H4 gives 08:00. Kind is kept for all cases but MN1, where the new
+		/// 10:30; 10:37 with H4 gives 08:00. Kind is kept for all cases but MN, where the new
 		/// DateTime has an unspecified Kind.
 		/// </summary>
 		public static DateTime RoundTime(DateTime time, HistoryPeriod period)
@@ -271,7 +284,7 @@ namespace DradaRex.BO
 					// Steps back to Sunday, since DayOfWeek counts Sunday as 0.
 					time = time.AddDays(0 - (int)time.DayOfWeek);
 					return time.Date;
-				case HistoryPeriod.MN1:
+				case HistoryPeriod.MN:
 					return new DateTime(time.Year, time.Month, 1);
 			}
 
@@ -279,21 +292,21 @@ namespace DradaRex.BO
 			return time;
 		}
 
-		public static string GetCommandText(TradeCommand command)
+		public static string GetCommandText(this TradeCommand command)
 		{
 			switch (command)
 			{
-				case TradeCommand.ButtonBuy:
+				case TradeCommand.UP:
 					return DradaRex.BO.Localization.LocaleStrings.GEN_UP;
-				case TradeCommand.ButtonSell:
+				case TradeCommand.DOWN:
 					return DradaRex.BO.Localization.LocaleStrings.GEN_DOWN;
-				case TradeCommand.ButtonBig:
+				case TradeCommand.BIG:
 					return DradaRex.BO.Localization.LocaleStrings.GEN_BIG;
-				case TradeCommand.ButtonSmall:
+				case TradeCommand.SMALL:
 					return DradaRex.BO.Localization.LocaleStrings.GEN_SMALL;
-				case TradeCommand.ButtonEven:
+				case TradeCommand.EVEN:
 					return DradaRex.BO.Localization.LocaleStrings.GEN_EVEN;
-				case TradeCommand.ButtonOdd:
+				case TradeCommand.ODD:
 					return DradaRex.BO.Localization.LocaleStrings.GEN_ODD;
 				case TradeCommand.Buy:
 					return DradaRex.BO.Localization.LocaleStrings.GEN_BUY;

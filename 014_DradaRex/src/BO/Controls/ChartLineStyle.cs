@@ -1,3 +1,5 @@
+using Xamarin.Forms;
+
 namespace DradaRex.BO.Controls
 {
     // 图表折线的样式类
@@ -29,6 +31,9 @@ namespace DradaRex.BO.Controls
 
         // 标志，如果不在显示范围内也一定要显示出来
         public bool ShowAlways { get; set; }
+
+        // 折线颜色
+        public Color LineColor { get; set; }
 
         // 折线线宽
         public int LineThickness { get; set; }

@@ -48,6 +48,12 @@ namespace DradaRex.BO.Controls
         // 取折线样式
         public abstract ChartLineStyle GetLineStyle();
 
+        // 引发一个没有数值的修改事件（例如样式修改）
+        protected void OnItemChanged(int index)
+        {
+            OnItemChanged(index, decimal.MinValue);
+        }
+
         // 引发一个序列值修改事件
         protected void OnItemChanged(int index, decimal value)
         {

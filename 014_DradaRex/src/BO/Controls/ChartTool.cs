@@ -1,4 +1,5 @@
 using System;
+using Xamarin.Forms;
 
 namespace DradaRex.BO.Controls
 {
@@ -29,6 +30,9 @@ namespace DradaRex.BO.Controls
 
         //  图表工具的名称
         public string Header { get; set; }
+
+        //  图表工具的颜色
+        public Color Color { get; set; }
 
         //  图表工具的状态
         public ChartToolState State { get; set; }

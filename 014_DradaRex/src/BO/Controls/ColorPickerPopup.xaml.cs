@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DradaRex.BO.Getters;
 using Rg.Plugins.Popup.Extensions;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;

@@ -20,10 +20,10 @@ namespace DradaRex.BO.Controls
                 PositionOpenParamType type = positionOpenParam.Type;
                 switch (type)
                 {
-                    // Both expire-interval types share the template with up/down and clear
-                    // controls.
-                    case PositionOpenParamType.HedgingExpireInterval:
-                    case PositionOpenParamType.CounterTendExpireInterval:
+                    // Stop loss and take profit, the values that can be cleared, share the template
+                    // with up/down and clear controls.
+                    case PositionOpenParamType.StopLoss:
+                    case PositionOpenParamType.TakeProfit:
                         // If this template property was never set, null is returned for these
                         // types.
                         return UpDownClearParamTemplate;

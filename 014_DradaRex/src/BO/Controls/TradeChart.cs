@@ -1,6 +1,3 @@
-using DradaRex.BO.Models.Trade;
-using DradaRex.GO.Enums;
-using DradaRex.GO.Models.Trade;
 using DradaRex.GO.Models.TradeIndicators;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
@@ -1548,7 +1545,7 @@ namespace DradaRex.BO.Controls
                 }
             }
 
-            if (lineStyle.ValueStyle != ChartLineStyle.ValueDrawStyle.NotShow)
+            if (lineStyle.ValueStyle != ChartLineStyle.ValueDrawStyle.None)
             {
                 string text = value.ToString(pane.YAxis.ValueFormat);
                 switch (lineStyle.ValueStyle)

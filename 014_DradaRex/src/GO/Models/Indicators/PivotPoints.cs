@@ -84,9 +84,9 @@ namespace DradaRex.GO.Models.Indicators
 				return;
 			// Only intraday periods above M1 and below W1 are plotted; other periods return with
 			// the buffers untouched.
-			if(Period <= Period.PERIOD_M1)
+			if(Period <= HistoryPeriod.M1)
 				return;
-			if(Period >= Period.PERIOD_W1)
+			if(Period >= HistoryPeriod.W1)
 				return;
 			// The last counted bar is recomputed because it may still have been forming; a fresh
 			// run starts at 1 so bar 0 can serve as the previous bar.

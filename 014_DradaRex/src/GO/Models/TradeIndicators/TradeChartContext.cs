@@ -197,7 +197,7 @@ namespace DradaRex.GO.Models.TradeIndicators
                     foreach (var series in changedSeries)
                         series.RefreshLineStyle();
 
-                    SeriesChanged?.Invoke(this, new SeriesChangedEventArgs(SeriesChangeType.Update, changedSeries, paneOrder));
+                    SeriesChanged?.Invoke(this, new SeriesChangedEventArgs(SeriesChangeType.FullUpdate, changedSeries, paneOrder));
                 }
             }
             catch (Exception e) { e.TraceException(); }
@@ -332,7 +332,7 @@ namespace DradaRex.GO.Models.TradeIndicators
             }
         }
         /// <summary>
-        /// Raises a Repaint for all series of the indicator so the chart redraws only their latest
+        /// Raises a LastUpdate for all series of the indicator so the chart redraws only their latest
         /// values.
         /// </summary>
         private void NotifyLastItemsInSeriesUpdated(TradeIndicator indicator)
@@ -344,7 +344,7 @@ namespace DradaRex.GO.Models.TradeIndicators
             {
                 int paneOrder = changedSeries[0].PaneOrder;
 
-                SeriesChanged?.Invoke(this, new SeriesChangedEventArgs(SeriesChangeType.Repaint, changedSeries, paneOrder));
+                SeriesChanged?.Invoke(this, new SeriesChangedEventArgs(SeriesChangeType.LastUpdate, changedSeries, paneOrder));
             }
         }
     }

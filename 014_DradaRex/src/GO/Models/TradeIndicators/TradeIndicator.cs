@@ -96,7 +96,7 @@ namespace DradaRex.GO.Models.TradeIndicators
 
             _parameters.Add(param);
         }
-        protected void AddParameter(string name, string localizedNameId, string typeName, object value, object[] values)
+        protected void AddParameter(string name, string localizedNameId, string typeName, object value, params object[] values)
         {
             if (_parameters.Any(p => p.Name == name))
                 return;

@@ -1,0 +1,4 @@
+using Xamarin.Forms.Xaml;
+
+// XamlC compiles every page, also those without their own XamlCompilation attribute.
+[assembly: XamlCompilation(XamlCompilationOptions.Compile)]
