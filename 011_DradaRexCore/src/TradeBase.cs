@@ -139,31 +139,31 @@ namespace DradaRex.Core {
             // The null check is made on the calling thread, so a handler added after it is not
             // called for this event.
             if (Connected != null) {
-                Dispatcher.BeginInvoke(Connected, this, e);
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, Connected, this, e);
             }
         }
 
         protected virtual void OnDisconnected() {
             if (Disconnected != null) {
-                Dispatcher.BeginInvoke(Disconnected, this, EventArgs.Empty);
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, Disconnected, this, EventArgs.Empty);
             }
         }
 
         protected virtual void OnTick(TickEventArgs e) {
             if (Tick != null) {
-                Dispatcher.BeginInvoke(Tick, this, e);
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, Tick, this, e);
             }
         }
 
         protected virtual void OnGotResponse(ResponseEventArgs e) {
             if (GotResponse != null) {
-                Dispatcher.BeginInvoke(GotResponse, this, e);
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, GotResponse, this, e);
             }
         }
 
         protected virtual void OnDemoUserCreated(ResultEventArgs e) {
             if (DemoUserCreated != null) {
-                Dispatcher.BeginInvoke(DemoUserCreated, this, e);
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, DemoUserCreated, this, e);
             }
         }
     }

@@ -1,5 +1,4 @@
 using DradaRex.Core;
-using DradaRex.StockCharts;
 using DradaRex.Terminal.Controllers;
 using DradaRex.Terminal.Model;
 using DradaRex.Terminal.View;
@@ -677,7 +676,7 @@ namespace DradaRex.Terminal
         public static RoutedUICommand EditOrder { get; private set; }
 
         /// <summary>
-        /// Editing works on the selected row of TradeView, TradeView2 or BinaryPositionsView. The
+        /// Editing works on the selected row of TradeView or BinaryPositionsView. The
         /// symbol lists and charts do not enable it.
         /// </summary>
         void EditOrder_CanExecute(object target, CanExecuteRoutedEventArgs e)
@@ -689,12 +688,6 @@ namespace DradaRex.Terminal
                 if (dockingManager.ActiveContent is TradeView)
                 {
                     e.CanExecute = ((TradeView)dockingManager.ActiveContent).SelectedTradeItem != null;
-                    e.Handled = true;
-                }
-
-                if (dockingManager.ActiveContent is TradeView2)
-                {
-                    e.CanExecute = ((TradeView2)dockingManager.ActiveContent).SelectedTradeItem != null;
                     e.Handled = true;
                 }
 
@@ -717,11 +710,6 @@ namespace DradaRex.Terminal
                 if (dockingManager.ActiveContent is TradeView)
                 {
                     tradeItem = ((TradeView)dockingManager.ActiveContent).SelectedTradeItem;
-                }
-
-                if (dockingManager.ActiveContent is TradeView2)
-                {
-                    tradeItem = ((TradeView2)dockingManager.ActiveContent).SelectedTradeItem;
                 }
 
                 if (dockingManager.ActiveContent is BinaryPositionsView)
@@ -1140,7 +1128,7 @@ namespace DradaRex.Terminal
                         Bid = symbol.Bid,
                         Ask = symbol.Ask,
                         Volume = symbol.InstrumentInfo.MinVolume,
-                        IsEnabled = TradeManager.Instance.ConnectionState == ConnectionState.LoggedIn
+                        IsEnabled = TradeManager.Instance.ConnectionState == ConnectionState.Connected
                     };
 
                     FavoritesController.Instance.Favorites.Add(fi);
@@ -1168,7 +1156,7 @@ namespace DradaRex.Terminal
                         Bid = symbol.Price,
                         Ask = symbol.Price,
                         Volume = symbol.InstrumentInfo.MinVolume,
-                        IsEnabled = TradeManager.Instance.ConnectionState == ConnectionState.LoggedIn
+                        IsEnabled = TradeManager.Instance.ConnectionState == ConnectionState.Connected
                     };
 
                     FavoritesController.Instance.Favorites.Add(fi);

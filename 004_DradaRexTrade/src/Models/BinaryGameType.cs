@@ -9,6 +9,7 @@ namespace DradaRex.Trade.Models
         UpDown,
         EvenOdd,
         BigSmall,
-        Simple
+        Simple,
+        Range
     }
 }

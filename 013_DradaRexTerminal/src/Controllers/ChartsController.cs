@@ -46,14 +46,14 @@ namespace DradaRex.Terminal.Controllers
 				ContentId = "chart:953D2628-D2E8-485E-9C89-6F96A7953B27",
 				Symbol = "EURUSD",
 				ChartType = ChartType.FilledCandlestick,
-				Period = HistoryPeriod.Day
+				Period = HistoryPeriod.D1
 			});
 			_chartViewModels.Add(new ChartViewModel()
 			{
 				ContentId = "chart:FBC80548-97C2-4C08-9EB9-94DD59E44496",
 				Symbol = "USDCAD",
 				ChartType = ChartType.FilledCandlestick,
-				Period = HistoryPeriod.Day
+				Period = HistoryPeriod.D1
 			});
 		}
 

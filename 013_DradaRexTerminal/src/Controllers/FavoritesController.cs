@@ -108,10 +108,10 @@ namespace DradaRex.Terminal.Controllers
 		{
 			foreach (FavoriteItem favorite in _favorites)
 			{
-				favorite.IsEnabled = (e.State == ConnectionState.LoggedIn);
+				favorite.IsEnabled = (e.State == ConnectionState.Connected);
 			}
 
-			if (e.State == ConnectionState.LoggedIn)
+			if (e.State == ConnectionState.Connected)
 			{
 				this.RefreshExpirations();
 			}

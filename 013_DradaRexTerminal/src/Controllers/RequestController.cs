@@ -6,6 +6,7 @@ using System.Windows.Threading;
 
 using DradaRex.Core;
 using DradaRex.Terminal.Localization;
+using ResponseHandler = DradaRex.Trade.ResponseHandler;
 
 
 namespace DradaRex.Terminal.Controllers
@@ -94,7 +95,7 @@ namespace DradaRex.Terminal.Controllers
 			{
 				if ((now - entry.Value.TimeSendRequest).TotalMilliseconds > entry.Value.WaitInterval)
 				{
-					this.ProcessResponse(new DradaRex.Core.ErrorEventArgs(entry.Key, Strings.MSG_OperationTimedOut, Core.TradeError.ServerBusy));
+					this.ProcessResponse(new DradaRex.Core.ErrorEventArgs(entry.Key, Strings.MSG_OperationTimedOut, Core.TradeError.TimeOut));
 				}
 			}
 		}

@@ -83,13 +83,13 @@ namespace DradaRex.Terminal.Controls
                 switch (item.BOGameType)
                 {
                     case BinaryGameType.UpDown:
-                        this.OpenOrder(TradeCommand.BO_Buy);
+                        this.OpenOrder(TradeCommand.UP);
                         break;
                     case BinaryGameType.EvenOdd:
-                        this.OpenOrder(TradeCommand.BO_Even);
+                        this.OpenOrder(TradeCommand.EVEN);
                         break;
                     case BinaryGameType.BigSmall:
-                        this.OpenOrder(TradeCommand.BO_Big);
+                        this.OpenOrder(TradeCommand.BIG);
                         break;
                     default:
                         break;
@@ -105,13 +105,13 @@ namespace DradaRex.Terminal.Controls
                 switch (item.BOGameType)
                 {
                     case BinaryGameType.UpDown:
-                        this.OpenOrder(TradeCommand.BO_Sell);
+                        this.OpenOrder(TradeCommand.DOWN);
                         break;
                     case BinaryGameType.EvenOdd:
-                        this.OpenOrder(TradeCommand.BO_Odd);
+                        this.OpenOrder(TradeCommand.ODD);
                         break;
                     case BinaryGameType.BigSmall:
-                        this.OpenOrder(TradeCommand.BO_Small);
+                        this.OpenOrder(TradeCommand.SMALL);
                         break;
                     default:
                         break;

@@ -22,7 +22,7 @@ namespace DradaRex.Terminal.Model
             // An open position shows the instrument's live bid; any other status is frozen at its
             // recorded close price. The cast assumes an open position always comes with a
             // BinarySymbol.
-            if (_positionInfo.Status == BinaryPositionStatus.Open)
+            if (_positionInfo.Status == BinaryPositionStatus.LIVE)
             {
                 CurrentPrice = ((BinarySymbol)symbol).Price;
             }
@@ -159,7 +159,7 @@ namespace DradaRex.Terminal.Model
         {
             // Ticks are ignored once the position is no longer open, so the close price set in
             // UpdatePositionInfo is never overwritten by later quotes.
-            if (Status == BinaryPositionStatus.Open)
+            if (Status == BinaryPositionStatus.LIVE)
             {
                 CurrentPrice = bid;
                 OnPropertyChanged("CurrentPrice");
@@ -172,7 +172,7 @@ namespace DradaRex.Terminal.Model
 
             // Only a non-open status pins CurrentPrice; for an open position the price stays
             // whatever the last tick set.
-            if (_positionInfo.Status != BinaryPositionStatus.Open)
+            if (_positionInfo.Status != BinaryPositionStatus.LIVE)
             {
                 CurrentPrice = _positionInfo.ClosePrice;
                 OnPropertyChanged("CurrentPrice");

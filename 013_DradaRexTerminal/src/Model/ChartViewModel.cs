@@ -258,7 +258,7 @@ namespace DradaRex.Terminal.Model
         {
             // History is fetched once per dirty state; the flag is cleared only after the callback
             // has replaced the bars, so a reconnect before that requests again.
-            if (TradeManager.Instance.ConnectionState == ConnectionState.Logged && _isDirty)
+            if (TradeManager.Instance.ConnectionState == ConnectionState.Connected && _isDirty)
             {
                 // Asks for the latest 200 bars; a null result clears the chart rather than keeping
                 // old bars.
@@ -270,7 +270,7 @@ namespace DradaRex.Terminal.Model
                     {
                         foreach (var quot in quotations)
                         {
-                            quotationsModels.Add(new QuotationModel(quot.Open, quot.High, quot.Low, quot.Close, quot.Volume, quot.Time));
+                            quotationsModels.Add(new QuotationModel((double)quot.Open, (double)quot.High, (double)quot.Low, (double)quot.Close, quot.Volume, quot.Time));
                         }
                     }
 
@@ -417,14 +417,14 @@ namespace DradaRex.Terminal.Model
                     hours = time.Hour - hours;
                     return time.Date.AddHours(hours);
 
-                case HistoryPeriod.Daily:
+                case HistoryPeriod.D1:
                     return time.Date;
 
-                case HistoryPeriod.Weekly:
+                case HistoryPeriod.W1:
                     time = time.AddDays(-(int)time.DayOfWeek);
                     return time.Date;
 
-                case HistoryPeriod.Monthly:
+                case HistoryPeriod.MN:
                     return new DateTime(time.Year, time.Month, 1);
             }
 

@@ -123,7 +123,7 @@ namespace DradaRex.Terminal.Model
         {
             // Only an allowed open fills in the position details; any other result shows that
             // result's description alone.
-            if (operation.OpenOrderResult == OpenOrderResult.AccessAllowed)
+            if (operation.OpenOrderResult == OpenOrderResult.PositionOpened)
             {
                 // Argument order must match the placeholders in the localized HIS_PositionOpened
                 // string.
@@ -138,9 +138,9 @@ namespace DradaRex.Terminal.Model
 
         private string DescribeOperationCloseOrder(OperationCloseOrderInfo operation)
         {
-            // None marks a record without a result, so it is shown as a generic error instead of
+            // Undefined marks a record without a result, so it is shown as a generic error instead of
             // formatting position fields.
-            if (operation.CloseOrderResult != CloseOrderResult.None)
+            if (operation.CloseOrderResult != CloseOrderResult.Undefined)
             {
                 // Twelve arguments in a fixed order. Translations of HIS_PositionOperation must
                 // keep the same indices.
@@ -158,7 +158,7 @@ namespace DradaRex.Terminal.Model
 
         private string DescribeOperationPendingOrder(OperationPendingOrderInfo operation)
         {
-            if (operation.PendingOrderResult != PendingOrderResult.None)
+            if (operation.PendingOrderResult != PendingOrderResult.Undefined)
             {
                 return String.Format(Strings.HIS_OrderOperation,
                     CustomEnumTypeConverter<PendingOrderResult>.GetDescription(operation.PendingOrderResult),

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Threading;
 using DradaRex.Core;
-using DradaRex.Terminal.ViewModel;
 
 namespace DradaRex.Terminal.Model
 {

@@ -1,7 +1,6 @@
 using System;
 using DradaRex.Core;
 using DradaRex.Terminal.Properties;
-using WPFLocalizeExtension.Engine;
 
 namespace DradaRex.Terminal.Model
 {

@@ -1,6 +1,5 @@
 using System;
 using DradaRex.Core;
-using Fx = DradaRex.Terminal.Properties.Resources;
 
 namespace DradaRex.Terminal.Model
 {

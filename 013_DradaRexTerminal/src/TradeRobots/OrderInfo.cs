@@ -118,9 +118,9 @@ namespace DradaRex.Terminal.TradeRobots
                 {
                     BinaryPosition bp = (BinaryPosition)_tradeItem;
 
-                    // Any status other than Open is treated as settled. Example: Payout 180 on
+                    // Any status other than LIVE is treated as settled. Example: Payout 180 on
                     // Volume 100 gives 80; a loss with Payout 0 gives -100.
-                    if (bp.Status != Core.BinaryPositionStatus.Open)
+                    if (bp.Status != Core.BinaryPositionStatus.LIVE)
                         return (Double)(bp.Payout - bp.Volume);
                 }
 
@@ -216,9 +216,9 @@ namespace DradaRex.Terminal.TradeRobots
                         return OrderType.SellStop;
                     case Core.TradeCommand.SellLimit:
                         return OrderType.SellLimit;
-                    case Core.TradeCommand.BinaryCall:
+                    case Core.TradeCommand.UP:
                         return OrderType.BinaryCall;
-                    case Core.TradeCommand.BinaryPut:
+                    case Core.TradeCommand.DOWN:
                         return OrderType.BinaryPut;
                     default:
                         throw new Exception("Unknown type");

@@ -311,7 +311,7 @@ namespace DradaRex.Terminal.TradeRobots
                     case HistoryPeriod.H4:    return 240;
                     case HistoryPeriod.D1:    return 1440;
                     case HistoryPeriod.W1:    return 10080;
-                    case HistoryPeriod.MN1:   return 43200;
+                    case HistoryPeriod.MN:   return 43200;
                     default: return 0;
                 }
             }

@@ -52,7 +52,7 @@ namespace DradaRex.Terminal.View
 
                 // The column is only meaningful for Lot or Percent allocation; every other
                 // allocation type hides it.
-                this.columnPercentOrLots.Visibility = _masterAccount.CurrentAllocation == Core.MatAllocationType.Lot
+                this.columnPercentOrLots.Visibility = _masterAccount.CurrentAllocation == Core.MatAllocationType.Lots
                     || _masterAccount.CurrentAllocation == Core.MatAllocationType.Percent ? Visibility.Visible : Visibility.Hidden;
             }
             else
@@ -69,7 +69,7 @@ namespace DradaRex.Terminal.View
             // account change.
             if (e.PropertyName == "CurrentAllocation")
             {
-                this.columnPercentOrLots.Visibility = _masterAccount.CurrentAllocation == Core.MatAllocationType.Lot
+                this.columnPercentOrLots.Visibility = _masterAccount.CurrentAllocation == Core.MatAllocationType.Lots
                     || _masterAccount.CurrentAllocation == Core.MatAllocationType.Percent ? Visibility.Visible : Visibility.Hidden;
             }
         }

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 
 using DradaRex.Core;
-using DradaRex.Terminal.Extensions;
 using DradaRex.Terminal.Localization;
 using DradaRex.Terminal.Model;
 
@@ -51,7 +50,7 @@ namespace DradaRex.Terminal.View
         private bool FilterLogItems(object item)
         {
             var logItem = item as LogItem;
-            return (logItem.Type == LogItemType.TradeRobotInfo)
+            return (logItem.Type == LogItemType.TradeRobot)
                        && (comboboxTradeRobots.SelectedIndex <= 0
                            || logItem.Method == (string)comboboxTradeRobots.SelectedItem);
         }
@@ -64,7 +63,7 @@ namespace DradaRex.Terminal.View
                 {
                         // Skip(1) keeps a robot literally named "All" from being mistaken for the
                         // fixed first entry.
-                        if (item.Type == LogItemType.TradeRobotInfo && !_robotsNamesCollection.Skip(1).Contains(item.Method))
+                        if (item.Type == LogItemType.TradeRobot && !_robotsNamesCollection.Skip(1).Contains(item.Method))
                         {
                             _robotsNamesCollection.Add(item.Method);
                         }
@@ -87,7 +86,7 @@ namespace DradaRex.Terminal.View
 
             // Copied to a list first because removing while enumerating Logger.LogItems would
             // break the enumeration.
-            var logItems = Logger.LogItems.Where(item => (item.Type == LogItemType.TradeRobotInfo)).ToList();
+            var logItems = Logger.LogItems.Where(item => (item.Type == LogItemType.TradeRobot)).ToList();
             logItems.ForEach(item => Logger.LogItems.Remove(item));
         }
 

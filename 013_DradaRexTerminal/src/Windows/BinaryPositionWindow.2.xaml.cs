@@ -259,22 +259,22 @@ namespace DradaRex.Terminal.Windows
 
                 if (error == null)
                 {
-                    if (instrument.EnabledCommands.Contains(TradeCommand.UpDown))
+                    if (instrument.EnabledCommands.Contains(TradeCommand.UP))
                     {
                         this.comboboxBinaryGameType.Items.Add(BinaryGameType.UpDown);
                     }
 
-                    if (instrument.EnabledCommands.Contains(TradeCommand.BigSmall))
+                    if (instrument.EnabledCommands.Contains(TradeCommand.BIG))
                     {
                         this.comboboxBinaryGameType.Items.Add(BinaryGameType.BigSmall);
                     }
 
-                    if (instrument.EnabledCommands.Contains(TradeCommand.EvenOdd))
+                    if (instrument.EnabledCommands.Contains(TradeCommand.EVEN))
                     {
                         this.comboboxBinaryGameType.Items.Add(BinaryGameType.EvenOdd);
                     }
 
-                    if (instrument.EnabledCommands.Contains(TradeCommand.Range))
+                    if (instrument.EnabledCommands.Contains(TradeCommand.RANGE))
                     {
                         this.comboboxBinaryGameType.Items.Add(BinaryGameType.Range);
                     }
@@ -340,7 +340,7 @@ namespace DradaRex.Terminal.Windows
             tickChart3.ValuesPrecision = (int)_symbol.Precision;
 
             // Add Ticks
-            if (_position.Status == BinaryPositionStatus.Opened)
+            if (_position.Status == BinaryPositionStatus.LIVE)
             {
                 // Add saved ticks
                 List<TickEventArgs> cachedTicks = TradeManager.Instance.TicksCache.GetTicks(_symbol.Symbol);
@@ -362,7 +362,7 @@ namespace DradaRex.Terminal.Windows
             // Add Horizontal Lines
 
             // Open Price
-            if (_position.Command == TradeCommand.Range)
+            if (_position.Command == TradeCommand.RANGE)
             {
                 // Range Min Price
                 TickChart.HorizontalLine lineMin = new TickChart.HorizontalLine()
@@ -448,7 +448,7 @@ namespace DradaRex.Terminal.Windows
                 _currentPrice = e.Bid;
 
                 // With no position, ticks feed the two entry charts. Once a position exists, ticks
-                // reach its chart only while it is Opened.
+                // reach its chart only while it is LIVE.
                 if (_position == null)
                 {
                     // Add bid & ask values to tick charts
@@ -462,7 +462,7 @@ namespace DradaRex.Terminal.Windows
                         this.InitializeRangeValues();
                     }
                 }
-                else if (_position.Status == BinaryPositionStatus.Opened)
+                else if (_position.Status == BinaryPositionStatus.LIVE)
                 {
                     // Add bet values to tick chart
                     this.tickChart3.AddValue((double)e.Bid, (double)e.Ask);
@@ -474,13 +474,13 @@ namespace DradaRex.Terminal.Windows
         {
             if (_position != null)
             {
-                if (_position.Status == BinaryPositionStatus.Opened)
+                if (_position.Status == BinaryPositionStatus.LIVE)
                 {
                     // ServerTimeDiff shifts local time toward server time, so the countdown
                     // matches the server's expiry.
                     DateTime estimatedServerTime = DateTime.Now + _position.ServerTimeDiff;
                     double expirationLeftSeconds = (_position.ExpiryTime - estimatedServerTime).TotalSeconds;
-                    // After expiry the display is frozen until the status leaves Opened, and the
+                    // After expiry the display is frozen until the status leaves LIVE, and the
                     // next branch then shows the final result.
                     if (expirationLeftSeconds >= 0)
                     {
@@ -494,8 +494,8 @@ namespace DradaRex.Terminal.Windows
                 {
                     _refreshTimerUI.Stop();
 
-                    this.textblockPayout.Foreground = (_position.Status == BinaryPositionStatus.Win) ? Brushes.Green :
-                            ((_position.Status == BinaryPositionStatus.Loss) ? Brushes.Red : Brushes.Black);
+                    this.textblockPayout.Foreground = (_position.Status == BinaryPositionStatus.WIN) ? Brushes.Green :
+                            ((_position.Status == BinaryPositionStatus.LOSS) ? Brushes.Red : Brushes.Black);
                     // Net result shown: payout minus stake.
                     this.textblockPayout.Text = (_position.Payout - _position.Volume).ToString("N8");
                     this.textblockCurrentPrice.Foreground = this.textblockPayout.Foreground;
@@ -599,15 +599,15 @@ namespace DradaRex.Terminal.Windows
             switch (this.GetCurrentBinaryGameType())
             {
                 case BinaryGameType.UpDown:
-                    this.OpenPosition(TradeCommand.UpDown);
+                    this.OpenPosition(TradeCommand.UP);
                     break;
 
                 case BinaryGameType.EvenOdd:
-                    this.OpenPosition(TradeCommand.EvenOdd);
+                    this.OpenPosition(TradeCommand.EVEN);
                     break;
 
                 case BinaryGameType.BigSmall:
-                    this.OpenPosition(TradeCommand.BigSmall);
+                    this.OpenPosition(TradeCommand.BIG);
                     break;
             }
         }
@@ -617,15 +617,15 @@ namespace DradaRex.Terminal.Windows
             switch (this.GetCurrentBinaryGameType())
             {
                 case BinaryGameType.UpDown:
-                    this.OpenPosition(TradeCommand.DownUp);
+                    this.OpenPosition(TradeCommand.DOWN);
                     break;
 
                 case BinaryGameType.EvenOdd:
-                    this.OpenPosition(TradeCommand.OddEven);
+                    this.OpenPosition(TradeCommand.ODD);
                     break;
 
                 case BinaryGameType.BigSmall:
-                    this.OpenPosition(TradeCommand.SmallBig);
+                    this.OpenPosition(TradeCommand.SMALL);
                     break;
             }
         }
@@ -634,7 +634,7 @@ namespace DradaRex.Terminal.Windows
 
         private void buttonBuyRange_Click(object sender, RoutedEventArgs e)
         {
-            this.OpenPosition(TradeCommand.Range);
+            this.OpenPosition(TradeCommand.RANGE);
         }
 
         // View Binary Position
@@ -741,7 +741,7 @@ namespace DradaRex.Terminal.Windows
 
             decimal priceMin = 0;
             decimal priceMax = 0;
-            if (command == TradeCommand.Range)
+            if (command == TradeCommand.RANGE)
             {
                 if (!expiration.IsRangeExpiration)
                 {
@@ -1061,7 +1061,7 @@ namespace DradaRex.Terminal.Windows
 
             // During the freeze window after open and before expiry, no early close is offered.
             // The button and its estimate are hidden, and the mode checks below are skipped.
-            if ((_position.ManualCloseMode != BinaryPositionManualCloseMode.None) && (_position.FreezeTimeSeconds > 0))
+            if ((_position.ManualCloseMode != BinaryPositionManualCloseMode.Disabled) && (_position.FreezeTimeSeconds > 0))
             {
                 TimeSpan durationSinceOpenTime = estimatedServerTime - _position.OpenTime;
                 if ((durationSinceOpenTime.TotalSeconds < _position.FreezeTimeSeconds) ||
@@ -1074,7 +1074,7 @@ namespace DradaRex.Terminal.Windows
                 }
             }
 
-            if (_position.ManualCloseMode == BinaryPositionManualCloseMode.FixedPercent)
+            if (_position.ManualCloseMode == BinaryPositionManualCloseMode.Static)
             {
                 buttonClosePosition.Visibility = Visibility.Visible;
                 textblockWinLoss.Visibility = Visibility.Visible;
@@ -1084,7 +1084,7 @@ namespace DradaRex.Terminal.Windows
                 textblockWinLoss.Text = string.Format("{0}: {1:N2}", Strings.POS_StatusLoss, winLoss);
                 textblockWinLoss.Foreground = Brushes.Red;
             }
-            else if (_position.ManualCloseMode == BinaryPositionManualCloseMode.Calculate)
+            else if (_position.ManualCloseMode == BinaryPositionManualCloseMode.Dynamic)
             {
                 buttonClosePosition.Visibility = Visibility.Visible;
                 textblockWinLoss.Visibility = Visibility.Visible;
@@ -1100,7 +1100,7 @@ namespace DradaRex.Terminal.Windows
                 bool isCurrencyPositionWin = false;
                 // Only UpDown is tested directly. Every other command, including Even/Odd,
                 // Big/Small and Range, is scored here as a Down bet.
-                if (_position.Command == TradeCommand.UpDown)
+                if (_position.Command == TradeCommand.UP)
                 {
                     isCurrencyPositionWin = _currentPrice > _position.OpenPrice;
                 }
@@ -1183,7 +1183,7 @@ namespace DradaRex.Terminal.Windows
             // Null means a tie with the open price in Up/Down. The display then stays neutral.
             bool? positionWinState = null;
 
-            if (_position.Command == TradeCommand.UpDown)
+            if (_position.Command == TradeCommand.UP)
             {
                 // Up
                 if (_currentPrice > _position.OpenPrice)
@@ -1195,7 +1195,7 @@ namespace DradaRex.Terminal.Windows
                     positionWinState = false;
                 }
             }
-            else if (_position.Command == TradeCommand.DownUp)
+            else if (_position.Command == TradeCommand.DOWN)
             {
                 // Down
                 if (_currentPrice < _position.OpenPrice)
@@ -1207,7 +1207,7 @@ namespace DradaRex.Terminal.Windows
                     positionWinState = false;
                 }
             }
-            else if (_position.Command == TradeCommand.BigSmall)
+            else if (_position.Command == TradeCommand.BIG)
             {
                 // Big
                 decimal largeNumber = (decimal)Math.Pow(10, _symbol.Precision - 1);
@@ -1226,7 +1226,7 @@ namespace DradaRex.Terminal.Windows
                     positionWinState = false;
                 }
             }
-            else if (_position.Command == TradeCommand.SmallBig)
+            else if (_position.Command == TradeCommand.SMALL)
             {
                 // Small
                 decimal largeNumber = (decimal)Math.Pow(10, _symbol.Precision - 1);
@@ -1242,7 +1242,7 @@ namespace DradaRex.Terminal.Windows
                     positionWinState = false;
                 }
             }
-            else if (_position.Command == TradeCommand.EvenOdd)
+            else if (_position.Command == TradeCommand.EVEN)
             {
                 // Even
                 decimal multiple = (decimal)Math.Pow(10, _symbol.Precision);
@@ -1260,7 +1260,7 @@ namespace DradaRex.Terminal.Windows
                     positionWinState = false;
                 }
             }
-            else if (_position.Command == TradeCommand.OddEven)
+            else if (_position.Command == TradeCommand.ODD)
             {
                 // Odd
                 decimal multiple = (decimal)Math.Pow(10, _symbol.Precision);
@@ -1275,7 +1275,7 @@ namespace DradaRex.Terminal.Windows
                     positionWinState = false;
                 }
             }
-            else if (_position.Command == TradeCommand.Range)
+            else if (_position.Command == TradeCommand.RANGE)
             {
                 // Range
                 positionWinState = _currentPrice >= _position.RangePriceMin && _currentPrice <= _position.RangePriceMax;

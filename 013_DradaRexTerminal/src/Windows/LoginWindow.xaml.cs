@@ -13,7 +13,6 @@ namespace DradaRex.Terminal.Windows
 	using DradaRex.Terminal.Model;
 	using DradaRex.Terminal.Model.Serialization;
 
-	using WPFLocalizeExtension.Engine;
 
 	/// <summary>
 	/// Interaction logic for LoginWindow.xaml

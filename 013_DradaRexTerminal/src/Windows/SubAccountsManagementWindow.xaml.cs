@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using System.Windows.Forms;
 using DradaRex.Core;
 using DradaRex.Terminal.Model;
 
@@ -55,20 +54,20 @@ namespace DradaRex.Terminal.Windows
             // is off for every type listed in the enable rule. MatchMaster always forces and locks
             // the close-positions prohibition.
             var allocationType = (MatAllocationType)comboboxAllocation.SelectedItem;
-            columnPercentOrLots.Visibility = (allocationType == MatAllocationType.Leverage || allocationType == MatAllocationType.Percent || allocationType == MatAllocationType.FixedLots) ? Visibility.Visible : Visibility.Hidden;
-            checkboxPreciseMode.IsEnabled = allocationType != MatAllocationType.Rebalance && allocationType != MatAllocationType.Percent && allocationType != MatAllocationType.MatchMaster;
-            checkboxEnforceFullAllocation.IsEnabled = allocationType != MatAllocationType.Rebalance && allocationType != MatAllocationType.Percent && allocationType != MatAllocationType.Leverage && allocationType != MatAllocationType.Distribution && allocationType != MatAllocationType.FixedLots && allocationType != MatAllocationType.IndividualLots && allocationType != MatAllocationType.MatchMaster;
-            checkboxProhibitSubAccountClosePositions.IsEnabled = allocationType != MatAllocationType.MatchMaster;
+            columnPercentOrLots.Visibility = (allocationType == MatAllocationType.Leverage || allocationType == MatAllocationType.Percent || allocationType == MatAllocationType.Lots) ? Visibility.Visible : Visibility.Hidden;
+            checkboxPreciseMode.IsEnabled = allocationType != MatAllocationType.Rebalance && allocationType != MatAllocationType.Percent && allocationType != MatAllocationType.MirrorTrading;
+            checkboxEnforceFullAllocation.IsEnabled = allocationType != MatAllocationType.Rebalance && allocationType != MatAllocationType.Percent && allocationType != MatAllocationType.Leverage && allocationType != MatAllocationType.Distribution && allocationType != MatAllocationType.Lots && allocationType != MatAllocationType.IndividualLots && allocationType != MatAllocationType.MirrorTrading;
+            checkboxProhibitSubAccountClosePositions.IsEnabled = allocationType != MatAllocationType.MirrorTrading;
 
             // A disabled checkbox is also cleared, so a value the user can no longer change is
             // never saved.
-            if (allocationType == MatAllocationType.Rebalance || allocationType == MatAllocationType.Percent || allocationType == MatAllocationType.MatchMaster)
+            if (allocationType == MatAllocationType.Rebalance || allocationType == MatAllocationType.Percent || allocationType == MatAllocationType.MirrorTrading)
                 checkboxPreciseMode.IsChecked = false;
             if (allocationType == MatAllocationType.Rebalance || allocationType == MatAllocationType.Percent || allocationType == MatAllocationType.Leverage ||
-                allocationType == MatAllocationType.Distribution || allocationType == MatAllocationType.FixedLots || allocationType == MatAllocationType.IndividualLots ||
-                allocationType == MatAllocationType.MatchMaster)
+                allocationType == MatAllocationType.Distribution || allocationType == MatAllocationType.Lots || allocationType == MatAllocationType.IndividualLots ||
+                allocationType == MatAllocationType.MirrorTrading)
                 checkboxEnforceFullAllocation.IsChecked = false;
-            if (allocationType == MatAllocationType.MatchMaster)
+            if (allocationType == MatAllocationType.MirrorTrading)
                 checkboxProhibitSubAccountClosePositions.IsChecked = true;
         }
 
