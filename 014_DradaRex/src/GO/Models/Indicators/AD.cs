@@ -69,11 +69,11 @@ namespace DradaRex.GO.Models.Indicators
 
             var priceMedian = Quotations.Select(q => (double)q.PriceMedian()).ToArray();
 
-            if (barsCounted > 0)
+            if (barsCounted > 38)
             {
                 counted_bars = barsCounted - 1;
                 // Resumes the up/down comparison from the bar before the first one recomputed;
-                // this requires BarsCounted of at least 2.
+                // only a run over more than 38 bars has computed it.
                 prev = ExtMacdBuffer[counted_bars - 1] - ExtSignalBuffer[counted_bars - 1];
             }
             else

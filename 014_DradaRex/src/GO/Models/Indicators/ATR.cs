@@ -54,7 +54,7 @@ namespace DradaRex.GO.Models.Indicators
             double[] ClosePrices = Quotations.Select(q => (double)q.Close).ToArray();
 
             // First calculation
-            if (counted_bars == 0)
+            if (counted_bars <= this.ATRPeriod + 1)
             {
                 // True range of bar i needs the previous close, so bar 0 gets no value and the
                 // loop starts at 1.

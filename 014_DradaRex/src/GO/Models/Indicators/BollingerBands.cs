@@ -66,15 +66,15 @@ namespace DradaRex.GO.Models.Indicators
 
             // Incremental runs recompute the last counted bar; a first run starts at BandsPeriod +
             // BandsShift, leaving earlier bars empty.
-            if (counted_bars > 1) limit = counted_bars - 1;
+            if (counted_bars > BandsPeriod + BandsShift) limit = counted_bars - 1;
             else limit = BandsPeriod + BandsShift;
 
             for (i = limit; i < bars; i++)
             {
-                this.MovingBuffer[i] = TechnicalAnalysis.SimpleMA(i, BandsPeriod, ClosePrices);
+                this.MovingBuffer[i] = TechnicalAnalysis.SimpleMA(i - BandsShift, BandsPeriod, ClosePrices);
                 // The deviation reads MovingBuffer[i], so the average must be stored on the line
                 // above first.
-                double deviation = CalcStdDev(i, BandsPeriod, ClosePrices);
+                double deviation = CalcStdDev(i - BandsShift, BandsPeriod, ClosePrices);
                 this.UpperBuffer[i] = this.MovingBuffer[i] + BandsDeviations * deviation;
                 this.LowerBuffer[i] = this.MovingBuffer[i] - BandsDeviations * deviation;
             }
@@ -93,7 +93,7 @@ namespace DradaRex.GO.Models.Indicators
             {
                 for (int i = 0; i < period; i++)
                 {
-                    Result += Math.Pow(prices[position - i] - this.MovingBuffer[position], 2);
+                    Result += Math.Pow(prices[position - i] - this.MovingBuffer[position + BandsShift], 2);
                 }
                 // Divides by period, not period - 1: closes 1, 2, 3 around mean 2 give sqrt(2/3),
                 // about 0.816.

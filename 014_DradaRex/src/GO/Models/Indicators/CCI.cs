@@ -53,7 +53,7 @@ namespace DradaRex.GO.Models.Indicators
             if (bars <= this.CCIPeriod || this.CCIPeriod <= 1) return;
 
             // Initial zero
-            if (counted_bars < 1)
+            if (counted_bars <= this.CCIPeriod)
             {
                 // On a first run the typical prices before the first average are filled so the
                 // first window has data.

@@ -55,7 +55,7 @@ namespace DradaRex.GO.Models.Indicators
             double[] HighPrices = Quotations.Select(q => (double)q.High).ToArray();
 
             // Incremental runs recompute the last counted bar, which may still be forming.
-            if (counted_bars > 0) limit = counted_bars - 1;
+            if (counted_bars >= Period) limit = counted_bars - 1;
             else limit = Period - 1;
 
             for (int i = limit; i < bars; i++)

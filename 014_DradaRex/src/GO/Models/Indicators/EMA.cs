@@ -64,7 +64,7 @@ namespace DradaRex.GO.Models.Indicators
 
             double[] ClosePrices = Quotations.Select(q => (double)q.Close).ToArray();
 
-            if (counted_bars > 0) limit = counted_bars - 1;
+            if (counted_bars > MA_Period) limit = counted_bars - 1;
             else
             {
                 limit = 1;

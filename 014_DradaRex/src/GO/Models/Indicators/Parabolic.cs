@@ -74,7 +74,7 @@ namespace DradaRex.GO.Models.Indicators
             i = counted_bars - 1;
             // No saved state yet: find an initial direction by scanning for the first bar that
             // breaks above or below its predecessor.
-            if (i < 1)
+            if (i < 2 || ExtLastStep == 0)
             {
                 ExtLastReverse = 0;
                 // First bars will be empty!
@@ -111,6 +111,9 @@ namespace DradaRex.GO.Models.Indicators
                     SARBuffer[j] = HighHourly[j - 1];
                     dCurrentEP = LowHourly[j];
                 }
+                // The state after the scan is kept for the next run only when the scan found a
+                // direction on finished bars; otherwise the next run scans again.
+                if (j < bars - 1) SaveLastReverse(j + 1, bFirstLow, dStep, dLow, dHigh, dCurrentEP, dCurrentSAR); else ExtLastStep = 0;
                 i = j + 1;
             }
             else

@@ -78,7 +78,6 @@ namespace DradaRex.GO.Models.Indicators
 
 		public override void Start(double Bid, double Ask)
 		{
-			//--- last counted bar will be recounted
 			var limit = Bars;
 			if(limit <= 2)
 				return;
@@ -88,10 +87,11 @@ namespace DradaRex.GO.Models.Indicators
 				return;
 			if(Period >= HistoryPeriod.W1)
 				return;
-			// The last counted bar is recomputed because it may still have been forming; a fresh
-			// run starts at 1 so bar 0 can serve as the previous bar.
-			int start; if(BarsCounted > 0)
-				start = BarsCounted - 1; else
+			// Only new bars are computed: a bar's levels need only the bars before it, and redoing
+			// a day's first bar would fold the finished day into the new day's range. A fresh run
+			// starts at 1 so bar 0 can serve as the previous bar.
+			int start; if(BarsCounted > 2)
+				start = BarsCounted; else
 				start = 1;
 
 			// r trails one bar behind current, so the day's range includes the bar that closes the

@@ -91,7 +91,7 @@ namespace DradaRex.GO.Models.Indicators
 				}
 
 				//--- set values 
-				ExtStdDevBuffer[i - ExtStdDevShift] = Math.Sqrt(sum / ExtStdDevPeriod);
+				ExtStdDevBuffer[i + ExtStdDevShift] = Math.Sqrt(sum / ExtStdDevPeriod);
 			}
 		}
 

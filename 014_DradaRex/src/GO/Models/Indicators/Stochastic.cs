@@ -73,7 +73,7 @@ namespace DradaRex.GO.Models.Indicators
 
 			//--- last counted bar will be recounted
 			var Limit = Bars;
-			var CountedBars = BarsCounted;
+			var CountedBars = BarsCounted > KPeriod + DPeriod + Slowing ? BarsCounted : 0;
 
 			// Requires more bars than K+D+Slowing so every window below has its inputs.
 			if(Limit <= KPeriod + DPeriod + Slowing)

@@ -94,6 +94,11 @@ namespace DradaRex.GO.Models.Indicators
 				// window.
 				if(counterZ == 0)
 				extremumFunc = ExtDepth - 1;
+				else if(extremumFunc < ExtDepth - 1)
+				{ // fewer points than that in the whole history: recount it like a first run
+					ZigzagBuffer.Clear();
+					extremumFunc = ExtDepth - 1;
+				}
 				else
 				{ // search for the third extremum
 					// The loop overshoots by one; this returns to the oldest found point and
