@@ -108,7 +108,7 @@ namespace DradaRex.Net.Tcp
             // The encryption handshake is the first request on a fresh connection. Login waits for
             // its response, see ProcessResponse. The send is posted to Dispatcher, which must be
             // set before connecting.
-            Dispatcher.BeginInvoke(new Action(() => SendRequest(request)));
+            Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() => SendRequest(request)));
         }
 
         private void Connector_Disconnected(object sender, EventArgs e)
@@ -172,7 +172,7 @@ namespace DradaRex.Net.Tcp
         {
             // Logger calls are posted to the Dispatcher thread because the connector raises its
             // events on its own threads.
-            Dispatcher.BeginInvoke(new Action(() => Logger.Write(type, method, message)));
+            Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() => Logger.Write(type, method, message)));
         }
 
         #endregion //Event Methods
@@ -186,12 +186,13 @@ namespace DradaRex.Net.Tcp
             request.request_id = _requestCount++;
             if (_serverConnector.IsConnected)
             {
-                _serverConnector.SendData(ProtoBufSerializer.ToByteArray(request));
-
-                // The encryption request id is kept only when the request was actually sent, so
-                // ProcessResponse can tell which response answers it.
+                // The encryption request id is kept only when the request is actually sent, so
+                // ProcessResponse can tell which response answers it. It is kept before sending,
+                // as the response may be processed on the connector's thread before SendData returns.
                 if (request.request_type == RequestResponseType.START_ENCRYPTION)
                     _requestEncryption = request.request_id;
+
+                _serverConnector.SendData(ProtoBufSerializer.ToByteArray(request));
             }
             return request.request_id;
         }
@@ -408,7 +409,7 @@ namespace DradaRex.Net.Tcp
                                                                  }
                                   };
 
-                Dispatcher.BeginInvoke(new Action(() => SendRequest(request)));
+                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() => SendRequest(request)));
             }
 
             DemoUserInfo demouserInfo = _serverConnector.UserToken as DemoUserInfo;
@@ -426,7 +427,7 @@ namespace DradaRex.Net.Tcp
                                                                  }
                                   };
 
-                Dispatcher.BeginInvoke(new Action(() => SendRequest(request)));
+                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() => SendRequest(request)));
             }
         }
 
@@ -793,6 +794,7 @@ namespace DradaRex.Net.Tcp
                                   request_type = RequestResponseType.PENDING_ORDER,
                                   request_pending_order = new RequestPendingOrder
                                                               {
+                                                                 type = (RequestPendingOrder.PendingOrderType)Convert(command),
                                                                  pending_open_order = new com.solralio.tradeplatform.commons.protobufs.OpenOrder
                                                                                           {
                                                                                               sell = command == TradeCommand.Sell,

@@ -1,0 +1,158 @@
+using System;
+using System.Linq;
+using System.Threading;
+using DradaRex.Core;
+using Xunit;
+
+namespace DradaRex.Net.Tests
+{
+    /// <summary>The desktop client's jobs, through TcpTrade against the local trade server.</summary>
+    [Collection("server")]
+    public class TcpTradeTests
+    {
+        readonly string _server;
+
+        public TcpTradeTests(TradeServerFixture fixture) { _server = fixture.Address; }
+
+        [Fact]
+        public void LoginSucceedsWithTheSeededDemoAndIsRefusedOtherwise()
+        {
+            using (var client = new Client())
+            {
+                LoginEventArgs ok = client.Connect(_server, "demo", "demo123");
+                Assert.True(ok.Authenticated, ok.Error?.Message);
+                Assert.Equal("demo", ok.Login);
+                Assert.Equal("demo", client.Account().Description);
+
+                Assert.False(client.Connect(_server, "demo", "wrong-password").Authenticated);
+                Assert.False(client.Connect(_server, "nobody", "demo123").Authenticated);
+            }
+        }
+
+        [Fact]
+        public void DemoAccountIsCreatedAndUsableAtOnceButNotTwice()
+        {
+            using (var client = new Client())
+            {
+                string login = client.LoginAsNewDemoUser(_server);
+                Assert.Equal(10000m, client.Account().Balance);
+
+                client.Call(t => { t.CreateDemoUser(_server, login, "other12", "x@example.org", "demo"); return 0; });
+                Assert.NotNull(client.WaitFor<ResultEventArgs>(e => !(e is LoginEventArgs)).Error);
+            }
+        }
+
+        [Fact]
+        public void TicksArriveAndHistoryEndsAtTheLivePrice()
+        {
+            using (var client = new Client())
+            {
+                client.Connect(_server, "demo", "demo123");
+                TickEventArgs tick = client.WaitFor<TickEventArgs>(e => e.Symbol == "EURUSD");
+                Assert.True(tick.Ask > tick.Bid);
+
+                QuotationInfo[] hours = client.Request<QuotationHistoryEventArgs>(t => t.RequestQuotationHistory("EURUSD", HistoryPeriod.H1, 50)).Quotations;
+                Assert.Equal(50, hours.Length);
+                Assert.InRange(Math.Abs(hours.Last().Close - tick.Bid), 0m, 0.01m);
+            }
+        }
+
+        [Fact]
+        public void PositionOpenedModifiedAndClosedChangesTheAccount()
+        {
+            using (var client = new Client())
+            {
+                client.LoginAsNewDemoUser(_server);
+                PositionInfo opened = client.Request<OpenOrderEventArgs>(t => t.RequestOpenOrder(TradeCommand.Buy, "EURUSD", 1m, 0m, 0m, 0m, 0m, "test")).Position;
+                Assert.True(client.Account().Margin > 0);
+
+                PositionInfo modified = client.Request<OpenOrderEventArgs>(t => t.RequestUpdatePositionOrder(opened.Id, opened.OpenPrice - 0.05m, opened.OpenPrice + 0.05m, 0m)).Position;
+                Assert.Equal(opened.OpenPrice - 0.05m, modified.StopLoss);
+
+                CloseOrderEventArgs closed = client.Request<CloseOrderEventArgs>(t => t.RequestCloseOrder(opened.Id, 1m, 0m));
+                Assert.Equal(CloseOrderResult.PositionClosed, closed.CloseOrderResult);
+                DradaRex.Core.AccountInfo account = client.Account();
+                Assert.Equal(10000m + closed.Position.Profit, account.Balance);
+                Assert.Equal(0m, account.Margin);
+                Assert.Empty(client.Request<PositionInfoEventArgs>(t => t.RequestPositionsInfo()).Positions);
+            }
+        }
+
+        [Fact]
+        public void PendingOrderIsRemovedOrTriggeredByThePrice()
+        {
+            using (var client = new Client())
+            {
+                client.LoginAsNewDemoUser(_server);
+                decimal ask = client.WaitFor<TickEventArgs>(e => e.Symbol == "EURUSD").Ask;
+                PendingOrderInfo far = client.Request<PendingOrderEventArgs>(t => t.RequestPendingOrder(TradeCommand.SellLimit, "EURUSD", 0.5m, ask + 0.5m, 0m, 0m, 0m, "far", null)).PendingOrder;
+                Assert.Equal(TradeCommand.SellLimit, far.Command);
+                client.Request<PendingOrderEventArgs>(t => t.RequestRemovePendingOrder(far.Id));
+                Assert.Empty(client.Request<PendingOrdersListEventArgs>(t => t.RequestListPendingOrders()).PendingOrders);
+
+                // A buy limit above the ask is reached at the next tick and becomes a position.
+                client.Request<PendingOrderEventArgs>(t => t.RequestPendingOrder(TradeCommand.BuyLimit, "EURUSD", 0.5m, ask + 0.01m, 0m, 0m, 0m, "near", null));
+                Thread.Sleep(1000);
+                Assert.Empty(client.Request<PendingOrdersListEventArgs>(t => t.RequestListPendingOrders()).PendingOrders);
+                PositionInfo position = client.Request<PositionInfoEventArgs>(t => t.RequestPositionsInfo()).Positions.Single();
+                Assert.Equal(TradeCommand.Buy, position.Command);
+                Assert.Equal(0.5m, position.Volume);
+            }
+        }
+
+        [Fact]
+        public void BinaryOptionIsOpenedAndSettledAtExpiry()
+        {
+            using (var client = new Client())
+            {
+                client.LoginAsNewDemoUser(_server);
+                BinaryExpirationInfo[] expirations = client.Request<BinaryExpirationInfoEventArgs>(t => t.RequestBinaryExpirationsInfo("EURUSD")).Expirations;
+                long seconds = expirations.Min(e => e.PeriodSeconds);
+                DateTime from = DateTime.UtcNow.AddMinutes(-1);
+                BinaryPositionInfo opened = client.Request<BinaryOpenPositionEventArgs>(t => t.RequestBinaryOpenPosition(TradeCommand.UP, "EURUSD", 10m, seconds, 0m, 0m)).Position;
+                Assert.Equal(BinaryPositionStatus.LIVE, opened.Status);
+                Assert.Equal(9990m, client.Account().Balance);
+
+                Thread.Sleep(TimeSpan.FromSeconds(seconds + 1.5));
+                Assert.NotEqual(BinaryPositionStatus.LIVE, Assert.Single(client.Request<BinaryPositionInfoEventArgs>(t => t.RequestBinaryPositionsInfo()).Positions).Status);
+                OperationInfo closed = client.Request<OperationHistoryEventArgs>(t => t.RequestBinaryClosedPosition(from, DateTime.UtcNow.AddMinutes(1))).Operations.Single();
+                BinaryPositionInfo settled = ((OperationCloseBinaryPositionInfo)closed).PositionInfo;
+                Assert.Equal(opened.Id, settled.Id);
+                decimal expected = settled.ClosePrice > opened.OpenPrice ? 10m * 0.75m : settled.ClosePrice < opened.OpenPrice ? -10m : 0m;
+                Assert.Equal(expected, settled.Payout);
+                Assert.Equal(10000m + expected, client.Account().Balance);
+            }
+        }
+
+        [Fact]
+        public void HistoryListsDepositOpenAndClose()
+        {
+            using (var client = new Client())
+            {
+                client.LoginAsNewDemoUser(_server);
+                client.Request<SuccessEventArgs>(t => t.RequestBalanceOperation(250m, ""));
+                PositionInfo position = client.Request<OpenOrderEventArgs>(t => t.RequestOpenOrder(TradeCommand.Sell, "USDJPY", 0.1m, 0m, 0m, 0m, 0m, "")).Position;
+                client.Request<CloseOrderEventArgs>(t => t.RequestCloseOrder(position.Id, 0.1m, 0m));
+
+                OperationInfo[] log = client.Request<OperationHistoryEventArgs>(t => t.RequestOperationsLog(3)).Operations;
+                Assert.Equal(250m, ((OperationDepositInfo)log[0]).Deposit);
+                Assert.Equal(position.Id, ((OperationOpenOrderInfo)log[1]).PositionInfo.Id);
+                Assert.Equal(CloseOrderResult.PositionClosed, ((OperationCloseOrderInfo)log[2]).CloseOrderResult);
+            }
+        }
+
+        [Fact]
+        public void ChangedPasswordLogsInAndTheOldOneIsRefused()
+        {
+            using (var client = new Client())
+            {
+                string login = client.LoginAsNewDemoUser(_server, "first-pass");
+                Assert.IsType<ErrorEventArgs>(client.Request<ErrorEventArgs>(t => t.RequestChangePassword("not-it", "second-pass")));
+                client.Request<SuccessEventArgs>(t => t.RequestChangePassword("first-pass", "second-pass"));
+
+                Assert.False(client.Connect(_server, login, "first-pass").Authenticated);
+                Assert.True(client.Connect(_server, login, "second-pass").Authenticated);
+            }
+        }
+    }
+}
