@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows;
+using System.Windows.Threading;
 using DradaRex.TradeRobots.Api;
 using DradaRex.Terminal.Model;
 using DradaRex.Core;
@@ -22,6 +23,9 @@ namespace DradaRex.Terminal.TradeRobots
         private TradeRobotDescription _robotDescription;
         private ChartViewModel _chartViewModel;
         private ChartBars _chartBars;
+        // The UI thread's, which creates the context; Application.Current would need
+        // PresentationFramework, which Mono does not have (nor BeginInvoke without a priority).
+        private Dispatcher _dispatcher = Dispatcher.CurrentDispatcher;
 
         /// <summary>
         /// Raised under the context lock, on the dispatcher thread from RefreshViewBuffers and on
@@ -80,7 +84,7 @@ namespace DradaRex.Terminal.TradeRobots
                 sb.Append(obj ?? "null");
             });
 
-            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+            _dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
             {
                 Logger.Write(LogItemType.TradeRobot, _robotDescription.Name, sb.ToString());
             }));
@@ -392,7 +396,7 @@ namespace DradaRex.Terminal.TradeRobots
         /// </summary>
         public void RefreshViewBuffers()
         {
-            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+            _dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
             {
                 lock (this)
                 {

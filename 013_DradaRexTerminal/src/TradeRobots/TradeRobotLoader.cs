@@ -5,6 +5,9 @@ using System.Xml.Serialization;
 using DradaRex.TradeRobots.Api;
 using DradaRex.Terminal.Model;
 
+// The robot tests drive the loader, host and context as TradeRobotsController does.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("DradaRex.TradeRobots.Tests")]
+
 namespace DradaRex.Terminal.TradeRobots
 {
     /// <summary>

@@ -14,7 +14,10 @@ namespace DradaRex.Terminal.TradeRobots
     {
         #region Fields
 
-        private SolidColorBrush _brush;
+        // A SolidColorBrush, made when the chart first asks for it: the points are filled without
+        // PresentationCore, which Mono (where the robots run in tests) does not have.
+        private object _brush;
+        private DradaRex.TradeRobots.Api.Color _color;
         private Collection<ChartPoint> _points;
 
         #endregion
@@ -24,7 +27,7 @@ namespace DradaRex.Terminal.TradeRobots
         {
             // Blue until the robot calls SetBrushColor; the brush is changed in place, so bindings
             // to it see the new color.
-            _brush = new SolidColorBrush(System.Windows.Media.Colors.Blue);
+            _color = DradaRex.TradeRobots.Api.Color.FromRgb(0, 0, 255);
             _points = new Collection<ChartPoint>();
         }
 
@@ -44,7 +47,12 @@ namespace DradaRex.Terminal.TradeRobots
         {
             get
             {
-                return _brush;
+                if (_brush == null)
+                {
+                    _brush = new SolidColorBrush();
+                    UpdateBrush();
+                }
+                return (SolidColorBrush)_brush;
             }
         }
 
@@ -65,7 +73,14 @@ namespace DradaRex.Terminal.TradeRobots
 
         public void SetBrushColor(DradaRex.TradeRobots.Api.Color color)
         {
-            _brush.Color = System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
+            _color = color;
+            if (_brush != null)
+                UpdateBrush();
+        }
+
+        private void UpdateBrush()
+        {
+            ((SolidColorBrush)_brush).Color = System.Windows.Media.Color.FromArgb(_color.A, _color.R, _color.G, _color.B);
         }
 
         public void SetValue(DateTime time, Double value)

@@ -101,6 +101,8 @@ namespace DradaRex.Net.Tcp
         {
             if (_socket != null)
             {
+                // Waits for a receive in progress; the closed socket's last one then ends without touching the next connection.
+                lock (_chunkRecieveBuffer) _socketReceiveEventArgs = null;
                 _socket.Close();
                 _socket = null;
                 _serverName = null;
@@ -236,6 +238,7 @@ namespace DradaRex.Net.Tcp
                     {
                         lock (_chunkRecieveBuffer)
                         {
+                            if (e != _socketReceiveEventArgs) return;
                             _chunkRecieveBuffer.FillOffset = _chunkRecieveBuffer.FillOffset + e.BytesTransferred;
 
                             // Process data
