@@ -69,15 +69,16 @@ namespace DradaRex.Terminal
             {
                 // This runs from the dispatcher queue, after the Loaded handler has returned and
                 // the layout has been applied. Without a saved login, a demo account is created on
-                // every start.
+                // every start. The window is the target: with none, a routed command goes to the
+                // focused element, and at start nothing may have focus yet.
                 if (ConfigurationController.Instance.LoginSaved)
                 {
-                    TradeCommands.Login.Execute(null, null);
+                    TradeCommands.Login.Execute(null, this);
                 }
                 else
                 {
                     // create new demo account
-                    TradeCommands.CreateDemoAccount.Execute(null, null);
+                    TradeCommands.CreateDemoAccount.Execute(null, this);
                 }
             }));
         }

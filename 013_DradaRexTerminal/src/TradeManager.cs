@@ -26,7 +26,11 @@ namespace DradaRex.Terminal
         RequestController _requestController;
         TicksCache _ticksCache;
         DispatcherTimer _refreshTimer;
+        DispatcherTimer _reconnectTimer;
         ConnectionState _connectionState;
+        bool _refreshing;
+        int _session;
+        string _server, _login, _password;
         bool _instrumentsLoaded;
         bool _binaryInstrumentsLoaded;
 
@@ -48,10 +52,18 @@ namespace DradaRex.Terminal
             _trader.GotResponse += Trader_GotResponse;
             _trader.DemoUserCreated += Trader_DemoUserCreated;
 
+            // The controller runs for the whole session, so a request made offline times out.
             _requestController = new RequestController();
+            _requestController.Start();
             _ticksCache = new TicksCache();
             _refreshTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(2) };
             _refreshTimer.Tick += (s, e) => RequestAccountAndTrades();
+            _reconnectTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+            _reconnectTimer.Tick += (s, e) =>
+            {
+                _reconnectTimer.Stop();
+                _trader.Connect(_server, _login, _password);
+            };
 
             _connectionState = ConnectionState.Disconnected;
             _symbols = new ObservableCollection<Symbol>();
@@ -122,9 +134,16 @@ namespace DradaRex.Terminal
             if (_connectionState != ConnectionState.Disconnected)
                 Disconnect();
 
+            _server = server;
+            _login = login;
+            _password = password;
             _trader.Connect(server, login, password);
         }
 
+        /// <summary>
+        /// The state is Disconnected before the client's own Disconnected event comes, so a
+        /// requested disconnect starts no reconnect.
+        /// </summary>
         public void Disconnect()
         {
             _trader.Disconnect();
@@ -146,13 +165,21 @@ namespace DradaRex.Terminal
         {
             if (e.Error != null)
             {
+                // A failed attempt to reconnect is tried again a second later.
+                if (_connectionState == ConnectionState.Reconnecting)
+                {
+                    _reconnectTimer.Start();
+                    return;
+                }
+
                 _connectionState = ConnectionState.Disconnected;
                 ConnectionStateChanged?.Invoke(this, new ConnectionStateEventArgs(e.Error));
                 return;
             }
 
             _connectionState = ConnectionState.Connected;
-            _requestController.Start();
+            _refreshing = false;
+            _session++;
 
             _instrumentsLoaded = false;
             _binaryInstrumentsLoaded = false;
@@ -164,15 +191,27 @@ namespace DradaRex.Terminal
             ConnectionStateChanged?.Invoke(this, new ConnectionStateEventArgs(ConnectionState.Connected));
         }
 
+        /// <summary>
+        /// A drop of a session that was not asked for is reconnected with the same login, once a
+        /// second until it succeeds or Disconnect is called; the trade items stay meanwhile.
+        /// </summary>
         void Trader_Disconnected(object sender, EventArgs e)
         {
-            SetDisconnected();
+            if (_connectionState != ConnectionState.Connected) return;
+
+            _refreshTimer.Stop();
+            _connectionState = ConnectionState.Reconnecting;
+            ConnectionStateChanged?.Invoke(this, new ConnectionStateEventArgs(ConnectionState.Reconnecting));
+            _reconnectTimer.Start();
         }
 
         void SetDisconnected()
         {
             _refreshTimer.Stop();
+            _reconnectTimer.Stop();
+            // The waits of the ended session are dropped; the timer goes on for later requests.
             _requestController.Stop();
+            _requestController.Start();
 
             foreach (var item in _tradeItems.ToList())
                 RemoveTradeItem(item);
@@ -181,7 +220,13 @@ namespace DradaRex.Terminal
 
             if (_connectionState == ConnectionState.Disconnected) return;
 
+            // A logged-out terminal has no account and nothing to trade; the next login loads
+            // them anew.
             _connectionState = ConnectionState.Disconnected;
+            _account = null;
+            _symbols.Clear();
+            _binarySymbols.Clear();
+            AccountChanged?.Invoke(this, EventArgs.Empty);
             ConnectionStateChanged?.Invoke(this, new ConnectionStateEventArgs(ConnectionState.Disconnected));
         }
 
@@ -223,11 +268,25 @@ namespace DradaRex.Terminal
         /// </summary>
         void RequestAccountAndTrades()
         {
-            WaitResponse(_trader.RequestAccountInfo(), e => UpdateAccount(e as AccountInfoEventArgs));
+            // A round starts only when the last one of this session is answered or timed out.
+            if (_refreshing) return;
+            _refreshing = true;
+            int session = _session;
+
+            WaitResponse(_trader.RequestAccountInfo(), e =>
+            {
+                // A session that no longer answers is dropped, and so reconnected.
+                if (e is ErrorEventArgs && session == _session) _trader.Disconnect();
+                UpdateAccount(e as AccountInfoEventArgs);
+            }, 10000);
             WaitResponse(_trader.RequestPositionsInfo(), e => UpdatePositions(e as PositionInfoEventArgs));
             WaitResponse(_trader.RequestListPendingOrders(), e => UpdatePendingOrders(e as PendingOrdersListEventArgs));
             WaitResponse(_trader.RequestBinaryPositionsInfo(), e => UpdateBinaryPositions(e as BinaryPositionInfoEventArgs));
-            WaitResponse(_trader.RequestOperationsLog(100), e => UpdateHistory(e as OperationHistoryEventArgs));
+            WaitResponse(_trader.RequestOperationsLog(100), e =>
+            {
+                if (session == _session) _refreshing = false;
+                UpdateHistory(e as OperationHistoryEventArgs);
+            });
 
             if (_account is MasterAccount)
                 WaitResponse(_trader.RequestMatSubAccounts(), e => UpdateSubAccounts(e as AccountInfoEventArgs));
@@ -308,9 +367,36 @@ namespace DradaRex.Terminal
             if (e == null) return;
 
             foreach (var info in e.Positions)
-                UpdatePosition(info);
+            {
+                var position = UpdatePosition(info);
+                if (_account is MasterAccount) UpdateSubPositions(position);
+            }
             foreach (var position in _tradeItems.Where(ti => ti.GetType() == typeof(Position) && !e.Positions.Any(p => p.Id == ti.Id)).ToList())
                 RemoveTradeItem(position);
+        }
+
+        /// <summary>
+        /// A money manager's position is split over the sub-accounts; the trade view lists the
+        /// parts under it, and each can be closed on its own.
+        /// </summary>
+        void UpdateSubPositions(Position position)
+        {
+            WaitResponse(_trader.RequestMatSubPositions(position.Id), e =>
+            {
+                if (!(e is PositionInfoEventArgs)) return;
+
+                var infos = ((PositionInfoEventArgs)e).Positions;
+                foreach (var info in infos)
+                {
+                    var subPosition = position.SubPositions.FirstOrDefault(sp => sp.Id == info.Id);
+                    if (subPosition == null)
+                        position.SubPositions.Add(new SubPosition(position, info, FindSymbol(info.Symbol)));
+                    else
+                        subPosition.UpdatePositionInfo(info);
+                }
+                foreach (var subPosition in position.SubPositions.Where(sp => !infos.Any(i => i.Id == sp.Id)).ToList())
+                    position.SubPositions.Remove(subPosition);
+            });
         }
 
         Position UpdatePosition(PositionInfo info)

@@ -62,7 +62,7 @@ namespace DradaRex.Terminal.Windows {
 
         private void TradeManager_ConnectionStateChanged(object sender, ConnectionStateEventArgs e) {
             this.Cursor = Cursors.Arrow;
-            if(e.State == ConnectionState.Disconnected) {
+            if(e.State == ConnectionState.Failed) {
                 TradeManager.Instance.Disconnect();
                 textblockState.Visibility = System.Windows.Visibility.Visible;
                 textblockState.Text = e.Error.Message;

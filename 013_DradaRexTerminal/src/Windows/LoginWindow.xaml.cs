@@ -155,7 +155,7 @@ namespace DradaRex.Terminal.Windows
 		{
 			this.Cursor = Cursors.Arrow;
 
-			if (e.State == ConnectionState.Disconnected)
+			if (e.State == ConnectionState.Failed)
 			{
 				TradeManager.Instance.Disconnect();
 				MessageBox.Show(this, e.Error.Message, Strings.GEN_Error, MessageBoxButton.OK, MessageBoxImage.Error);

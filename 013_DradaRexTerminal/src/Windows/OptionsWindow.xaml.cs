@@ -122,14 +122,13 @@ namespace DradaRex.Terminal.Windows
 			if (newsFeed != null)
 			{
 				var wnd = new NewsFeedWindow ();
-				wnd.NewsFeed = newsFeed;
+				// The window edits a copy: the feed itself is also the news controller's, and OK
+				// saves an edited feed as a new one in place of the old.
+				wnd.NewsFeed = new NewsFeed { Name = newsFeed.Name, Url = newsFeed.Url };
 				wnd.Owner = this;
 				if (wnd.ShowDialog () == true)
 				{
-					// The edited values are copied onto the existing object so the list keeps the
-					// same instance.
-					newsFeed.Url = wnd.NewsFeed.Url;
-					newsFeed.Name = wnd.NewsFeed.Name;
+					_newsFeeds[_newsFeeds.IndexOf (newsFeed)] = wnd.NewsFeed;
 				}
 			}
 		}
