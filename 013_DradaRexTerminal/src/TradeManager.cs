@@ -26,6 +26,7 @@ namespace DradaRex.Terminal
         RequestController _requestController;
         TicksCache _ticksCache;
         DispatcherTimer _refreshTimer;
+        readonly Dispatcher _dispatcher = Dispatcher.CurrentDispatcher;
         DispatcherTimer _reconnectTimer;
         ConnectionState _connectionState;
         bool _refreshing;
@@ -518,9 +519,21 @@ namespace DradaRex.Terminal
         #endregion
 
         #region Forex requests
+        /// <summary>
+        /// Robots call the order requests from their own threads; the request and its wait are moved to this
+        /// manager's thread, where the replies arrive.
+        /// </summary>
+        bool CalledOffThread(Action call)
+        {
+            if (_dispatcher.CheckAccess()) return false;
+            _dispatcher.BeginInvoke(DispatcherPriority.Normal, call);
+            return true;
+        }
+
         public void RequestOpenOrder(TradeCommand command, string symbol, decimal volume, decimal price, decimal stopLoss, decimal takeProfit,
             decimal trailingStop, string comment, DealerProposalHandler dealerProposalHandler, OpenOrderHandler responseHandler)
         {
+            if (CalledOffThread(() => RequestOpenOrder(command, symbol, volume, price, stopLoss, takeProfit, trailingStop, comment, dealerProposalHandler, responseHandler))) return;
             var requestId = _trader.RequestOpenOrder(command, symbol, volume, price, stopLoss, takeProfit, trailingStop, comment);
             WaitOrderResponse(requestId, 0, dealerProposalHandler, e =>
             {
@@ -531,6 +544,7 @@ namespace DradaRex.Terminal
 
         public void RequestCloseOrder(long orderId, decimal volume, decimal price, DealerProposalHandler dealerProposalHandler, CloseOrderHandler responseHandler)
         {
+            if (CalledOffThread(() => RequestCloseOrder(orderId, volume, price, dealerProposalHandler, responseHandler))) return;
             var requestId = _trader.RequestCloseOrder(orderId, volume, price);
             WaitCloseResponse(requestId, dealerProposalHandler, responseHandler);
         }
@@ -562,6 +576,7 @@ namespace DradaRex.Terminal
         public void RequestUpdatePosition(long positionId, decimal stopLoss, decimal takeProfit, decimal trailingStop,
             DealerProposalHandler dealerProposalHandler, UpdatePositionHandler responseHandler)
         {
+            if (CalledOffThread(() => RequestUpdatePosition(positionId, stopLoss, takeProfit, trailingStop, dealerProposalHandler, responseHandler))) return;
             var requestId = _trader.RequestUpdatePositionOrder(positionId, stopLoss, takeProfit, trailingStop);
             WaitOrderResponse(requestId, 0, dealerProposalHandler, e =>
             {
@@ -573,6 +588,7 @@ namespace DradaRex.Terminal
         public void RequestPendingOrder(TradeCommand command, string symbol, decimal volume, decimal price, decimal stopLoss, decimal takeProfit,
             decimal trailingStop, string comment, DateTime? expiration, DealerProposalHandler dealerProposalHandler, PendingOrderHandler responseHandler)
         {
+            if (CalledOffThread(() => RequestPendingOrder(command, symbol, volume, price, stopLoss, takeProfit, trailingStop, comment, expiration, dealerProposalHandler, responseHandler))) return;
             var requestId = _trader.RequestPendingOrder(command, symbol, volume, price, stopLoss, takeProfit, trailingStop, comment, expiration);
             WaitPendingOrderResponse(requestId, dealerProposalHandler, responseHandler);
         }
@@ -580,6 +596,7 @@ namespace DradaRex.Terminal
         public void RequestUpdatePendingOrder(long orderId, TradeCommand command, string symbol, decimal volume, decimal price, decimal stopLoss,
             decimal takeProfit, decimal trailingStop, DateTime? expiration, DealerProposalHandler dealerProposalHandler, PendingOrderHandler responseHandler)
         {
+            if (CalledOffThread(() => RequestUpdatePendingOrder(orderId, command, symbol, volume, price, stopLoss, takeProfit, trailingStop, expiration, dealerProposalHandler, responseHandler))) return;
             var requestId = _trader.RequestUpdatePendingOrder(orderId, command, symbol, volume, price, stopLoss, takeProfit, trailingStop, expiration);
             WaitPendingOrderResponse(requestId, dealerProposalHandler, responseHandler);
         }
@@ -590,6 +607,7 @@ namespace DradaRex.Terminal
         /// </summary>
         public void RequestRemovePendingOrder(long orderId, DealerProposalHandler dealerProposalHandler, PendingOrderHandler responseHandler)
         {
+            if (CalledOffThread(() => RequestRemovePendingOrder(orderId, dealerProposalHandler, responseHandler))) return;
             var requestId = _trader.RequestRemovePendingOrder(orderId);
             WaitOrderResponse(requestId, 0, dealerProposalHandler, e =>
             {

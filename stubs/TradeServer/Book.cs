@@ -346,8 +346,10 @@ namespace DradaRex.TradeServer
 
         public List<BinaryOptionsExpirationInfo> Expirations()
         {
-            return ExpirationSeconds.Select((s, n) => new BinaryOptionsExpirationInfo { period_seconds = s, profit_part = L(ProfitParts[n]), loss_percent = L(LossPart),
-                manual_close_commission_percent = L(ManualCloseCommission) }).ToList();
+            // Each period is offered for the direction games and, with its range limits in points, for the range game.
+            return new[] { false, true }.SelectMany(range => ExpirationSeconds.Select((s, n) => new BinaryOptionsExpirationInfo { period_seconds = s, profit_part = L(ProfitParts[n]), loss_percent = L(LossPart),
+                manual_close_commission_percent = L(ManualCloseCommission), range_expiration = range, range_offset = range ? 20 : 0, range_min = range ? 10 : 0, range_max = range ? 100 : 0,
+                payout_range_min = range ? L(ProfitParts[n]) : 0, payout_range_max = range ? L(ProfitParts[n]) : 0 })).ToList();
         }
 
         public List<BinaryOptionsPositionInfo> BinaryPositions(Account a) { return _binaries.Where(t => t.Item1 == a).Select(t => t.Item2).ToList(); }
