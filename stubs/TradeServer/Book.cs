@@ -184,7 +184,7 @@ namespace DradaRex.TradeServer
             var reply = new ResponseOpenOrder { open_order = o };
             Instrument i = Market.Find(o.symbol);
             decimal volume = D(o.volume);
-            if (i == null || volume < 0.01m || volume > 100m || volume % 0.01m != 0)
+            if (i == null || i.Binary || volume < 0.01m || volume > 100m || volume % 0.01m != 0)
                 reply.type = ResponseOpenOrder.OpenOrderResponseType.REJECTED;
             else if (i.Margin(volume, o.sell ? i.Bid : i.Ask, a.Leverage) > FreeMargin(a))
                 reply.type = ResponseOpenOrder.OpenOrderResponseType.NOT_ENOUGH_FREEMARGIN;
@@ -294,7 +294,7 @@ namespace DradaRex.TradeServer
         {
             Instrument i = Market.Find(r.pending_open_order.symbol);
             decimal volume = D(r.pending_open_order.volume);
-            if (i == null || volume < 0.01m || volume > 100m || volume % 0.01m != 0 || r.pending_open_order.price <= 0)
+            if (i == null || i.Binary || volume < 0.01m || volume > 100m || volume % 0.01m != 0 || r.pending_open_order.price <= 0)
                 return new ResponsePendingOrder { type = ResponsePendingOrder.PendingOrderResponseType.ERROR, error_message = "Invalid order." };
             var type = (PendingType)(int)r.type;
             r.pending_open_order.sell = IsSell(type);
@@ -334,7 +334,7 @@ namespace DradaRex.TradeServer
 
         public List<BinaryOptionsInstrumentInfo> BinaryInstruments()
         {
-            return Market.Instruments.Select(i =>
+            return Market.Instruments.Where(i => i.Binary).Select(i =>
             {
                 var info = new BinaryOptionsInstrumentInfo { symbol = i.Code, precision = i.Precision, min_volume = L(1), max_volume = L(1000), step_volume = L(1), pending_orders_enabled = true };
                 info.enabled_extended_operations.AddRange(new[] { ExtendedBinaryOptionsKind.UP, ExtendedBinaryOptionsKind.DOWN, ExtendedBinaryOptionsKind.BIG,
@@ -360,7 +360,7 @@ namespace DradaRex.TradeServer
             Instrument i = Market.Find(symbol);
             int n = Array.IndexOf(ExpirationSeconds, seconds);
             decimal stake = D(volume);
-            if (i == null || n < 0 || kind == ExtendedBinaryOptionsKind.BO_KIND_UNKNOWN || stake < 1 || stake > 1000 || stake % 1 != 0 || kind == ExtendedBinaryOptionsKind.RANGE && min >= max)
+            if (i == null || !i.Binary || n < 0 || kind == ExtendedBinaryOptionsKind.BO_KIND_UNKNOWN || stake < 1 || stake > 1000 || stake % 1 != 0 || kind == ExtendedBinaryOptionsKind.RANGE && min >= max)
             {
                 reply.type = ResponseBinaryOptionsOpenPosition.BinaryOptionsOpenOrderResponseType.REJECTED;
                 reply.error_message = "Invalid option.";
@@ -427,7 +427,7 @@ namespace DradaRex.TradeServer
         {
             Instrument i = Market.Find(r.symbol);
             var reply = new ResponseBinaryOptionsOpenPendingOrder { type = ResponseBinaryOptionsOpenPendingOrder.ResponseOpenPendingOrderType.REJECTED, server_local_unix_time = Now() };
-            if (i == null || Array.IndexOf(ExpirationSeconds, r.period_seconds) < 0 || r.extended_bo_kind == ExtendedBinaryOptionsKind.BO_KIND_UNKNOWN || r.extended_bo_kind == ExtendedBinaryOptionsKind.RANGE || D(r.volume) < 1 || D(r.volume) > 1000 || r.open_price <= 0)
+            if (i == null || !i.Binary || Array.IndexOf(ExpirationSeconds, r.period_seconds) < 0 || r.extended_bo_kind == ExtendedBinaryOptionsKind.BO_KIND_UNKNOWN || r.extended_bo_kind == ExtendedBinaryOptionsKind.RANGE || D(r.volume) < 1 || D(r.volume) > 1000 || r.open_price <= 0)
             {
                 reply.error_message = "Invalid order.";
                 return reply;

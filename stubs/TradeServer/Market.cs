@@ -18,6 +18,7 @@ namespace DradaRex.TradeServer
         public int Precision;
         public decimal Spread, Bid, Ask, ContractSize = 100000m;
         public double Sigma;
+        public bool Binary; // a binary-option instrument; the others trade as forex
         public readonly List<Bar> Bars = new List<Bar>();
 
         public decimal Round(decimal price) { return Math.Round(price, Precision); }
@@ -39,15 +40,20 @@ namespace DradaRex.TradeServer
             Add("EURUSD", "Euro vs US Dollar", "EUR", "USD", 5, 1.08500m, 0.00002m, 0.00002);
             Add("GBPUSD", "Great Britain Pound vs US Dollar", "GBP", "USD", 5, 1.26800m, 0.00003m, 0.00002);
             Add("USDJPY", "US Dollar vs Japanese Yen", "USD", "JPY", 3, 151.200m, 0.020m, 0.00002);
+            // Binary options trade on instruments of their own: each symbol name is either forex or binary.
+            Add("AUDUSD", "Australian Dollar vs US Dollar", "AUD", "USD", 5, 0.65800m, 0.00002m, 0.00002).Binary = true;
+            Add("EURJPY", "Euro vs Japanese Yen", "EUR", "JPY", 3, 164.100m, 0.020m, 0.00002).Binary = true;
+            Add("USDCHF", "US Dollar vs Swiss Franc", "USD", "CHF", 5, 0.88200m, 0.00002m, 0.00002).Binary = true;
             foreach (Instrument i in Instruments) BuildHistory(i, now);
         }
 
-        void Add(string code, string description, string b, string q, int precision, decimal mid, decimal spread, double sigma)
+        Instrument Add(string code, string description, string b, string q, int precision, decimal mid, decimal spread, double sigma)
         {
             var i = new Instrument { Code = code, Description = description, Base = b, Quote = q, Precision = precision, Spread = spread, Sigma = sigma };
             i.Bid = i.Round(mid - spread / 2);
             i.Ask = i.Bid + spread;
             Instruments.Add(i);
+            return i;
         }
 
         public Instrument Find(string code) { return Instruments.Find(i => i.Code == code); }

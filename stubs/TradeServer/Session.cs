@@ -148,7 +148,7 @@ namespace DradaRex.TradeServer
                 case RequestResponseType.INSTRUMENT_INFO:
                     reply.response_instrument_info = new ResponseInstrumentInfo();
                     foreach (Instrument i in _book.Market.Instruments)
-                        reply.response_instrument_info.instrument_infos.Add(new InstrumentInfo { code = i.Code, description = i.Description, precision = i.Precision,
+                        if (!i.Binary) reply.response_instrument_info.instrument_infos.Add(new InstrumentInfo { code = i.Code, description = i.Description, precision = i.Precision,
                             tick_size = Market.L(i.Point), tick_value = Market.L(i.ContractSize * i.Point), lotMin = Market.L(0.01m), lotMax = Market.L(100), lotStep = Market.L(0.01m),
                             instrument_execution = InstrumentExecution.MARKET, trade_mode = InstrumentTradeMode.FULL_ACCESS,
                             base_currency = new CurrencyInfo { code = i.Base, name = i.Base, precision = 2 }, quote_currency = new CurrencyInfo { code = i.Quote, name = i.Quote, precision = 2 } });
@@ -218,7 +218,7 @@ namespace DradaRex.TradeServer
                     reply.response_binary_options_instrument_info.instrument_infos.AddRange(_book.BinaryInstruments());
                     break;
                 case RequestResponseType.BINARY_OPTIONS_EXPIRATION_INFO:
-                    if (_book.Market.Find(r.request_binary_options_expiration_info.symbol) == null) return Error("Unknown symbol.");
+                    if (_book.Market.Find(r.request_binary_options_expiration_info.symbol)?.Binary != true) return Error("Unknown symbol.");
                     reply.response_binary_options_expiration_info = new ResponseBinaryOptionsExpirationInfo();
                     reply.response_binary_options_expiration_info.expiration_infos.AddRange(_book.Expirations());
                     break;

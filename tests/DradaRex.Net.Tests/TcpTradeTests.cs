@@ -106,10 +106,10 @@ namespace DradaRex.Net.Tests
             using (var client = new Client())
             {
                 client.LoginAsNewDemoUser(_server);
-                BinaryExpirationInfo[] expirations = client.Request<BinaryExpirationInfoEventArgs>(t => t.RequestBinaryExpirationsInfo("EURUSD")).Expirations;
+                BinaryExpirationInfo[] expirations = client.Request<BinaryExpirationInfoEventArgs>(t => t.RequestBinaryExpirationsInfo("AUDUSD")).Expirations;
                 long seconds = expirations.Min(e => e.PeriodSeconds);
                 DateTime from = DateTime.UtcNow.AddMinutes(-1);
-                BinaryPositionInfo opened = client.Request<BinaryOpenPositionEventArgs>(t => t.RequestBinaryOpenPosition(TradeCommand.UP, "EURUSD", 10m, seconds, 0m, 0m)).Position;
+                BinaryPositionInfo opened = client.Request<BinaryOpenPositionEventArgs>(t => t.RequestBinaryOpenPosition(TradeCommand.UP, "AUDUSD", 10m, seconds, 0m, 0m)).Position;
                 Assert.Equal(BinaryPositionStatus.LIVE, opened.Status);
                 Assert.Equal(9990m, client.Account().Balance);
 

@@ -22,7 +22,7 @@ namespace DradaRex.Trade.Tests
                 phone.Connect("history", "secret1");
                 var forex = phone.Await<ForexPosition>(k => m.RequestOpenOrder(TradeCommand.Buy, "GBPUSD", 0.1m, 0, 0, 0, 0, "", (p, d, e) => k(p)));
                 phone.Await<ErrorEventArgs>(k => m.RequestCloseOrder(forex.Id, 0, 0, (p, d, e) => k(e)));
-                var option = phone.Await<BinaryPosition>(k => m.RequestBinaryOpenPosition(TradeCommand.BIG, "GBPUSD", 5m, 60, (p, e) => k(p)));
+                var option = phone.Await<BinaryPosition>(k => m.RequestBinaryOpenPosition(TradeCommand.BIG, "USDCHF", 5m, 60, (p, e) => k(p)));
                 phone.Await<ErrorEventArgs>(k => m.RequestBinaryClosePosition(option.Id, e => k(e)));
 
                 DateTime from = DateTime.Now.AddDays(-1), to = DateTime.Now.AddDays(1);

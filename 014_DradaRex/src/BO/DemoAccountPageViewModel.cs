@@ -114,7 +114,7 @@ namespace DradaRex.BO
                 App.Server = data;
                 App.NavigateTo(AppPage.Rates);
             }
-            if (e.State == ConnectionState.Disconnected)
+            if (e.State == ConnectionState.Failed)
             {
                 App.ShowErrorMessage(Utils.GetErrorDescription(e.Error));
             }

@@ -285,7 +285,7 @@ namespace DradaRex.BO
 				App.Server = server;
 				App.NavigateTo(AppPage.Rates);
 			}
-			if (e.State == ConnectionState.Disconnected)
+			if (e.State == ConnectionState.Failed)
 			{
 				App.Controller.UserDialogService.HideLoading();
 				App.ShowErrorMessage(e.Error.GetErrorDescription());

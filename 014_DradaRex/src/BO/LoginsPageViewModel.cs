@@ -205,7 +205,7 @@ namespace DradaRex.BO
 
 				App.NavigateTo(AppPage.Rates);
 			}
-			if (e.State == ConnectionState.Disconnected)
+			if (e.State == ConnectionState.Failed)
 			{
 				App.Controller.UserDialogService.HideLoading();
 				App.ShowErrorMessage(e.Error.GetErrorDescription());

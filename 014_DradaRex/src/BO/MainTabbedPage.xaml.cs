@@ -1,4 +1,5 @@
 using DradaRex.BO.Controls;
+using DradaRex.BO.Localization;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -9,6 +10,21 @@ namespace DradaRex.BO
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MainTabbedPage : TabbedPage
     {
+        /// <summary>
+        /// One navigation stack per tab, in the order NavigateTo expects.
+        /// </summary>
+        public MainTabbedPage()
+        {
+            InitializeComponent();
+
+            this.Children.Add(new NavigationPage(new RatesPage()) { Title = LocaleStrings.GEN_Rates });
+            this.Children.Add(new NavigationPage(new ChartPage()) { Title = LocaleStrings.GEN_Chart });
+            this.Children.Add(new NavigationPage(new PositionsPage()) { Title = LocaleStrings.GEN_Positions });
+            this.Children.Add(new NavigationPage(new HistoryPage()) { Title = LocaleStrings.GEN_History });
+
+            this.ApplyThemeColors();
+        }
+
         /// <summary>
         /// Overrides the fixed colours set in the XAML with the current theme and pushes the
         /// navigation bar colours down to every tab.
