@@ -22,7 +22,7 @@ namespace PhoneHost
         const float Density = 2.625f;
         const float Dpi = 420f;
 
-        const string Usage = "show | tap N | type N TEXT | pick N INDEX | back | quit";
+        const string Usage = "show | tap N | type N TEXT | pick N INDEX | touch X Y | back | quit";
 
         static int Main(string[] args)
         {
@@ -60,7 +60,7 @@ namespace PhoneHost
                 {
                     Enabled = true, Name = args[server + 1], Address = args[server + 1], Company = args[server + 1],
                     UrlLogoOnWhite = "belrador.png", UrlLogoOnBlack = "belrador.png",
-                    CanCreateDemo = true, ForexTrading = true, BinaryTrading = true,
+                    CanCreateDemo = true, ForexTrading = true, BinaryTrading = true, AllowRollers = true,
                 } });
                 new SettingsStorage().SetValue("servers", list.ToString());
             }
@@ -99,6 +99,7 @@ namespace PhoneHost
                 else if (command == "tap" && words.Length == 2) screen.Tap(words[1]);
                 else if (command == "type" && words.Length >= 2) screen.Type(words[1], words.Length == 3 ? words[2] : "");
                 else if (command == "pick" && words.Length == 3) screen.Pick(words[1], words[2]);
+                else if (command == "touch" && words.Length == 3) screen.Touch(words[1], words[2]);
                 else if (command == "back") screen.Back();
                 else if (command == "quit") loop.Quit = true;
                 else if (command != "") Console.WriteLine("? " + Usage);

@@ -1,5 +1,5 @@
 // Stand-in for the phone's screen and touch: draws the shown pages as numbered text lines and
-// carries out taps, typing, picks and the back key on what the last drawing numbered.
+// carries out taps, touches, typing, picks and the back key on what the last drawing numbered.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +17,7 @@ namespace PhoneHost
         readonly List<object> _targets = new List<object>();
         readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> _itemViews = new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
         List<Page> _shown = new List<Page>();
+        SkiaSharp.Views.Forms.SKCanvasView _canvas;
 
         public Screen(Application app) { _app = app; }
 
@@ -61,6 +62,7 @@ namespace PhoneHost
         public void Draw()
         {
             _targets.Clear();
+            _canvas = null;
             Page top = _app.MainPage?.Navigation.ModalStack.LastOrDefault() ?? _app.MainPage;
             DrawPage(top, "");
             foreach (Page popup in PopupNavigation.Instance.PopupStack)
@@ -118,6 +120,7 @@ namespace PhoneHost
                 case Image image: return image.Source is FileImageSource file && file.File != "" ? $"<{file.File}>" : image.Source is UriImageSource uri ? $"<{uri.Uri}>" : null;
                 case ActivityIndicator busy: return busy.IsRunning ? "(busy)" : null;
                 case SkiaSharp.Views.Forms.SKCanvasView _: return "(canvas)";
+                case RoundProgress round: return $"({round.LeftSeconds}/{round.TotalSeconds}s) {round.Text}";
                 default: return null;
             }
         }
@@ -128,6 +131,7 @@ namespace PhoneHost
             if (Interactive(view)) { DrawControl(view, indent); return; }
             string text = Text(view);
             if (!string.IsNullOrEmpty(text)) Console.WriteLine(indent + text);
+            if (view is SkiaSharp.Views.Forms.SKCanvasView canvas && canvas.EnableTouchEvents) _canvas = canvas;
             if (view is ListView list)
             {
                 var cells = list.TemplatedItems;
@@ -262,6 +266,33 @@ namespace PhoneHost
             else if (target is Picker picker) picker.SelectedIndex = i;
             else if (target is Segments segments) segments.SelectedSegment = i;
             else if (target != null) Console.WriteLine("? not a picker");
+        }
+
+        /// <summary>
+        /// A finger put down and lifted at pixel X,Y of the last drawn canvas that takes touches (a
+        /// popup's lies above the page's). Its page is first laid out on the screen, as the device has
+        /// done before any touch, so the canvas has its size and picture.
+        /// </summary>
+        public void Touch(string x, string y)
+        {
+            if (_canvas == null || !int.TryParse(x, out int px) || !int.TryParse(y, out int py)) { Console.WriteLine("? touch X Y: pixels on a drawn canvas"); return; }
+            Element page = _canvas;
+            while (!(page is Page)) page = page.Parent;
+            if (_canvas.Width <= 0)
+            {
+                Render(page);
+                ((Page)page).Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
+            }
+            var touch = (SkiaSharp.Views.Forms.ISKCanvasViewController)_canvas;
+            touch.OnTouch(new SkiaSharp.Views.Forms.SKTouchEventArgs(1, SkiaSharp.Views.Forms.SKTouchAction.Pressed, new SkiaSharp.SKPoint(px, py)));
+            touch.OnTouch(new SkiaSharp.Views.Forms.SKTouchEventArgs(1, SkiaSharp.Views.Forms.SKTouchAction.Released, new SkiaSharp.SKPoint(px, py)));
+        }
+
+        /// <summary>Marks the views as the renderers do when they take them on, so Forms lays them out.</summary>
+        static void Render(Element element)
+        {
+            if (element is VisualElement view) view.IsPlatformEnabled = true;
+            foreach (Element child in ((IElementController)element).LogicalChildren) Render(child);
         }
 
         /// <summary>The back key: closes a popup, the side menu or a modal page, else the app's pages handle it.</summary>

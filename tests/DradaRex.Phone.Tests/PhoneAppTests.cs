@@ -18,23 +18,56 @@ namespace DradaRex.Phone.Tests
     /// </summary>
     public sealed class PhoneAppTests : IDisposable
     {
-        readonly Process _server, _phone;
+        readonly Process _server;
+        Process _phone;
         readonly List<string> _output = new List<string>();
         readonly string _settings = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
 
-        public PhoneAppTests()
+        public PhoneAppTests() : this(null) { }
+
+        /// <summary>The app with its stored "uisettings" (the sounds page has no way in) set before it starts.</summary>
+        internal PhoneAppTests(string uiSettings)
         {
+            if (uiSettings != null)
+            {
+                Directory.CreateDirectory(_settings);
+                File.WriteAllText(Path.Combine(_settings, "uisettings"), uiSettings);
+            }
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            _server = Start("TradeServer.exe", "--port " + port);
+            _server = Start("TradeServer.exe", "--port " + Port);
             Assert.Contains("listening", _server.StandardOutput.ReadLine());
+            StartPhone("--server 127.0.0.1:" + Port);
+        }
 
-            _phone = Start("PhoneHost.exe", "--server 127.0.0.1:" + port);
+        internal int Port { get; }
+
+        void StartPhone(string arguments)
+        {
+            _phone = Start("PhoneHost.exe", arguments);
             _phone.OutputDataReceived += (s, e) => { lock (_output) { _output.Add(e.Data); Monitor.PulseAll(_output); } };
             _phone.BeginOutputReadLine();
         }
+
+        /// <summary>Quits the phone and starts it again on what it stored (its server list included).</summary>
+        internal void Restart()
+        {
+            Quit();
+            StartPhone("");
+        }
+
+        void Quit()
+        {
+            _phone.StandardInput.WriteLine("quit");
+            if (!_phone.WaitForExit(5000)) _phone.Kill();
+        }
+
+        /// <summary>The phone's stored setting (a file of its settings folder).</summary>
+        internal string Stored(string key) => File.ReadAllText(Path.Combine(_settings, key));
+
+        internal void Store(string key, string value) => File.WriteAllText(Path.Combine(_settings, key), value);
 
         Process Start(string exe, string arguments)
         {
@@ -45,16 +78,16 @@ namespace DradaRex.Phone.Tests
         }
 
         /// <summary>Waits until the phone's output so far matches.</summary>
-        void WaitFor(Func<List<string>, bool> match, string what)
+        internal void WaitFor(Func<List<string>, bool> match, string what)
         {
             lock (_output)
                 while (!match(_output)) Assert.True(Monitor.Wait(_output, 30000), "no " + what + ":\n" + string.Join("\n", _output));
         }
 
         /// <summary>Sends "show" until the drawn screen matches; returns it.</summary>
-        string ShowUntil(Func<string, bool> match)
+        internal string ShowUntil(Func<string, bool> match, int seconds = 30)
         {
-            DateTime end = DateTime.UtcNow.AddSeconds(30);
+            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
             while (true)
             {
                 int from;
@@ -70,11 +103,11 @@ namespace DradaRex.Phone.Tests
         }
 
         /// <summary>The number of the first item whose line holds the text.</summary>
-        static string Item(string screen, string text) =>
+        internal static string Item(string screen, string text) =>
             Regex.Match(screen, @"\[(\d+)\] [^\n]*" + Regex.Escape(text)).Groups[1].Value;
 
         /// <summary>Types login and password into the login page's fields (after the read-only server) and taps the button below them.</summary>
-        string LogIn(string login, string password)
+        internal string LogIn(string login, string password)
         {
             string screen = ShowUntil(s => s.Contains("(read-only)"));
             int server = int.Parse(Item(screen, "(read-only)"));
@@ -83,6 +116,12 @@ namespace DradaRex.Phone.Tests
             _phone.StandardInput.WriteLine($"type {server + 3} {password}");
             _phone.StandardInput.WriteLine($"tap {server + 4}");
             return screen;
+        }
+
+        /// <summary>Types lines into the phone: commands, or answers to the dialog it shows.</summary>
+        internal void Send(params string[] lines)
+        {
+            foreach (string line in lines) _phone.StandardInput.WriteLine(line);
         }
 
         [Fact]
@@ -104,8 +143,7 @@ namespace DradaRex.Phone.Tests
 
         public void Dispose()
         {
-            _phone.StandardInput.WriteLine("quit");
-            if (!_phone.WaitForExit(5000)) _phone.Kill();
+            Quit();
             _server.Kill();
             if (Directory.Exists(_settings)) Directory.Delete(_settings, true);
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -76,7 +77,7 @@ namespace DradaRex.Trade.Tests
         public void Connect(string login, string password)
         {
             Manager.Connect(Server, login, password, TradeOptions.Forex | TradeOptions.Binary);
-            Until(() => Manager.ConnectionState == ConnectionState.Connected && Manager.Account != null && Manager.AllSymbols.Count > 0);
+            Until(() => Manager.ConnectionState == ConnectionState.Connected && Manager.Account != null && Manager.AllSymbols.OfType<DradaRex.Trade.Models.BinarySymbol>().Any());
         }
 
         public void Dispose()

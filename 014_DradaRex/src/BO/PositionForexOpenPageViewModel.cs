@@ -291,6 +291,9 @@ namespace DradaRex.BO
 					return;
 				}
 
+				// The order kind follows the price as the buttons name it: above the market a buy stop
+				// or sell limit, below it a buy limit or sell stop.
+				tradeCmd = pendingPrice >= this._forexSymbol.Ask ? (buy ? Core.TradeCommand.BuyStop : Core.TradeCommand.SellLimit) : (buy ? Core.TradeCommand.BuyLimit : Core.TradeCommand.SellStop);
 				App.Controller.UserDialogService.ShowLoading(string.Empty);
 				App.Controller.TradeManager.RequestPendingOrder(tradeCmd, this._forexSymbol.Symbol, volume, pendingPrice, sl, tp, 0m, "", null, (pendingOrder, dealId, error) =>
 				{
@@ -470,6 +473,8 @@ namespace DradaRex.BO
 					else
 						this._pendingLineSeries.SetValue(price);
 
+					// The captions follow the new price, so it is stored before they are worked out.
+					param.Value = price;
 					this.UpdateBuySellButtons();
 				}
 				// The value is written after the chart line is updated, so the line and the stored

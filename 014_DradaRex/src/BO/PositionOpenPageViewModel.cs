@@ -501,10 +501,11 @@ namespace DradaRex.BO
 
         private void SwitchToPositionRollerPage(BinaryPositionRoller roller, INavigation navigation)
         {
-            // The opening page is popped first and the roller page pushed after it, so going back
-            // from the roller page does not return here.
-            navigation.PopAsync();
+            // The roller page replaces the opening page, so going back from the roller page does
+            // not return here; pushed first, while this page's navigation still reaches the stack.
+            var topPage = navigation.NavigationStack.Last();
             navigation.PushAsync(new PositionRollerViewPage(new PositionRollerViewPageViewModel(roller)));
+            navigation.RemovePage(topPage);
         }
 
         private void ChangeGameType(BinaryGameType gameType)

@@ -124,6 +124,8 @@ namespace DradaRex.BO
                 else
                 {
                     _isFinalSoundPlayed = true;
+                    // A page shown again after the position settled drops the close it offered before.
+                    this.UpdateCanCloseState();
                 }
             }
 

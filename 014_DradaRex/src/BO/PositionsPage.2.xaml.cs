@@ -123,6 +123,15 @@ namespace DradaRex.BO
             {
                 UpdateTotalProfit();
             }
+            // A partial close changes a forex position's volume in place; its row, drawn through a
+            // converter, is put in again to show it.
+            if (e.PropertyName == "Volume" && sender is ForexPosition position && _tradeItems.OfType<ForexPosition>().Sum(p => p.Volume) != TotalVolume)
+            {
+                TotalVolume = _tradeItems.OfType<ForexPosition>().Sum(p => p.Volume);
+                int index = _tradeItems.IndexOf(position);
+                _tradeItems.RemoveAt(index);
+                _tradeItems.Insert(index, position);
+            }
         }
 
         private void UpdatePositionsLeftSeconds(object state)
