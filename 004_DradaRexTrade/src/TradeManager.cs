@@ -162,7 +162,7 @@ namespace DradaRex.Trade
             _moneyFormat = string.Empty;
             _tradeOptions = tradeOptions;
 
-            _onConnectCancellation = new CancellationTokenSource();
+            var cancellation = _onConnectCancellation = new CancellationTokenSource();
             Connect();
 
             // This background watchdog waits up to 30 seconds. ChangeConnectionState cancels the
@@ -172,13 +172,16 @@ namespace DradaRex.Trade
             Task.Factory.StartNew(() =>
             {
                 // Timeout task
-                Task.Delay(30000, _onConnectCancellation.Token).
+                Task.Delay(30000, cancellation.Token).
                     ContinueWith(t => { }).Wait();
 
                 // This short pause lets the state change that cancelled the wait finish before the
                 // state is read.
                 Task.Delay(100).Wait();
 
+                // A later Connect has a watchdog of its own: this one no longer speaks for the state.
+                if (_onConnectCancellation != cancellation)
+                    return;
                 _onConnectCancellation.Dispose();
                 _onConnectCancellation = null;
 

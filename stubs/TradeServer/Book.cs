@@ -81,7 +81,7 @@ namespace DradaRex.TradeServer
 
         public Account Login(string login, string password)
         {
-            return _accounts.FirstOrDefault(a => a.Login != null && a.Login == login && a.Password == password);
+            return _accounts.FirstOrDefault(a => a.Login != null && (a.Login == login || a.Id.ToString() == login) && a.Password == password);
         }
 
         public Response CreateDemoUser(RequestCreateDemouser r)
@@ -103,7 +103,7 @@ namespace DradaRex.TradeServer
 
         public ResponseChangePassword.ResponseChangePasswordType ChangePassword(Account a, RequestChangePassword r)
         {
-            if (r.login != a.Login) return ResponseChangePassword.ResponseChangePasswordType.LOGIN_INCORRECT;
+            if (r.login != a.Login && r.login != a.Id.ToString()) return ResponseChangePassword.ResponseChangePasswordType.LOGIN_INCORRECT;
             if (r.old_password != a.Password) return ResponseChangePassword.ResponseChangePasswordType.OLD_PASSWORD_INCORRECT;
             if (!ValidPassword(r.new_password)) return ResponseChangePassword.ResponseChangePasswordType.NEW_PASSWORD_INVALID;
             a.Password = r.new_password;
