@@ -119,7 +119,7 @@ namespace PhoneHost
                 case Label label: return label.FormattedText?.ToString() ?? label.Text;
                 case Image image: return image.Source is FileImageSource file && file.File != "" ? $"<{file.File}>" : image.Source is UriImageSource uri ? $"<{uri.Uri}>" : null;
                 case ActivityIndicator busy: return busy.IsRunning ? "(busy)" : null;
-                case SkiaSharp.Views.Forms.SKCanvasView _: return "(canvas)";
+                case SkiaSharp.Views.Forms.SKCanvasView canvas: return Picture(canvas);
                 case RoundProgress round: return $"({round.LeftSeconds}/{round.TotalSeconds}s) {round.Text}";
                 default: return null;
             }
@@ -286,6 +286,20 @@ namespace PhoneHost
             var touch = (SkiaSharp.Views.Forms.ISKCanvasViewController)_canvas;
             touch.OnTouch(new SkiaSharp.Views.Forms.SKTouchEventArgs(1, SkiaSharp.Views.Forms.SKTouchAction.Pressed, new SkiaSharp.SKPoint(px, py)));
             touch.OnTouch(new SkiaSharp.Views.Forms.SKTouchEventArgs(1, SkiaSharp.Views.Forms.SKTouchAction.Released, new SkiaSharp.SKPoint(px, py)));
+        }
+
+        /// <summary>The canvas with its size in pixels and the colours of its last picture, counted on every 8th pixel.</summary>
+        static string Picture(SkiaSharp.Views.Forms.SKCanvasView canvas)
+        {
+            if (canvas.Surface == null) return "(canvas)";
+            using (SkiaSharp.SKImage image = canvas.Surface.Snapshot())
+            using (SkiaSharp.SKBitmap bitmap = SkiaSharp.SKBitmap.FromImage(image))
+            {
+                var colours = new HashSet<SkiaSharp.SKColor>();
+                for (int y = 0; y < bitmap.Height; y += 8)
+                    for (int x = 0; x < bitmap.Width; x += 8) colours.Add(bitmap.GetPixel(x, y));
+                return $"(canvas {bitmap.Width}x{bitmap.Height}, {colours.Count} colours)";
+            }
         }
 
         /// <summary>Marks the views as the renderers do when they take them on, so Forms lays them out.</summary>

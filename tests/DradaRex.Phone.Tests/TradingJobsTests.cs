@@ -168,7 +168,7 @@ namespace DradaRex.Phone.Tests
             Tap(L.GEN_OptionType, "2");
             Show("[" + L.GEN_ODD + "]");
             Tap("[" + L.GEN_ODD + "]");
-            Show("(canvas)", " s\n", L.GEN_ClosePosition + ":");
+            Show("(canvas", " s\n", L.GEN_ClosePosition + ":");
             Printed("[sound] playing 417 bytes, looped");
             string result = _app.ShowUntil(s => s.Contains(L.GEN_WIN) || s.Contains(L.GEN_LOSS)).Contains(L.GEN_WIN) ? L.GEN_WIN : L.GEN_LOSS;
             Printed("[sound] playing 44 bytes");

@@ -358,7 +358,7 @@ namespace DradaRex.BO
                                 xw.WriteEndElement();
                             }
                         }
-                        xw.WriteEndElement();
+                        xw.WriteFullEndElement();
 
                         xw.WriteStartElement("Tools");
                         foreach (var t in _tools)
@@ -377,7 +377,7 @@ namespace DradaRex.BO
                                 xw.WriteEndElement();
                             }
                         }
-                        xw.WriteEndElement();
+                        xw.WriteFullEndElement();
 
                         xw.WriteEndElement();
                     }

@@ -948,8 +948,8 @@ namespace DradaRex.BO.Controls
                 if (lineStyle != null)
                 {
                     // Lines that are not ShowAlways never stretch the axis, so they only need a
-                    // repaint.
-                    if (!lineStyle.ShowAlways)
+                    // repaint; nor does an indicator item without a value (-1).
+                    if (!lineStyle.ShowAlways || (series is IndicatorSeries && itemValue == -1))
                     {
                         InvalidateSurface();
                         return;
@@ -1642,8 +1642,8 @@ namespace DradaRex.BO.Controls
             for (int i = 0, index = _firstVisibleItem; i < pane.XAxis.MaxItemsCount && index < series.ItemsCount; i++, index++)
             {
                 decimal value = series.GetValueReversed(index);
-                // decimal.MinValue marks an item with no indicator value, which is skipped.
-                if (value != decimal.MinValue)
+                // -1 marks an item with no indicator value (IndicatorSeries), which is skipped.
+                if (value != -1)
                 {
                     int x = pane.X + pane.XAxis.GetX(i);
                     int y = charBase - pane.YAxis.GetY(value);
@@ -1669,7 +1669,7 @@ namespace DradaRex.BO.Controls
             for (int i = 0, index = _firstVisibleItem; i < pane.XAxis.MaxItemsCount && index < series.ItemsCount; i++, index++)
             {
                 decimal value = series.GetValueReversed(index);
-                if (value != decimal.MinValue)
+                if (value != -1)
                 {
                     if (hasValue)
                     {
@@ -1711,7 +1711,7 @@ namespace DradaRex.BO.Controls
             for (int i = 0, index = _firstVisibleItem; i < pane.XAxis.MaxItemsCount && index < series.ItemsCount; i++, index++)
             {
                 decimal value = series.GetValueReversed(index);
-                if (value != decimal.MinValue)
+                if (value != -1)
                 {
                     if (hasValue)
                     {
@@ -1762,7 +1762,7 @@ namespace DradaRex.BO.Controls
             for (; itemIndex >= 0; itemIndex--)
             {
                 value = series.GetValueReversed(itemIndex);
-                if (value != decimal.MinValue)
+                if (value != -1)
                 {
                     if (pointIndex == 0)
                     {
@@ -1788,7 +1788,7 @@ namespace DradaRex.BO.Controls
             for (; pointIndex < pane.XAxis.MaxItemsCount && itemIndex < series.ItemsCount; pointIndex++, itemIndex++)
             {
                 value = series.GetValueReversed(itemIndex);
-                if (value != decimal.MinValue)
+                if (value != -1)
                 {
                     if (hasValue)
                     {
@@ -1806,12 +1806,12 @@ namespace DradaRex.BO.Controls
             {
                 // If the last visible item has no value, the search continues past the window to
                 // the next value. That keeps the line running to the right edge.
-                if (value == decimal.MinValue)
+                if (value == -1)
                 {
                     for (; itemIndex < series.ItemsCount; itemIndex++)
                     {
                         value = series.GetValueReversed(itemIndex);
-                        if (value != decimal.MinValue)
+                        if (value != -1)
                         {
                             linePath.LineTo(pane.X + pane.XAxis.GetX(pointIndex), charBase - pane.YAxis.GetY(value));
                             break;
@@ -1858,7 +1858,7 @@ namespace DradaRex.BO.Controls
             for (int i = 0, index = _firstVisibleItem; i < pane.XAxis.MaxItemsCount && index < series.ItemsCount; i++, index++)
             {
                 decimal value = series.GetValueReversed(index);
-                if (value != decimal.MinValue)
+                if (value != -1)
                 {
                     int x = pane.X + pane.XAxis.GetX(i);
                     // Bars start at the zero level. It is held 1 px inside the pane when zero lies
