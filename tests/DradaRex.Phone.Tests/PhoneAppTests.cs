@@ -9,6 +9,9 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
+// Each test runs a phone and a server of its own; one at a time, so a busy machine still starts them in time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DradaRex.Phone.Tests
 {
     /// <summary>
