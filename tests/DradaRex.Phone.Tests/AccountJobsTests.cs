@@ -13,34 +13,22 @@ namespace DradaRex.Phone.Tests
     public sealed class AccountJobsTests : IDisposable
     {
         readonly PhoneAppTests _app = new PhoneAppTests();
-        string _screen;
 
-        string Show(params string[] texts) => _screen = _app.ShowUntil(s => texts.All(s.Contains));
-
-        void Tap(string text, params string[] answers)
-        {
-            string item = PhoneAppTests.Item(_screen, text);
-            Assert.True(item != "", "no item " + text + ":\n" + _screen);
-            _app.Send(new[] { "tap " + item }.Concat(answers).ToArray());
-        }
-
-        void Type(string field, string text) => _app.Send($"type {PhoneAppTests.Item(_screen, field)} {text}");
+        void Type(string field, string text) => _app.Send($"type {PhoneAppTests.Item(_app.Screen, field)} {text}");
 
         void Menu(string entry)
         {
-            Show("] menu");
-            Tap("menu");
-            Show("[" + entry + "]");
-            Tap("[" + entry + "]");
-            _screen = _app.ShowUntil(s => !s.Contains("[" + entry + "]"));
+            _app.Show("] menu");
+            _app.Tap("menu");
+            _app.Show("[" + entry + "]");
+            _app.Tap("[" + entry + "]");
+            _app.Screen = _app.ShowUntil(s => !s.Contains("[" + entry + "]"));
         }
-
-        void Printed(string text) => _app.WaitFor(l => l.Any(x => x != null && x.Contains(text)), text);
 
         /// <summary>The stored server list (the one the app downloads otherwise): the local server with its web pages, again plain, and one turned off.</summary>
         void StoreServers()
         {
-            Show("(read-only)");
+            _app.Show("(read-only)");
             string address = "127.0.0.1:" + _app.Port;
             _app.Store("servers", $@"<Servers><Server Enabled=""True"" Name=""Local"" Address=""{address}"" UrlDeposit=""https://bank.example/@accountId/@amount"" UrlStatements=""https://bank.example/@accountName"" />
 <Server Enabled=""True"" Name=""Local two"" Address=""{address}"" /><Server Enabled=""False"" Name=""Local off"" Address=""{address}"" /></Servers>");
@@ -50,7 +38,7 @@ namespace DradaRex.Phone.Tests
         void LogIn()
         {
             _app.LogIn("demo", "demo123");
-            Show("*tab*");
+            _app.Show("*tab*");
         }
 
         [Fact]
@@ -58,28 +46,28 @@ namespace DradaRex.Phone.Tests
         {
             LogIn();
             Menu(L.GEN_Logout);
-            Show("| demo |", L.BTN_Login);
+            _app.Show("| demo |", L.BTN_Login);
             Assert.DoesNotContain("demo123", _app.Stored("logins"));
-            Tap(L.BTN_Login);
-            Show("*tab*");
+            _app.Tap(L.BTN_Login);
+            _app.Show("*tab*");
             Menu(L.GEN_Logout);
-            Show("| demo |");
-            Tap("<Close.png>", "0");
-            Tap("<Close.png>", "1");
-            _screen = _app.ShowUntil(s => !s.Contains("| demo |"));
-            Tap("(Add)");
-            Show("(read-only)", L.BTN_RegisterDemoUser);
+            _app.Show("| demo |");
+            _app.Tap("<Close.png>", "0");
+            _app.Tap("<Close.png>", "1");
+            _app.Screen = _app.ShowUntil(s => !s.Contains("| demo |"));
+            _app.Tap("(Add)");
+            _app.Show("(read-only)", L.BTN_RegisterDemoUser);
         }
 
         [Fact]
         public void LoginFormTakesTheServerChosenFromTheStoredListAndRefusesAnEmptyLoginOrPassword()
         {
-            Show("(read-only)");
-            Tap("[...]");
-            Show("== " + L.GEN_Servers + " ==");
-            Tap("127.0.0.1:" + _app.Port);
+            _app.Show("(read-only)");
+            _app.Tap("[...]");
+            _app.Show("== " + L.GEN_Servers + " ==");
+            _app.Tap("127.0.0.1:" + _app.Port);
             _app.LogIn("", "");
-            Printed(L.ERR_InvalidLoginOrPassword);
+            _app.Printed(L.ERR_InvalidLoginOrPassword);
             _app.LogIn("demo", "");
             _app.WaitFor(l => l.Count(x => x != null && x.Contains(L.ERR_InvalidLoginOrPassword)) == 2, "second refusal");
         }
@@ -88,29 +76,29 @@ namespace DradaRex.Phone.Tests
         public void ServersPageShowsTheStoredEnabledServersAndKeepsTheChosenOne()
         {
             StoreServers();
-            Show("Server: Local (read-only)");
-            Tap("[...]");
-            Show("Local two");
-            Assert.DoesNotContain("Local off", _screen);
-            Tap("Local two");
-            Show("Server: Local two (read-only)");
+            _app.Show("Server: Local (read-only)");
+            _app.Tap("[...]");
+            _app.Show("Local two");
+            Assert.DoesNotContain("Local off", _app.Screen);
+            _app.Tap("Local two");
+            _app.Show("Server: Local two (read-only)");
             _app.Restart();
-            Show("Server: Local two (read-only)");
+            _app.Show("Server: Local two (read-only)");
         }
 
         [Fact]
         public void DemoAccountRegistrationCreatesTheAccountOnTheServerAndLogsInWithIt()
         {
-            Show(L.BTN_RegisterDemoUser);
-            Tap(L.BTN_RegisterDemoUser);
-            Show(L.GEN_Register);
+            _app.Show(L.BTN_RegisterDemoUser);
+            _app.Tap(L.BTN_RegisterDemoUser);
+            _app.Show(L.GEN_Register);
             Type(L.GEN_Name, "alice");
             Type(L.GEN_Password, "alice123");
             Type(L.GEN_Email, "alice@mail.example");
-            Tap(L.GEN_Register);
-            Show("*tab*");
+            _app.Tap(L.GEN_Register);
+            _app.Show("*tab*");
             Menu(L.GEN_Account);
-            Show(L.GEN_Balance, "alice");
+            _app.Show(L.GEN_Balance, "alice");
         }
 
         [Fact]
@@ -120,21 +108,21 @@ namespace DradaRex.Phone.Tests
             LogIn();
             Menu(L.GEN_Account);
             string equity = L.GEN_Equity + ":\n10,000.00";
-            Show(equity);
+            _app.Show(equity);
             Menu(L.GEN_Rates);
-            Show("EURUSD");
-            Tap("EURUSD");
-            Show("[" + L.GEN_BUY);
-            Tap("[" + L.GEN_BUY);
+            _app.Show("EURUSD");
+            _app.Tap("EURUSD");
+            _app.Show("[" + L.GEN_BUY);
+            _app.Tap("[" + L.GEN_BUY);
             Menu(L.GEN_Account);
-            _screen = _app.ShowUntil(s => s.Contains(L.GEN_Balance + ":\n10,000.00") && !s.Contains(equity));
-            string id = Regex.Match(_screen, L.GEN_AccountID + @":\n(\d+)").Groups[1].Value;
-            Tap("[" + L.GEN_Deposit + "]");
-            Printed("open https://bank.example/" + id + "/1000");
-            Tap("[Client Banking");
-            Printed("open https://bank.example/demo");
-            Tap("(" + L.GEN_Logout + ")");
-            Show("(Add)", "demo | Local", L.BTN_Login);
+            _app.Screen = _app.ShowUntil(s => s.Contains(L.GEN_Balance + ":\n10,000.00") && !s.Contains(equity));
+            string id = Regex.Match(_app.Screen, L.GEN_AccountID + @":\n(\d+)").Groups[1].Value;
+            _app.Tap("[" + L.GEN_Deposit + "]");
+            _app.Printed("open https://bank.example/" + id + "/1000");
+            _app.Tap("[Client Banking");
+            _app.Printed("open https://bank.example/demo");
+            _app.Tap("(" + L.GEN_Logout + ")");
+            _app.Show("(Add)", "demo | Local", L.BTN_Login);
         }
 
         [Fact]
@@ -142,46 +130,46 @@ namespace DradaRex.Phone.Tests
         {
             LogIn();
             Menu(L.GEN_Account);
-            Show("[" + L.GEN_ChangePassword + "]");
-            Tap("[" + L.GEN_ChangePassword + "]");
-            int field = int.Parse(PhoneAppTests.Item(Show(L.GEN_CurrentPassword), L.GEN_CurrentPassword));
+            _app.Show("[" + L.GEN_ChangePassword + "]");
+            _app.Tap("[" + L.GEN_ChangePassword + "]");
+            int field = int.Parse(PhoneAppTests.Item(_app.Show(L.GEN_CurrentPassword), L.GEN_CurrentPassword));
             foreach (var change in new[] { Tuple.Create("bad", "newpass1", L.ERR_InvalidCurrentPassword), Tuple.Create("demo123", "abc", L.ERR_InvalidNewPassword),
                 Tuple.Create("demo123", "newpass1", L.MSG_PasswordChangedSuccessfully) })
             {
                 _app.Send($"type {field} {change.Item1}", $"type {field + 1} {change.Item2}", $"type {field + 2} {change.Item2}", $"tap {field + 3}");
-                Printed(change.Item3);
+                _app.Printed(change.Item3);
             }
             _app.Send("back");
-            Show("(" + L.GEN_Logout + ")");
-            Tap("(" + L.GEN_Logout + ")");
-            Show("(Add)");
-            Tap("(Add)");
+            _app.Show("(" + L.GEN_Logout + ")");
+            _app.Tap("(" + L.GEN_Logout + ")");
+            _app.Show("(Add)");
+            _app.Tap("(Add)");
             _app.LogIn("demo", "demo123");
-            Printed(L.ERR_InvalidLoginOrPassword);
+            _app.Printed(L.ERR_InvalidLoginOrPassword);
             _app.LogIn("demo", "newpass1");
-            Show("*tab*");
+            _app.Show("*tab*");
         }
 
         [Fact]
         public void SettingsThemeAndChartColourPickedInThePopupAreKeptAcrossARestart()
         {
             Menu(L.GEN_Settings);
-            Show(L.GEN_Theme);
-            Tap(L.GEN_Theme, "2");
-            Show(L.GEN_ThemeDark);
-            Tap(L.GEN_Chart);
-            Show(L.CHART_PriceUp);
-            Tap(L.CHART_PriceUp);
-            Show("--- popup ---");
+            _app.Show(L.GEN_Theme);
+            _app.Tap(L.GEN_Theme, "2");
+            _app.Show(L.GEN_ThemeDark);
+            _app.Tap(L.GEN_Chart);
+            _app.Show(L.CHART_PriceUp);
+            _app.Tap(L.CHART_PriceUp);
+            _app.Show("--- popup ---");
             // The popup's canvas is 250 units, 656 pixels: five colours a row, 129 pixels each
             // from 5; the second of the second row (#ff7000) is centred at 198,198.
             _app.Send("touch 198 198");
-            _screen = _app.ShowUntil(s => !s.Contains("--- popup ---"));
-            Tap("(" + L.GEN_OK + ")");
-            Show(L.GEN_ThemeDark);
+            _app.Screen = _app.ShowUntil(s => !s.Contains("--- popup ---"));
+            _app.Tap("(" + L.GEN_OK + ")");
+            _app.Show(L.GEN_ThemeDark);
             _app.Restart();
             Menu(L.GEN_Settings);
-            Show(L.GEN_ThemeDark);
+            _app.Show(L.GEN_ThemeDark);
             Assert.Contains("<ColorUp>#FFFF7000</ColorUp>", _app.Stored("uisettings"));
         }
 

@@ -105,6 +105,22 @@ namespace DradaRex.Phone.Tests
             }
         }
 
+        /// <summary>The last screen that Show drew.</summary>
+        internal string Screen;
+
+        /// <summary>Draws until the screen shows all the texts.</summary>
+        internal string Show(params string[] texts) => Screen = ShowUntil(s => texts.All(s.Contains));
+
+        /// <summary>Taps the first item of the last drawing whose line holds the text, then answers its dialog.</summary>
+        internal void Tap(string text, params string[] answers)
+        {
+            string item = Item(Screen, text);
+            Assert.True(item != "", "no item " + text + ":\n" + Screen);
+            Send(new[] { "tap " + item }.Concat(answers).ToArray());
+        }
+
+        internal void Printed(string text) => WaitFor(l => l.Any(x => x != null && x.Contains(text)), text);
+
         /// <summary>The number of the first item whose line holds the text.</summary>
         internal static string Item(string screen, string text) =>
             Regex.Match(screen, @"\[(\d+)\] [^\n]*" + Regex.Escape(text)).Groups[1].Value;

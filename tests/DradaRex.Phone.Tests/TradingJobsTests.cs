@@ -16,32 +16,18 @@ namespace DradaRex.Phone.Tests
     {
         // Stored sound settings: the app has no page that reaches them.
         readonly PhoneAppTests _app = new PhoneAppTests("<UISettings><Sounds><PlayTimer>true</PlayTimer><PlayWin>true</PlayWin><PlayLoss>true</PlayLoss></Sounds></UISettings>");
-        string _screen;
-
-        /// <summary>Draws until the screen shows all the texts.</summary>
-        string Show(params string[] texts) => _screen = _app.ShowUntil(s => texts.All(s.Contains));
-
-        /// <summary>Taps the first item of the last drawing whose line holds the text, then answers its dialog.</summary>
-        void Tap(string text, params string[] answers)
-        {
-            string item = PhoneAppTests.Item(_screen, text);
-            Assert.True(item != "", "no item " + text + ":\n" + _screen);
-            _app.Send(new[] { "tap " + item }.Concat(answers).ToArray());
-        }
 
         /// <summary>Opens the custom entry of a list (its last choice) and types the value into the prompt that follows.</summary>
         void Custom(string text, string choice, string value)
         {
             int prompts = 0;
             _app.WaitFor(l => (prompts = Count(l, "[prompt]")) >= 0, "");
-            Tap(text, choice);
+            _app.Tap(text, choice);
             _app.WaitFor(l => Count(l, "[prompt]") > prompts, "prompt");
             _app.Send("1 " + value);
         }
 
         static int Count(List<string> lines, string start) => lines.Count(l => l != null && l.StartsWith(start));
-
-        void Printed(string text) => _app.WaitFor(l => l.Any(x => x != null && x.Contains(text)), text);
 
         static decimal Money(string screen, string label) =>
             decimal.Parse(Regex.Match(screen, Regex.Escape(label) + @":\n(-?[\d,.]+)").Groups[1].Value, NumberStyles.Number, CultureInfo.InvariantCulture);
@@ -49,24 +35,24 @@ namespace DradaRex.Phone.Tests
         void LogIn()
         {
             _app.LogIn("demo", "demo123");
-            Show("*tab* " + L.GEN_Rates, "EURUSD", "AUDUSD");
+            _app.Show("*tab* " + L.GEN_Rates, "EURUSD", "AUDUSD");
         }
 
         /// <summary>The binary symbol's open page from the rates tab.</summary>
         void OpenBinary()
         {
-            Show("*tab* " + L.GEN_Rates, "AUDUSD");
-            Tap("AUDUSD");
-            Show("== AUDUSD ==", L.GEN_OptionType);
+            _app.Show("*tab* " + L.GEN_Rates, "AUDUSD");
+            _app.Tap("AUDUSD");
+            _app.Show("== AUDUSD ==", L.GEN_OptionType);
         }
 
         /// <summary>Waits until the account page of the side menu (the server's account, refreshed every few seconds) shows it.</summary>
         void Account(Func<string, bool> shows)
         {
-            Show("] menu");
-            Tap("menu");
-            Show("[" + L.GEN_Account + "]");
-            Tap("[" + L.GEN_Account + "]");
+            _app.Show("] menu");
+            _app.Tap("menu");
+            _app.Show("[" + L.GEN_Account + "]");
+            _app.Tap("[" + L.GEN_Account + "]");
             _app.ShowUntil(s => s.Contains(L.GEN_FreeMargin) && shows(s));
         }
 
@@ -74,28 +60,28 @@ namespace DradaRex.Phone.Tests
         public void RatesListForexAndBinarySymbolsLiveOpenTheirTradePagesAndKeepTheChosenSymbols()
         {
             LogIn();
-            string row = _screen.Split('\n').First(l => l.Contains("EURUSD"));
-            Show("EURUSD", "GBPUSD", "USDJPY", "AUDUSD", "EURJPY", "USDCHF");
+            string row = _app.Screen.Split('\n').First(l => l.Contains("EURUSD"));
+            _app.Show("EURUSD", "GBPUSD", "USDJPY", "AUDUSD", "EURJPY", "USDCHF");
             _app.ShowUntil(s => !s.Contains(row));
-            Tap("EURUSD");
-            Show("== EURUSD ==", "[" + L.GEN_BUY + "]", "[" + L.GEN_SELL + "]");
+            _app.Tap("EURUSD");
+            _app.Show("== EURUSD ==", "[" + L.GEN_BUY + "]", "[" + L.GEN_SELL + "]");
             _app.Send("back");
             OpenBinary();
             _app.Send("back");
 
-            Show("(Edit)");
-            Tap("(Edit)");
-            Show("GBPUSD", "switch on");
-            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_screen, "GBPUSD")) + 1), "back");
+            _app.Show("(Edit)");
+            _app.Tap("(Edit)");
+            _app.Show("GBPUSD", "switch on");
+            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_app.Screen, "GBPUSD")) + 1), "back");
             _app.ShowUntil(s => s.Contains("EURUSD") && s.Contains("*tab*") && !s.Contains("GBPUSD"));
 
             // Logged out and in again, the rates list is read back from the phone's storage.
-            Show("] menu");
-            Tap("menu");
-            Show("[" + L.GEN_Logout + "]");
-            Tap("[" + L.GEN_Logout + "]");
-            Show("demo", "127.0.0.1");
-            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_screen, "demo")) + 2));
+            _app.Show("] menu");
+            _app.Tap("menu");
+            _app.Show("[" + L.GEN_Logout + "]");
+            _app.Tap("[" + L.GEN_Logout + "]");
+            _app.Show("demo", "127.0.0.1");
+            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_app.Screen, "demo")) + 2));
             _app.ShowUntil(s => s.Contains("EURUSD") && s.Contains("USDCHF") && !s.Contains("GBPUSD"));
         }
 
@@ -104,28 +90,28 @@ namespace DradaRex.Phone.Tests
         {
             LogIn();
             OpenBinary();
-            Tap(L.GEN_OptionType, "3");
-            Printed($"3. {L.GEN_BIG}/{L.GEN_SMALL}");
-            Printed($"2. {L.GEN_EVEN}/{L.GEN_ODD}");
-            Show("[" + L.GEN_BIG + "]", "[" + L.GEN_SMALL + "]");
-            Tap(L.GEN_Expiry, "2");
-            Printed("3. 5м");
-            Show(L.GEN_Expiry + ": | 60с", "80%");
+            _app.Tap(L.GEN_OptionType, "3");
+            _app.Printed($"3. {L.GEN_BIG}/{L.GEN_SMALL}");
+            _app.Printed($"2. {L.GEN_EVEN}/{L.GEN_ODD}");
+            _app.Show("[" + L.GEN_BIG + "]", "[" + L.GEN_SMALL + "]");
+            _app.Tap(L.GEN_Expiry, "2");
+            _app.Printed("3. 5м");
+            _app.Show(L.GEN_Expiry + ": | 60с", "80%");
             Custom(L.GEN_Investment, "9", "0.5");
-            Printed(L.MSG_WrongInvestment);
+            _app.Printed(L.MSG_WrongInvestment);
             Custom(L.GEN_Investment, "9", "20");
-            Show(L.GEN_Investment + ": | 20", "16.00");
-            Tap("[" + L.GEN_SMALL + "]");
-            Show("AUDUSD  " + L.GEN_SMALL + "  20.00", "[" + L.GEN_ClosePosition + "]");
+            _app.Show(L.GEN_Investment + ": | 20", "16.00");
+            _app.Tap("[" + L.GEN_SMALL + "]");
+            _app.Show("AUDUSD  " + L.GEN_SMALL + "  20.00", "[" + L.GEN_ClosePosition + "]");
             _app.Send("back");
 
             // A pending order far above the price, so it stays pending.
             OpenBinary();
-            Tap(L.GEN_OrderType, "2");
-            Show(L.GEN_ExecutionPrice, "ArrowUp2.png");
-            _app.Send(Enumerable.Repeat("tap " + PhoneAppTests.Item(_screen, "ArrowUp2.png"), 1000).ToArray());
-            Tap("[" + L.GEN_BIG + "]");
-            Show("AUDUSD  " + L.GEN_BIG, "[" + L.GEN_Delete + "]");
+            _app.Tap(L.GEN_OrderType, "2");
+            _app.Show(L.GEN_ExecutionPrice, "ArrowUp2.png");
+            _app.Send(Enumerable.Repeat("tap " + PhoneAppTests.Item(_app.Screen, "ArrowUp2.png"), 1000).ToArray());
+            _app.Tap("[" + L.GEN_BIG + "]");
+            _app.Show("AUDUSD  " + L.GEN_BIG, "[" + L.GEN_Delete + "]");
 
             // The 60 s option still runs; the pending order holds no money.
             Account(s => Money(s, L.GEN_Balance) == 9980m);
@@ -136,20 +122,20 @@ namespace DradaRex.Phone.Tests
         {
             LogIn();
             OpenBinary();
-            Tap(L.GEN_OptionType, "2");
-            Show("[" + L.GEN_EVEN + "]");
-            Tap("[" + L.GEN_EVEN + "]");
-            Show("[" + L.GEN_ClosePosition + "]");
+            _app.Tap(L.GEN_OptionType, "2");
+            _app.Show("[" + L.GEN_EVEN + "]");
+            _app.Tap("[" + L.GEN_EVEN + "]");
+            _app.Show("[" + L.GEN_ClosePosition + "]");
             _app.Send("back");
             OpenBinary();
-            Tap(L.GEN_OrderType, "2");
-            Show("ArrowDown2.png");
-            _app.Send(Enumerable.Repeat("tap " + PhoneAppTests.Item(_screen, "ArrowDown2.png"), 1000).ToArray());
-            Tap("[" + L.GEN_ODD + "]");
-            Show("[" + L.GEN_Delete + "]");
+            _app.Tap(L.GEN_OrderType, "2");
+            _app.Show("ArrowDown2.png");
+            _app.Send(Enumerable.Repeat("tap " + PhoneAppTests.Item(_app.Screen, "ArrowDown2.png"), 1000).ToArray());
+            _app.Tap("[" + L.GEN_ODD + "]");
+            _app.Show("[" + L.GEN_Delete + "]");
 
-            Show("tab " + L.GEN_Positions);
-            Tap("tab " + L.GEN_Positions);
+            _app.Show("tab " + L.GEN_Positions);
+            _app.Tap("tab " + L.GEN_Positions);
             string row = @"\| #\d+ \| AUDUSD  " + L.GEN_EVEN + @"  10\.00 \| (-?[\d.]+) \| \((\d)/5s\) ";
             _app.ShowUntil(s => Regex.IsMatch(s, row + "\n") && s.Contains(L.GEN_Investments + ":\n10.00") && s.Contains(L.GEN_PendingOrder));
             Match settled = Regex.Match(_app.ShowUntil(s => Regex.IsMatch(s, row + "[^\n]")), row + "(.+)");
@@ -165,48 +151,48 @@ namespace DradaRex.Phone.Tests
         {
             LogIn();
             OpenBinary();
-            Tap(L.GEN_OptionType, "2");
-            Show("[" + L.GEN_ODD + "]");
-            Tap("[" + L.GEN_ODD + "]");
-            Show("(canvas", " s\n", L.GEN_ClosePosition + ":");
-            Printed("[sound] playing 417 bytes, looped");
+            _app.Tap(L.GEN_OptionType, "2");
+            _app.Show("[" + L.GEN_ODD + "]");
+            _app.Tap("[" + L.GEN_ODD + "]");
+            _app.Show("(canvas", " s\n", L.GEN_ClosePosition + ":");
+            _app.Printed("[sound] playing 417 bytes, looped");
             string result = _app.ShowUntil(s => s.Contains(L.GEN_WIN) || s.Contains(L.GEN_LOSS)).Contains(L.GEN_WIN) ? L.GEN_WIN : L.GEN_LOSS;
-            Printed("[sound] playing 44 bytes");
+            _app.Printed("[sound] playing 44 bytes");
             decimal profit = result == L.GEN_WIN ? 7.5m : -10m;
             _app.Send("back");
 
             // A 300 s option closed early: the server keeps 10% of the stake, a loss.
             OpenBinary();
-            Tap(L.GEN_OptionType, "2");
-            Tap(L.GEN_Expiry, "3");
-            Show(L.GEN_Expiry + ": | 5м");
-            Tap("[" + L.GEN_EVEN + "]");
-            Show("[" + L.GEN_ClosePosition + "]", "-1.00");
-            Tap("[" + L.GEN_ClosePosition + "]");
-            Show(L.GEN_LOSS, "[" + L.GEN_ClosePosition + "] (disabled)");
+            _app.Tap(L.GEN_OptionType, "2");
+            _app.Tap(L.GEN_Expiry, "3");
+            _app.Show(L.GEN_Expiry + ": | 5м");
+            _app.Tap("[" + L.GEN_EVEN + "]");
+            _app.Show("[" + L.GEN_ClosePosition + "]", "-1.00");
+            _app.Tap("[" + L.GEN_ClosePosition + "]");
+            _app.Show(L.GEN_LOSS, "[" + L.GEN_ClosePosition + "] (disabled)");
             _app.WaitFor(l => Count(l, "[sound] playing 44 bytes") == 2, "loss sound");
             _app.Send("back");
 
             OpenBinary();
-            Tap(L.GEN_OrderType, "2");
-            Show("ArrowDown2.png");
-            _app.Send(Enumerable.Repeat("tap " + PhoneAppTests.Item(_screen, "ArrowDown2.png"), 1000).ToArray());
-            Tap("[" + L.GEN_EVEN + "]");
-            Show("[" + L.GEN_Delete + "]");
-            Tap("[" + L.GEN_Delete + "]");
-            Printed(L.MSG_PendingOrderDeleted);
+            _app.Tap(L.GEN_OrderType, "2");
+            _app.Show("ArrowDown2.png");
+            _app.Send(Enumerable.Repeat("tap " + PhoneAppTests.Item(_app.Screen, "ArrowDown2.png"), 1000).ToArray());
+            _app.Tap("[" + L.GEN_EVEN + "]");
+            _app.Show("[" + L.GEN_Delete + "]");
+            _app.Tap("[" + L.GEN_Delete + "]");
+            _app.Printed(L.MSG_PendingOrderDeleted);
 
-            Show("*tab* " + L.GEN_Rates, "EURUSD");
-            Tap("EURUSD");
-            Show("[" + L.GEN_BUY + "]");
-            Tap("[" + L.GEN_BUY + "]");
-            Show("EURUSD  " + L.GEN_BUY.ToUpper(), "[" + L.GEN_Modify + "]");
-            Tap("[" + L.GEN_Modify + "]");
-            Show(L.GEN_OpenPrice + ": |", "[" + L.GEN_Modify + "]");
+            _app.Show("*tab* " + L.GEN_Rates, "EURUSD");
+            _app.Tap("EURUSD");
+            _app.Show("[" + L.GEN_BUY + "]");
+            _app.Tap("[" + L.GEN_BUY + "]");
+            _app.Show("EURUSD  " + L.GEN_BUY.ToUpper(), "[" + L.GEN_Modify + "]");
+            _app.Tap("[" + L.GEN_Modify + "]");
+            _app.Show(L.GEN_OpenPrice + ": |", "[" + L.GEN_Modify + "]");
             _app.Send("back");
-            Show("[" + L.GEN_ClosePosition + "]", L.GEN_Profit);
-            Tap("[" + L.GEN_ClosePosition + "]");
-            Show(L.GEN_CloseVolume);
+            _app.Show("[" + L.GEN_ClosePosition + "]", L.GEN_Profit);
+            _app.Tap("[" + L.GEN_ClosePosition + "]");
+            _app.Show(L.GEN_CloseVolume);
 
             Account(s => Money(s, L.GEN_Balance) == 10000m + profit - 1m);
         }
@@ -216,21 +202,21 @@ namespace DradaRex.Phone.Tests
         {
             LogIn();
             OpenBinary();
-            Tap(L.GEN_OrderType, "3");
-            Tap(L.GEN_Expiry, "1");
-            Show(L.GEN_MinBalance, L.GEN_Expiry + ": | 5с");
-            Tap("[" + L.GEN_UP + "]");
-            Show("== " + L.GEN_PositionsRoller + " ==", "[" + L.GEN_Stop + "]");
+            _app.Tap(L.GEN_OrderType, "3");
+            _app.Tap(L.GEN_Expiry, "1");
+            _app.Show(L.GEN_MinBalance, L.GEN_Expiry + ": | 5с");
+            _app.Tap("[" + L.GEN_UP + "]");
+            _app.Show("== " + L.GEN_PositionsRoller + " ==", "[" + L.GEN_Stop + "]");
 
-            Show("tab " + L.GEN_Positions);
-            Tap("tab " + L.GEN_Positions);
-            Show("(" + L.GEN_Rollers + ")");
-            Tap("(" + L.GEN_Rollers + ")");
-            Show("5с | AUDUSD  " + L.GEN_UP + "  10.00");
-            Tap("AUDUSD");
-            _screen = _app.ShowUntil(s => Regex.IsMatch(s, L.GEN_PositionsCount + @":\n[2-9]"));
-            Tap("[" + L.GEN_Stop + "]");
-            Show(L.MSG_PositionsRollersListIsEmpty);
+            _app.Show("tab " + L.GEN_Positions);
+            _app.Tap("tab " + L.GEN_Positions);
+            _app.Show("(" + L.GEN_Rollers + ")");
+            _app.Tap("(" + L.GEN_Rollers + ")");
+            _app.Show("5с | AUDUSD  " + L.GEN_UP + "  10.00");
+            _app.Tap("AUDUSD");
+            _app.Screen = _app.ShowUntil(s => Regex.IsMatch(s, L.GEN_PositionsCount + @":\n[2-9]"));
+            _app.Tap("[" + L.GEN_Stop + "]");
+            _app.Show(L.MSG_PositionsRollersListIsEmpty);
 
             // Once the last option has settled, the account holds the listed results.
             _app.Send("back");
@@ -242,26 +228,26 @@ namespace DradaRex.Phone.Tests
         public void ForexOpenSendsAMarketAndAPendingOrderWithVolumeStopsAndPrice()
         {
             LogIn();
-            Tap("EURUSD");
-            Show("== EURUSD ==", L.GEN_StopLoss);
-            Tap(L.GEN_Volume, "2");
-            Show(L.GEN_Volume + ": | 0.20");
-            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_screen, L.GEN_StopLoss)) + 4), "1 1.01",
-                "tap " + (int.Parse(PhoneAppTests.Item(_screen, L.GEN_TakeProfit)) + 4), "1 1.2");
-            Show("1.01000", "1.20000");
-            Tap("[" + L.GEN_BUY + "]");
-            Show("EURUSD  " + L.GEN_BUY.ToUpper() + "  0.20", "[" + L.GEN_Modify + "]");
+            _app.Tap("EURUSD");
+            _app.Show("== EURUSD ==", L.GEN_StopLoss);
+            _app.Tap(L.GEN_Volume, "2");
+            _app.Show(L.GEN_Volume + ": | 0.20");
+            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_app.Screen, L.GEN_StopLoss)) + 4), "1 1.01",
+                "tap " + (int.Parse(PhoneAppTests.Item(_app.Screen, L.GEN_TakeProfit)) + 4), "1 1.2");
+            _app.Show("1.01000", "1.20000");
+            _app.Tap("[" + L.GEN_BUY + "]");
+            _app.Show("EURUSD  " + L.GEN_BUY.ToUpper() + "  0.20", "[" + L.GEN_Modify + "]");
             _app.Send("back");
 
-            Show("(Edit)", "EURUSD");
-            Tap("EURUSD");
-            Show("== EURUSD ==", L.GEN_StopLoss);
-            Tap(L.GEN_OrderType, "2");
-            Show(L.GEN_OpenPrice + ":");
-            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_screen, L.GEN_OpenPrice)) + 3), "1 1.2");
-            Show("1.20000", "[SELL LIMIT]");
-            Tap("[SELL LIMIT]");
-            Show("EURUSD  SELL LIMIT  0.20", "[" + L.GEN_Modify + "]");
+            _app.Show("(Edit)", "EURUSD");
+            _app.Tap("EURUSD");
+            _app.Show("== EURUSD ==", L.GEN_StopLoss);
+            _app.Tap(L.GEN_OrderType, "2");
+            _app.Show(L.GEN_OpenPrice + ":");
+            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_app.Screen, L.GEN_OpenPrice)) + 3), "1 1.2");
+            _app.Show("1.20000", "[SELL LIMIT]");
+            _app.Tap("[SELL LIMIT]");
+            _app.Show("EURUSD  SELL LIMIT  0.20", "[" + L.GEN_Modify + "]");
 
             Account(s => Money(s, L.GEN_FreeMargin) < Money(s, L.GEN_Balance));
         }
@@ -270,28 +256,28 @@ namespace DradaRex.Phone.Tests
         public void ForexCloseTakesPartOfThePositionThenTheRest()
         {
             LogIn();
-            Tap("EURUSD");
-            Show("== EURUSD ==", L.GEN_StopLoss);
-            Tap(L.GEN_Volume, "3");
-            Show(L.GEN_Volume + ": | 0.30");
-            Tap("[" + L.GEN_BUY + "]");
-            Show("[" + L.GEN_ClosePosition + "]");
-            Tap("[" + L.GEN_ClosePosition + "]");
-            Show(L.GEN_CloseVolume, "0.30");
-            Tap("0.30", "1 0.1");
-            Show(L.GEN_CloseVolume + ":\n[", "0.10");
-            Tap("[" + L.GEN_ClosePosition + "]");
-            Printed(L.MSG_PositionClosed);
+            _app.Tap("EURUSD");
+            _app.Show("== EURUSD ==", L.GEN_StopLoss);
+            _app.Tap(L.GEN_Volume, "3");
+            _app.Show(L.GEN_Volume + ": | 0.30");
+            _app.Tap("[" + L.GEN_BUY + "]");
+            _app.Show("[" + L.GEN_ClosePosition + "]");
+            _app.Tap("[" + L.GEN_ClosePosition + "]");
+            _app.Show(L.GEN_CloseVolume, "0.30");
+            _app.Tap("0.30", "1 0.1");
+            _app.Show(L.GEN_CloseVolume + ":\n[", "0.10");
+            _app.Tap("[" + L.GEN_ClosePosition + "]");
+            _app.Printed(L.MSG_PositionClosed);
 
-            Show("tab " + L.GEN_Positions);
-            Tap("tab " + L.GEN_Positions);
-            Show(L.GEN_VolumeLots + ":\n0.20", "EURUSD  " + L.GEN_BUY.ToUpper() + "  0.20");
-            Tap("EURUSD");
-            Show("[" + L.GEN_ClosePosition + "]");
-            Tap("[" + L.GEN_ClosePosition + "]");
-            Show(L.GEN_CloseVolume, "0.20");
-            Tap("[" + L.GEN_ClosePosition + "]");
-            Show(L.GEN_VolumeLots + ":\n0.00", L.MSG_PositionsListIsEmpty);
+            _app.Show("tab " + L.GEN_Positions);
+            _app.Tap("tab " + L.GEN_Positions);
+            _app.Show(L.GEN_VolumeLots + ":\n0.20", "EURUSD  " + L.GEN_BUY.ToUpper() + "  0.20");
+            _app.Tap("EURUSD");
+            _app.Show("[" + L.GEN_ClosePosition + "]");
+            _app.Tap("[" + L.GEN_ClosePosition + "]");
+            _app.Show(L.GEN_CloseVolume, "0.20");
+            _app.Tap("[" + L.GEN_ClosePosition + "]");
+            _app.Show(L.GEN_VolumeLots + ":\n0.00", L.MSG_PositionsListIsEmpty);
 
             Account(s => Money(s, L.GEN_Balance) == Money(s, L.GEN_Equity));
         }
@@ -300,39 +286,39 @@ namespace DradaRex.Phone.Tests
         public void ForexModifyChangesStopsOfAPositionAndThePriceOfAPendingOrder()
         {
             LogIn();
-            Tap("EURUSD");
-            Show("== EURUSD ==", L.GEN_StopLoss);
-            Tap("[" + L.GEN_BUY + "]");
-            Show("[" + L.GEN_Modify + "]");
-            Tap("[" + L.GEN_Modify + "]");
-            Show(L.GEN_StopLoss, L.GEN_TakeProfit);
-            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_screen, L.GEN_StopLoss)) + 4), "1 1.02",
-                "tap " + (int.Parse(PhoneAppTests.Item(_screen, L.GEN_TakeProfit)) + 4), "1 1.3");
-            Show("1.02000", "1.30000");
-            Tap("[" + L.GEN_Modify + "]");
-            Show("[" + L.GEN_ClosePosition + "]");
-            Tap("[" + L.GEN_Modify + "]");
-            Show("1.02000", "1.30000");
+            _app.Tap("EURUSD");
+            _app.Show("== EURUSD ==", L.GEN_StopLoss);
+            _app.Tap("[" + L.GEN_BUY + "]");
+            _app.Show("[" + L.GEN_Modify + "]");
+            _app.Tap("[" + L.GEN_Modify + "]");
+            _app.Show(L.GEN_StopLoss, L.GEN_TakeProfit);
+            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_app.Screen, L.GEN_StopLoss)) + 4), "1 1.02",
+                "tap " + (int.Parse(PhoneAppTests.Item(_app.Screen, L.GEN_TakeProfit)) + 4), "1 1.3");
+            _app.Show("1.02000", "1.30000");
+            _app.Tap("[" + L.GEN_Modify + "]");
+            _app.Show("[" + L.GEN_ClosePosition + "]");
+            _app.Tap("[" + L.GEN_Modify + "]");
+            _app.Show("1.02000", "1.30000");
             _app.Send("back");
-            Show("[" + L.GEN_ClosePosition + "]");
+            _app.Show("[" + L.GEN_ClosePosition + "]");
             _app.Send("back");
-            Show("*tab* " + L.GEN_Rates, "(Edit)");
-            Tap("EURUSD");
-            Show("== EURUSD ==", L.GEN_StopLoss);
-            Tap(L.GEN_OrderType, "2");
-            Show(L.GEN_OpenPrice + ":");
-            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_screen, L.GEN_OpenPrice)) + 3), "1 1.05");
-            Show("[BUY LIMIT]");
-            Tap("[BUY LIMIT]");
-            Show("BUY LIMIT", "[" + L.GEN_Modify + "]");
-            Tap("[" + L.GEN_Modify + "]");
-            Show(L.GEN_OpenPrice + ":", "1.05000");
-            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_screen, L.GEN_OpenPrice)) + 3), "1 1.04");
-            Show("1.04000");
-            Tap("[" + L.GEN_Modify + "]");
-            Show("[" + L.GEN_ClosePosition + "]");
-            Tap("[" + L.GEN_Modify + "]");
-            Show(L.GEN_OpenPrice + ":", "1.04000");
+            _app.Show("*tab* " + L.GEN_Rates, "(Edit)");
+            _app.Tap("EURUSD");
+            _app.Show("== EURUSD ==", L.GEN_StopLoss);
+            _app.Tap(L.GEN_OrderType, "2");
+            _app.Show(L.GEN_OpenPrice + ":");
+            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_app.Screen, L.GEN_OpenPrice)) + 3), "1 1.05");
+            _app.Show("[BUY LIMIT]");
+            _app.Tap("[BUY LIMIT]");
+            _app.Show("BUY LIMIT", "[" + L.GEN_Modify + "]");
+            _app.Tap("[" + L.GEN_Modify + "]");
+            _app.Show(L.GEN_OpenPrice + ":", "1.05000");
+            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_app.Screen, L.GEN_OpenPrice)) + 3), "1 1.04");
+            _app.Show("1.04000");
+            _app.Tap("[" + L.GEN_Modify + "]");
+            _app.Show("[" + L.GEN_ClosePosition + "]");
+            _app.Tap("[" + L.GEN_Modify + "]");
+            _app.Show(L.GEN_OpenPrice + ":", "1.04000");
         }
 
         public void Dispose() => _app.Dispose();
