@@ -26,8 +26,6 @@ namespace SkiaSharp.Views.Forms
         /// <summary>The surface of the last paint.</summary>
         public SKSurface Surface { get; private set; }
 
-        public SKSize CanvasSize => Surface == null ? SKSize.Empty : new SKSize(_info.Width, _info.Height);
-
         /// <summary>
         /// Paints now: the view's size times PixelScale, at least 1x1 pixel. The surface is kept
         /// while the size stays, so like the device's bitmap it holds the previous picture.

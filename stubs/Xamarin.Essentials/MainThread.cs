@@ -7,8 +7,6 @@ namespace Xamarin.Essentials
 {
     public static class MainThread
     {
-        public static bool IsMainThread => Platform.MainThreadId == Thread.CurrentThread.ManagedThreadId;
-
         public static void BeginInvokeOnMainThread(Action action)
         {
             if (Platform.MainContext == null)
@@ -20,14 +18,12 @@ namespace Xamarin.Essentials
     public static class Platform
     {
         internal static SynchronizationContext MainContext;
-        internal static int MainThreadId;
 
         /// <summary>Takes the calling thread, which must run a SynchronizationContext loop, as the main thread.</summary>
         public static void Init()
         {
             MainContext = SynchronizationContext.Current
                 ?? throw new InvalidOperationException("The main thread has no SynchronizationContext.");
-            MainThreadId = Thread.CurrentThread.ManagedThreadId;
         }
     }
 }

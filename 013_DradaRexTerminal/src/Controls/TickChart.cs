@@ -91,32 +91,23 @@ namespace DradaRex.Terminal.Controls
         int _maxValuesCount = int.MaxValue;
         int _valuesPrecision = 5;
         string _header;
+
+        static readonly Thickness GridMargin = new Thickness(1, 1, 55, 1);
+        const double GridStep = 30.0;
+        static readonly Brush GridStroke = Brushes.LightGray;
+        static readonly Brush GridValuesForeground = Brushes.Gray;
+        const double GridValuesFontSize = 11.0;
+        static readonly Brush BidStroke = Brushes.Red;
+        static readonly Brush AskStroke = Brushes.Blue;
+        const double StrokeWidth = 1.0;
         #endregion
 
         public TickChart()
         {
-            GridMargin = new Thickness(1, 1, 55, 1);
-            GridStep = 30.0;
-            GridStroke = Brushes.LightGray;
-            GridValuesForeground = Brushes.Gray;
-            GridValuesFontSize = 11.0;
-            BidStroke = Brushes.Red;
-            AskStroke = Brushes.Blue;
-            StrokeWidth = 1.0;
-
             _horizontalLines.CollectionChanged += HorizontalLines_CollectionChanged;
         }
 
         #region Properties
-        public Thickness GridMargin { get; set; }
-        public double GridStep { get; set; }
-        public Brush GridStroke { get; set; }
-        public Brush GridValuesForeground { get; set; }
-        public double GridValuesFontSize { get; set; }
-        public Brush BidStroke { get; set; }
-        public Brush AskStroke { get; set; }
-        public double StrokeWidth { get; set; }
-
         public ObservableCollection<HorizontalLine> HorizontalLines { get { return _horizontalLines; } }
 
         public string Header

@@ -1667,7 +1667,7 @@ namespace DradaRex.Net.Tcp
                 case PendingOrder.PendingOrderType.SELL_STOP: return TradeCommand.SellStop;
                 case PendingOrder.PendingOrderType.SELL_STOP_LIMIT: return TradeCommand.SellStopLimit;
             }
-            // Unmapped pending types become Undefined.
+            // Unmapped pending types become None.
             return TradeCommand.None;
         }
 
@@ -1696,7 +1696,7 @@ namespace DradaRex.Net.Tcp
                 case ResponseCloseOrder.CloseOrderResponseType.STOP_LOSS: return CloseOrderResult.StopLoss;
                 case ResponseCloseOrder.CloseOrderResponseType.TAKE_PROFIT: return CloseOrderResult.TakeProfit;
             }
-            // Any other type, including SENT_TO_DEALER, maps to InvalidResponse. The operations
+            // Any other type, including SENT_TO_DEALER, maps to Undefined. The operations
             // log checks for this value.
             return CloseOrderResult.Undefined;
         }
