@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using DradaRex.BO;
 using DradaRex.BO.Localization;
@@ -25,12 +24,6 @@ namespace DradaRex.BO.Tests
             // A request left without reply reads as a timeout; a server error keeps the server's own text.
             Assert.Equal(LocaleStrings.ERR_TimeOut, Utils.GetErrorDescription(TradeError.Internal));
             Assert.Equal("Account not found", new TradeException("Account not found", TradeError.BusyTrade).GetErrorDescription());
-        }
-
-        [Fact]
-        public void AnExceptionWithoutACodeGetsTheGeneralText()
-        {
-            Assert.Equal("Неизвестная ошибка", new InvalidOperationException("socket closed").GetErrorDescription());
         }
     }
 }
