@@ -9,8 +9,17 @@ namespace Xceed.Wpf.AvalonDock.Layout
     public abstract class LayoutContent : LayoutElement
     {
         private bool _isActive;
+        private string _title;
 
-        public string Title { get; set; }
+        public string Title
+        {
+            get { return _title; }
+            set
+            {
+                _title = value;
+                Root?.OnChanged();
+            }
+        }
 
         public string ContentId { get; set; }
 

@@ -57,6 +57,7 @@ namespace Xceed.Wpf.AvalonDock.Layout
                             item.Parent.RemoveChild(item);
                         item.Parent = this;
                     }
+                Root?.OnChanged();
             };
             return children;
         }
@@ -176,9 +177,15 @@ namespace Xceed.Wpf.AvalonDock.Layout
                     _activeContent.SetActive(true);
                     if (_activeContent is LayoutDocument)
                         LastFocusedDocument = _activeContent;
+                    OnChanged();
                 }
             }
         }
+
+        // Raised when a content is added, removed, retitled or made active anywhere in the tree.
+        internal event EventHandler Changed;
+
+        internal void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
 
         internal override IEnumerable<LayoutElement> ChildElements =>
             (_rootPanel == null ? Enumerable.Empty<LayoutElement>() : new LayoutElement[] { _rootPanel }).Concat(Hidden);
