@@ -1,7 +1,8 @@
 // Stand-in for Xceed.Wpf.Toolkit's ColorPicker (the version whose SelectedColor is a Color, not a Color?):
-// holds the selected colour; nothing is drawn.
+// holds the selected colour, shown as a text box bound both ways to it (a colour text such as #FF0080FF).
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Media;
 
 namespace Xceed.Wpf.Toolkit
@@ -11,6 +12,13 @@ namespace Xceed.Wpf.Toolkit
         public static readonly DependencyProperty SelectedColorProperty = DependencyProperty.Register(
             "SelectedColor", typeof(Color), typeof(ColorPicker),
             new FrameworkPropertyMetadata(Colors.Black, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        public ColorPicker()
+        {
+            var textBox = new FrameworkElementFactory(typeof(TextBox));
+            textBox.SetBinding(TextBox.TextProperty, new Binding { Path = new PropertyPath(SelectedColorProperty), RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay });
+            Template = new ControlTemplate { VisualTree = textBox };
+        }
 
         public Color SelectedColor
         {

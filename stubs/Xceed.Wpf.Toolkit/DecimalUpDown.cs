@@ -1,5 +1,5 @@
 // Stand-in for Xceed.Wpf.Toolkit's DecimalUpDown: a decimal? Value kept between Minimum and Maximum, with the
-// Increment and FormatString it would step and show by; nothing is drawn.
+// Increment and FormatString it would step and show by; shown as the text box of its base.
 using System;
 using System.Windows;
 

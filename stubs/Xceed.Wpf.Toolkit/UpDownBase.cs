@@ -1,7 +1,8 @@
 // Stand-in for Xceed.Wpf.Toolkit's UpDownBase<T>, the base of its up/down input controls: a Value that is
-// coerced by the control and raises the routed ValueChanged event; nothing is drawn.
+// coerced by the control and raises the routed ValueChanged event, shown as a text box bound both ways to it.
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Markup;
 
 [assembly: XmlnsDefinition("http://schemas.xceed.com/wpf/xaml/toolkit", "Xceed.Wpf.Toolkit")]
@@ -16,6 +17,13 @@ namespace Xceed.Wpf.Toolkit
 
         public static readonly RoutedEvent ValueChangedEvent = EventManager.RegisterRoutedEvent(
             "ValueChanged", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<object>), typeof(UpDownBase<T>));
+
+        protected UpDownBase()
+        {
+            var textBox = new FrameworkElementFactory(typeof(TextBox));
+            textBox.SetBinding(TextBox.TextProperty, new Binding { Path = new PropertyPath(ValueProperty), RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay });
+            Template = new ControlTemplate { VisualTree = textBox };
+        }
 
         public T Value
         {
