@@ -589,6 +589,14 @@ namespace DradaRex.Terminal
             decimal trailingStop, string comment, DateTime? expiration, DealerProposalHandler dealerProposalHandler, PendingOrderHandler responseHandler)
         {
             if (CalledOffThread(() => RequestPendingOrder(command, symbol, volume, price, stopLoss, takeProfit, trailingStop, comment, expiration, dealerProposalHandler, responseHandler))) return;
+            // The order window sends Buy or Sell; the price makes the kind, as its buttons name it: at
+            // or above the ask a buy stop or sell limit, below it a buy limit or sell stop. A pending
+            // kind (from a robot) is sent as it is.
+            if (command == TradeCommand.Buy || command == TradeCommand.Sell)
+            {
+                bool above = price >= _symbols.First(s => s.Symbol == symbol).Ask;
+                command = command == TradeCommand.Buy ? (above ? TradeCommand.BuyStop : TradeCommand.BuyLimit) : (above ? TradeCommand.SellLimit : TradeCommand.SellStop);
+            }
             var requestId = _trader.RequestPendingOrder(command, symbol, volume, price, stopLoss, takeProfit, trailingStop, comment, expiration);
             WaitPendingOrderResponse(requestId, dealerProposalHandler, responseHandler);
         }

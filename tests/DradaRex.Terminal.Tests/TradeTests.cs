@@ -28,8 +28,11 @@ namespace DradaRex.Terminal.Tests
         [Fact]
         public void PendingOrderIsPlacedAndRemoved()
         {
-            decimal bid = Ui.Run(() => ((Symbol)Ui.M.FindSymbol("EURUSD")).Bid);
-            PendingOrderInfo placed = Ui.Await<PendingOrderInfo>((m, done) => m.RequestPendingOrder(TradeCommand.BuyLimit, "EURUSD", 1m, bid - 0.01m, 0m, 0m, 0m, null, null, null, (o, d, f) => done(o)));
+            // The order window sends Sell with a price above the ask: a sell limit. A robot's pending kind is sent as it is.
+            decimal ask = Ui.Run(() => ((Symbol)Ui.M.FindSymbol("EURUSD")).Ask);
+            PendingOrderInfo placed = Ui.Await<PendingOrderInfo>((m, done) => m.RequestPendingOrder(TradeCommand.Sell, "EURUSD", 1m, ask + 0.01m, 0m, 0m, 0m, null, null, null, (o, d, f) => done(o)));
+            Assert.Equal(TradeCommand.SellLimit, placed.Command);
+            Assert.Equal(TradeCommand.BuyLimit, Ui.Await<PendingOrderInfo>((m, done) => m.RequestPendingOrder(TradeCommand.BuyLimit, "EURUSD", 1m, ask + 0.01m, 0m, 0m, 0m, null, null, null, (o, d, f) => done(o))).Command);
             Assert.True(Ui.Run(() => Ui.M.TradeItems.Any(ti => ti is PendingOrder && ti.Id == placed.Id)));
 
             string failure = Ui.Await<string>((m, done) => m.RequestRemovePendingOrder(placed.Id, null, (o, d, f) => done(f)));
