@@ -444,9 +444,9 @@ namespace DradaRex.Terminal
         {
             if (e == null) return;
 
-            // A settled position leaves this list; it is closed from the history, which carries
-            // its result.
-            foreach (var info in e.Positions)
+            // The server lists a settled position for a while after; it is closed from the history,
+            // which carries its result, and is not added back.
+            foreach (var info in e.Positions.Where(p => p.Status == BinaryPositionStatus.LIVE))
                 UpdateBinaryPosition(info);
         }
 

@@ -50,6 +50,9 @@ namespace DradaRex.Terminal.Tests
 
             Ui.Until(() => !Ui.M.TradeItems.Contains(position), (int)expiration.PeriodSeconds + 10);
             Assert.NotEqual(BinaryPositionStatus.LIVE, Ui.Run(() => position.Status));
+            // The server lists it for a minute more; the refreshes every 2 s don't add it back.
+            System.Threading.Thread.Sleep(5000);
+            Assert.False(Ui.Run(() => Ui.M.TradeItems.Any(ti => ti.Id == position.Id)));
         }
 
         [Fact]
