@@ -180,6 +180,27 @@ namespace DradaRex.TradeRobots.Tests
             finally { Stop(executor); }
         }
 
+        [Fact]
+        public void IndicatorBarZeroFollowsTheFormingBar()
+        {
+            TradeRobotExecutor executor = Start(Describe().Single(d => d.Name == "SMA"), "TEST", Closes, "MA_Period", 3);
+            try
+            {
+                Func<double?> bar0 = () => OnUi(() => executor.Context.ViewBuffers[0].Points.SingleOrDefault(p => p.Time == First.AddMinutes(5))?.Value);
+                Until(() => bar0() == 5);
+                // A tick sets the forming bar's close (as ChartViewModel does on it) and reaches the executor through TradeManager.Tick.
+                OnUi(() =>
+                {
+                    var chart = (ChartViewModel)typeof(TradeRobotContext).GetField("_chartViewModel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(executor.Context);
+                    chart.Quotations.Last().Close = 8;
+                    return typeof(TradeManager).GetMethod("Trader_Tick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(TradeManager.Instance, new object[] { null, new TickEventArgs("TEST", 8m, 8m, DateTime.UtcNow) });
+                });
+                // SMA(3) of 8 6 4.
+                Until(() => bar0() == 6);
+            }
+            finally { Stop(executor); }
+        }
+
         /// <summary>A robot that buys 0.1 lot on the first tick and prints the ticket.</summary>
         public class BuyRobot : TradeRobot
         {

@@ -41,6 +41,14 @@ namespace DradaRex.Terminal.TradeRobots
             // newest-first.
             foreach (QuotationModel quotation in chartViewModel.Quotations)
                 _bars.Insert(0, new BarInfo(quotation.Open, quotation.High, quotation.Low, quotation.Close, quotation.Volume, quotation.Time));
+
+            // As ChartViewModel_QuotationsChanged does: the bars are of the chart's period, and the
+            // forming bar's changes are copied into _bars[0].
+            _barsPeriod = chartViewModel.Period;
+            _lastQuotation = chartViewModel.Quotations.LastOrDefault();
+
+            if (_lastQuotation != null)
+                _lastQuotation.PropertyChanged += new PropertyChangedEventHandler(LastQuotation_PropertyChanged);
         }
 
         #endregion
