@@ -41,18 +41,24 @@ namespace DradaRex.Terminal.Windows
 		{
 			var url = new Uri("https://chart.googleapis.com/chart?chs=150x150&cht=qr&chl=bitcoin:" + TradeManager.Instance.Account.PaymentAddress, UriKind.Absolute);
 
-			using (var wc = new WebClient())
+			// An async void escapes the caller's try/catch: a failed download leaves the window
+			// showing the address without the image.
+			try
 			{
-				var imageBytes = await wc.DownloadDataTaskAsync(url);
-				var bitmapImage = new BitmapImage();
+				using (var wc = new WebClient())
+				{
+					var imageBytes = await wc.DownloadDataTaskAsync(url);
+					var bitmapImage = new BitmapImage();
 
-				bitmapImage.BeginInit();
-				bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-				bitmapImage.StreamSource = new MemoryStream(imageBytes);
-				bitmapImage.EndInit();
+					bitmapImage.BeginInit();
+					bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+					bitmapImage.StreamSource = new MemoryStream(imageBytes);
+					bitmapImage.EndInit();
 
-                this.imageQR.Source = bitmapImage;
+					this.imageQR.Source = bitmapImage;
+				}
 			}
+			catch { }
 		}
 
 		private void buttonCancel_Click(object sender, RoutedEventArgs e)
