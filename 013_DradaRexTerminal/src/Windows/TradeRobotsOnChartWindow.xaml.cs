@@ -33,6 +33,7 @@ namespace DradaRex.Terminal.Windows
 
         private void buttonOk_Click(object sender, RoutedEventArgs e)
         {
+            DialogResult = true;
         }
 
         private void buttonCancel_Click(object sender, RoutedEventArgs e)
