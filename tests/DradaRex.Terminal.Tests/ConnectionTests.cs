@@ -5,7 +5,7 @@ using Xunit;
 
 namespace DradaRex.Terminal.Tests
 {
-    /// <summary>The demo-account, login and login-failure jobs, as DemoAccountWindow and LoginWindow drive TradeManager.</summary>
+    /// <summary>The demo-account, login and login-failure jobs, as DemoAccountWindow and LoginWindow drive TradeManager; the language switch.</summary>
     public class ConnectionTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture _fixture;
@@ -49,6 +49,14 @@ namespace DradaRex.Terminal.Tests
             Ui.Until(() => Ui.M.ConnectionState == ConnectionState.Reconnecting);
             _fixture.Start();
             Ui.Until(() => Ui.M.ConnectionState == ConnectionState.Connected, 20);
+        }
+
+        [Fact]
+        public void ChineseCultureGivesChineseTexts()
+        {
+            // SetChineseCulture's call; MainWindow retitles the panes from Strings on UICultureChanged.
+            Assert.Equal("交易", Ui.Await<string>((m, done) => { m.UICultureChanged += (s, e) => done(Localization.Strings.PANE_Trade); m.SetUICulture("zh-CN"); }));
+            Assert.Equal("Trade", Ui.Run(() => { Ui.M.SetUICulture("en-US"); return Localization.Strings.PANE_Trade; }));
         }
     }
 }
