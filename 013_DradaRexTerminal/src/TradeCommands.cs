@@ -676,7 +676,7 @@ namespace DradaRex.Terminal
         public static RoutedUICommand EditOrder { get; private set; }
 
         /// <summary>
-        /// Editing works on the selected row of TradeView or BinaryPositionsView. The
+        /// Editing works on the selected row of TradeView, TradeView2 or BinaryPositionsView. The
         /// symbol lists and charts do not enable it.
         /// </summary>
         void EditOrder_CanExecute(object target, CanExecuteRoutedEventArgs e)
@@ -688,6 +688,12 @@ namespace DradaRex.Terminal
                 if (dockingManager.ActiveContent is TradeView)
                 {
                     e.CanExecute = ((TradeView)dockingManager.ActiveContent).SelectedTradeItem != null;
+                    e.Handled = true;
+                }
+
+                if (dockingManager.ActiveContent is TradeView2)
+                {
+                    e.CanExecute = ((TradeView2)dockingManager.ActiveContent).SelectedTradeItem != null;
                     e.Handled = true;
                 }
 
@@ -710,6 +716,11 @@ namespace DradaRex.Terminal
                 if (dockingManager.ActiveContent is TradeView)
                 {
                     tradeItem = ((TradeView)dockingManager.ActiveContent).SelectedTradeItem;
+                }
+
+                if (dockingManager.ActiveContent is TradeView2)
+                {
+                    tradeItem = ((TradeView2)dockingManager.ActiveContent).SelectedTradeItem;
                 }
 
                 if (dockingManager.ActiveContent is BinaryPositionsView)
