@@ -256,7 +256,7 @@ namespace DradaRex.TradeServer
         public ResponseCloseOrder CloseOrder(Account a, CloseOrder o)
         {
             Position p = o.sub_account_id != 0
-                ? _positions.FirstOrDefault(s => s.MasterId == o.position_id && s.Account.Id == o.sub_account_id && s.Account.Master == a)
+                ? _positions.FirstOrDefault(s => s.Id == o.position_id && s.Account.Id == o.sub_account_id && s.Account.Master == a)
                 : _positions.FirstOrDefault(s => s.Id == o.position_id && s.Account == a);
             if (p == null) return new ResponseCloseOrder { type = ResponseCloseOrder.CloseOrderResponseType.ERROR, close_order = o, error_message = "Position not found." };
             return Close(p, D(o.volume), ResponseCloseOrder.CloseOrderResponseType.POSITION_CLOSED);
@@ -385,8 +385,9 @@ namespace DradaRex.TradeServer
             return reply;
         }
 
-        // Settles an option against the bid: the stake comes back with the payout on a win, only its loss
-        // part on a loss, whole on a draw; an early close keeps the commission.
+        // Settles an option against the bid. Its profit field carries the payout, as the clients read it
+        // (their profit is payout minus stake): the stake with its winnings on a win, only its loss part on
+        // a loss, the stake on a draw, the stake less the commission on an early close.
         void Settle(Account a, BinaryOptionsPositionInfo p, decimal bid, int precision, bool manual)
         {
             long close = L(bid), digit = (long)(bid * (decimal)Math.Pow(10, precision)) % 10;
@@ -402,13 +403,13 @@ namespace DradaRex.TradeServer
                 default: win = close >= p.range_price_min && close <= p.range_price_max; break;
             }
             decimal stake = D(p.volume);
-            decimal profit = manual ? -stake * ManualCloseCommission : win == true ? stake * D(p.profit_part) : win == false ? stake * D(p.loss_percent) - stake : 0;
-            p.type = profit > 0 ? BinaryOptionsPositionInfo.BinaryOptionsPositionType.WIN : profit < 0 ? BinaryOptionsPositionInfo.BinaryOptionsPositionType.LOSS : BinaryOptionsPositionInfo.BinaryOptionsPositionType.DRAW;
-            p.profit = L(profit);
+            decimal payout = manual ? stake - stake * ManualCloseCommission : win == true ? stake + stake * D(p.profit_part) : win == false ? stake * D(p.loss_percent) : stake;
+            p.type = payout > stake ? BinaryOptionsPositionInfo.BinaryOptionsPositionType.WIN : payout < stake ? BinaryOptionsPositionInfo.BinaryOptionsPositionType.LOSS : BinaryOptionsPositionInfo.BinaryOptionsPositionType.DRAW;
+            p.profit = L(payout);
             p.close_price = close;
             p.close_time = Now();
-            a.Balance += stake + profit;
-            AddLog(a, LogType.BINARY_OPTIONS_CLOSE_ORDER, stake + profit, e => e.binary_options_closed_position = p);
+            a.Balance += payout;
+            AddLog(a, LogType.BINARY_OPTIONS_CLOSE_ORDER, payout, e => e.binary_options_closed_position = p);
         }
 
         public ResponseBinaryOptionsManualClose.BinaryOptionsManualCloseType CloseBinary(Account a, long id)

@@ -118,9 +118,9 @@ namespace DradaRex.Net.Tests
                 OperationInfo closed = client.Request<OperationHistoryEventArgs>(t => t.RequestBinaryClosedPosition(from, DateTime.UtcNow.AddMinutes(1))).Operations.Single();
                 BinaryPositionInfo settled = ((OperationCloseBinaryPositionInfo)closed).PositionInfo;
                 Assert.Equal(opened.Id, settled.Id);
-                decimal expected = settled.ClosePrice > opened.OpenPrice ? 10m * 0.75m : settled.ClosePrice < opened.OpenPrice ? -10m : 0m;
+                decimal expected = settled.ClosePrice > opened.OpenPrice ? 10m * 1.75m : settled.ClosePrice < opened.OpenPrice ? 0m : 10m;
                 Assert.Equal(expected, settled.Payout);
-                Assert.Equal(10000m + expected, client.Account().Balance);
+                Assert.Equal(9990m + expected, client.Account().Balance);
             }
         }
 

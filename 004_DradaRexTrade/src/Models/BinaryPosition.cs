@@ -133,8 +133,8 @@ namespace DradaRex.Trade.Models
                     return 0;
                 }
 
-                // Once a position is not open, the server's settled profit (carried as Payout) is the profit.
-                return _positionInfo.Payout;
+                // Once a position is not open, profit is the payout minus the stake.
+                return _positionInfo.Payout - _positionInfo.Volume;
             }
         }
         

@@ -88,13 +88,13 @@ namespace DradaRex.Trade.Models
         }
 
         /// <summary>
-        /// Adds the server's settled profit, which the position info carries as Payout.
+        /// Profit here is payout minus volume, e.g. payout 180 on volume 100 adds 80.
         /// </summary>
         public void ProcessPositionClosed(BinaryPositionInfo binaryPositionInfo)
         {
             if (_lastOpenedPosition != null && _lastOpenedPosition.Id == binaryPositionInfo.Id)
             {
-                _totalProfit += binaryPositionInfo.Payout;
+                _totalProfit += (binaryPositionInfo.Payout - binaryPositionInfo.Volume);
                 _lastOpenedPosition = null;
                 OnPropertyChanged("TotalProfit");
             }
