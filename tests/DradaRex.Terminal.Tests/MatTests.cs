@@ -22,7 +22,7 @@ namespace DradaRex.Terminal.Tests
             Ui.Until(() => position.SubPositions.Count == 2);
 
             SubPosition sub = Ui.Run(() => position.SubPositions[0]);
-            string failure = Ui.Await<string>((m, done) => m.RequestCloseSubOrder(sub.AccountId, sub.MasterPosition.Id, sub.Volume, 0m, null, (p, d, f) => done(f)));
+            string failure = Ui.Await<string>((m, done) => m.RequestCloseSubOrder(sub.AccountId, sub.Id, sub.Volume, 0m, null, (p, d, f) => done(f)));
             Assert.Null(failure);
             Ui.Until(() => position.SubPositions.Count == 1);
 

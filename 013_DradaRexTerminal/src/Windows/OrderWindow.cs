@@ -608,10 +608,10 @@ namespace DradaRex.Terminal.Windows {
                         Close();
                 };
 
-            // A SubPosition is closed through its own account id and its master position's id (the
-            // parent order), and a plain position through its id alone.
+            // A SubPosition is closed through its own account id, and a plain position through its
+            // id alone.
             if (_tradeItem is SubPosition) {
-                TradeManager.Instance.RequestCloseSubOrder(((SubPosition) _tradeItem).AccountId, ((SubPosition) _tradeItem).MasterPosition.Id, lots, price, null, handler);
+                TradeManager.Instance.RequestCloseSubOrder(((SubPosition) _tradeItem).AccountId, _tradeItem.Id, lots, price, null, handler);
                 return;
             }
 
