@@ -38,6 +38,9 @@ namespace DradaRex.TradeServer
         public decimal Profit(decimal volume) { return Instrument.ToUsd((Sell ? OpenPrice - ClosePrice : ClosePrice - OpenPrice) * volume * Instrument.ContractSize, ClosePrice); }
     }
 
+    // A request the server refuses with an error reply (Session sends its text).
+    class Refused : Exception { public Refused(string message) : base(message) { } }
+
     class Book
     {
         public readonly Market Market;
@@ -179,7 +182,7 @@ namespace DradaRex.TradeServer
 
         public List<PositionInfo> Positions(Account a) { return PositionsOf(a).Select(Info).ToList(); }
 
-        public ResponseOpenOrder OpenOrder(Account a, OpenOrder o)
+        public ResponseOpenOrder OpenOrder(Account a, OpenOrder o, bool checkStops = true)
         {
             var reply = new ResponseOpenOrder { open_order = o };
             Instrument i = Market.Find(o.symbol);
@@ -190,6 +193,7 @@ namespace DradaRex.TradeServer
                 reply.type = ResponseOpenOrder.OpenOrderResponseType.NOT_ENOUGH_FREEMARGIN;
             else
             {
+                if (checkStops) CheckStops(o.sell, o.sell ? i.Ask : i.Bid, o.stop_loss, o.take_profit);
                 Position p = Open(a, i, o.sell, volume, D(o.stop_loss), D(o.take_profit), D(o.trailing_stop), o.comment, 0);
                 reply.type = ResponseOpenOrder.OpenOrderResponseType.POSITION_OPENED;
                 reply.position = Info(p);
@@ -197,6 +201,13 @@ namespace DradaRex.TradeServer
             }
             AddLog(a, LogType.OPEN_ORDER, 0, e => e.response_open_order = reply);
             return reply;
+        }
+
+        // A stop loss or take profit (0: none) lies on its side of the price it is reached from: a buy's
+        // stop below and its take profit above, a sell's the other way round. The phone maps this text.
+        static void CheckStops(bool sell, decimal price, long sl, long tp)
+        {
+            if (sl > 0 && (sell ? D(sl) <= price : D(sl) >= price) || tp > 0 && (sell ? D(tp) >= price : D(tp) <= price)) throw new Refused("Invalid SL/TP");
         }
 
         Position Open(Account a, Instrument i, bool sell, decimal volume, decimal sl, decimal tp, decimal ts, string comment, long masterId)
@@ -267,6 +278,7 @@ namespace DradaRex.TradeServer
             Position p = _positions.FirstOrDefault(s => s.Id == u.position_id && s.Account == a);
             var reply = new ResponseUpdatePositionOrder { type = ResponseUpdatePositionOrder.UpdatePositionOrderResponseType.ERROR, update_position_order = u };
             if (p == null) { reply.error_message = "Position not found."; return reply; }
+            CheckStops(p.Sell, p.ClosePrice, u.new_stop_loss, u.new_take_profit);
             p.StopLoss = D(u.new_stop_loss); p.TakeProfit = D(u.new_take_profit); p.TrailingStop = D(u.new_trailing_stop);
             foreach (Position s in _positions.Where(s => s.MasterId == p.Id)) { s.StopLoss = p.StopLoss; s.TakeProfit = p.TakeProfit; s.TrailingStop = p.TrailingStop; }
             reply.type = ResponseUpdatePositionOrder.UpdatePositionOrderResponseType.POSITION_UPDATED;
@@ -297,6 +309,7 @@ namespace DradaRex.TradeServer
             if (i == null || i.Binary || volume < 0.01m || volume > 100m || volume % 0.01m != 0 || r.pending_open_order.price <= 0)
                 return new ResponsePendingOrder { type = ResponsePendingOrder.PendingOrderResponseType.ERROR, error_message = "Invalid order." };
             var type = (PendingType)(int)r.type;
+            CheckStops(IsSell(type), D(r.pending_open_order.price), r.pending_open_order.stop_loss, r.pending_open_order.take_profit);
             r.pending_open_order.sell = IsSell(type);
             var order = new PendingOrder { pending_order_id = _nextId++, type = type, initialPrice = L(IsSell(type) ? i.Bid : i.Ask),
                 pending_open_order = r.pending_open_order, stopLimitPrice = r.stopLimitPrice, expiration_time = r.expiration_time };
@@ -310,6 +323,7 @@ namespace DradaRex.TradeServer
             var t = _pending.FirstOrDefault(x => x.Item1 == a && x.Item2.pending_order_id == r.pending_order_id);
             if (t == null || Market.Find(r.pending_open_order.symbol) == null)
                 return new ResponseUpdatePendingOrder { type = ResponseUpdatePendingOrder.PendingOrderResponseType.ERROR, error_message = "Order not found." };
+            CheckStops(IsSell((PendingType)(int)r.type), D(r.pending_open_order.price), r.pending_open_order.stop_loss, r.pending_open_order.take_profit);
             PendingOrder order = t.Item2;
             order.type = (PendingType)(int)r.type;
             r.pending_open_order.sell = IsSell(order.type);
@@ -505,9 +519,10 @@ namespace DradaRex.TradeServer
                 else if (hit)
                 {
                     _pending.Remove(t);
+                    // Its stops were checked against its price when it was placed.
                     OpenOrder(t.Item1, new OpenOrder { symbol = i.Code, sell = IsSell(o.type), volume = o.pending_open_order.volume, price = L(IsSell(o.type) ? bid : ask),
                         stop_loss = o.pending_open_order.stop_loss, take_profit = o.pending_open_order.take_profit, trailing_stop = o.pending_open_order.trailing_stop,
-                        comment = o.pending_open_order.comment });
+                        comment = o.pending_open_order.comment }, false);
                 }
             }
             // Settled options stay listed with their result for a minute, as the clients expect.

@@ -43,6 +43,7 @@ namespace DradaRex.TradeServer
                     Response response;
                     try { lock (_book) response = Answer(request); }
                     catch (NullReferenceException) { response = Error("Request " + request.request_type + " lacks its message."); }
+                    catch (Refused e) { response = Error(e.Message); }
                     if (response == null) continue;
                     response.request_id = request.request_id;
                     Send(response);

@@ -65,6 +65,9 @@ namespace DradaRex.Net.Tests
                 client.LoginAsNewDemoUser(_server);
                 PositionInfo opened = client.Request<OpenOrderEventArgs>(t => t.RequestOpenOrder(TradeCommand.Buy, "EURUSD", 1m, 0m, 0m, 0m, 0m, "test")).Position;
                 Assert.True(client.Account().Margin > 0);
+                // A stop loss or take profit on the wrong side of the price is refused with the error text the phone maps.
+                Assert.Equal("Invalid SL/TP", client.Request<ErrorEventArgs>(t => t.RequestOpenOrder(TradeCommand.Buy, "EURUSD", 1m, 0m, opened.OpenPrice + 0.05m, 0m, 0m, "")).Message);
+                Assert.Equal("Invalid SL/TP", client.Request<ErrorEventArgs>(t => t.RequestUpdatePositionOrder(opened.Id, 0m, opened.OpenPrice - 0.05m, 0m)).Message);
 
                 PositionInfo modified = client.Request<OpenOrderEventArgs>(t => t.RequestUpdatePositionOrder(opened.Id, opened.OpenPrice - 0.05m, opened.OpenPrice + 0.05m, 0m)).Position;
                 Assert.Equal(opened.OpenPrice - 0.05m, modified.StopLoss);
@@ -86,6 +89,7 @@ namespace DradaRex.Net.Tests
                 client.LoginAsNewDemoUser(_server);
                 decimal ask = client.WaitFor<TickEventArgs>(e => e.Symbol == "EURUSD").Ask;
                 PendingOrderInfo far = client.Request<PendingOrderEventArgs>(t => t.RequestPendingOrder(TradeCommand.SellLimit, "EURUSD", 0.5m, ask + 0.5m, 0m, 0m, 0m, "far", null)).PendingOrder;
+                Assert.Equal("Invalid SL/TP", client.Request<ErrorEventArgs>(t => t.RequestPendingOrder(TradeCommand.SellLimit, "EURUSD", 0.5m, ask + 0.5m, ask + 0.4m, 0m, 0m, "", null)).Message);
                 Assert.Equal(TradeCommand.SellLimit, far.Command);
                 client.Request<PendingOrderEventArgs>(t => t.RequestRemovePendingOrder(far.Id));
                 Assert.Empty(client.Request<PendingOrdersListEventArgs>(t => t.RequestListPendingOrders()).PendingOrders);
