@@ -537,7 +537,9 @@ namespace DradaRex.TradeServer
                 Instrument i = Market.Find(t.Item2.symbol);
                 if (t.Item3 ? L(i.Bid) < t.Item2.open_price : L(i.Bid) > t.Item2.open_price) continue;
                 _binaryPending.Remove(t);
-                OpenBinary(t.Item1, t.Item2.extended_bo_kind, t.Item2.symbol, t.Item2.volume, t.Item2.period_seconds, 0, 0);
+                // The option keeps the order's id, by which the clients follow the filled order.
+                BinaryOptionsPositionInfo filled = OpenBinary(t.Item1, t.Item2.extended_bo_kind, t.Item2.symbol, t.Item2.volume, t.Item2.period_seconds, 0, 0).position;
+                if (filled != null) filled.position_id = t.Item2.pending_order_id;
             }
         }
     }
