@@ -261,6 +261,8 @@ namespace DradaRex.TradeServer
             p.Account.Balance += profit;
             if (partial) p.Volume -= volume; else _positions.Remove(p);
             AddLog(p.Account, partial ? LogType.PARTIAL_CLOSE_ORDER : LogType.CLOSE_ORDER, profit, e => e.response_close_order = reply);
+            // The reply itself carries the position as it stands after a partial close, what stays open of it.
+            if (partial) { reply = ProtoBuf.Serializer.DeepClone(reply); reply.position = Info(p); }
             return reply;
         }
 

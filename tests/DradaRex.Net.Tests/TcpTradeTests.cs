@@ -136,12 +136,15 @@ namespace DradaRex.Net.Tests
                 client.LoginAsNewDemoUser(_server);
                 client.Request<SuccessEventArgs>(t => t.RequestBalanceOperation(250m, ""));
                 PositionInfo position = client.Request<OpenOrderEventArgs>(t => t.RequestOpenOrder(TradeCommand.Sell, "USDJPY", 0.1m, 0m, 0m, 0m, 0m, "")).Position;
-                client.Request<CloseOrderEventArgs>(t => t.RequestCloseOrder(position.Id, 0.1m, 0m));
+                // A partial close answers with what stays open; the log lists the closed part.
+                Assert.Equal(0.06m, client.Request<CloseOrderEventArgs>(t => t.RequestCloseOrder(position.Id, 0.04m, 0m)).Position.Volume);
+                client.Request<CloseOrderEventArgs>(t => t.RequestCloseOrder(position.Id, 0.06m, 0m));
 
-                OperationInfo[] log = client.Request<OperationHistoryEventArgs>(t => t.RequestOperationsLog(3)).Operations;
+                OperationInfo[] log = client.Request<OperationHistoryEventArgs>(t => t.RequestOperationsLog(4)).Operations;
                 Assert.Equal(250m, ((OperationDepositInfo)log[0]).Deposit);
                 Assert.Equal(position.Id, ((OperationOpenOrderInfo)log[1]).PositionInfo.Id);
-                Assert.Equal(CloseOrderResult.PositionClosed, ((OperationCloseOrderInfo)log[2]).CloseOrderResult);
+                Assert.Equal(0.04m, ((OperationCloseOrderInfo)log[2]).PositionInfo.Volume);
+                Assert.Equal(CloseOrderResult.PositionClosed, ((OperationCloseOrderInfo)log[3]).CloseOrderResult);
             }
         }
 
