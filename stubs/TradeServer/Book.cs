@@ -165,7 +165,6 @@ namespace DradaRex.TradeServer
             if (amount == 0 || amount < 0 && -amount > FreeMargin(a))
                 return new ResponseBalanceOperation { type = ResponseBalanceOperation.ResponseBalanceOperationType.ERROR, info_string = amount == 0 ? "Amount is zero." : "Not enough free margin." };
             a.Balance += amount;
-            if (!string.IsNullOrEmpty(r.payment_address)) a.PaymentAddress = r.payment_address;
             AddLog(a, LogType.DEPOSIT, amount, e => e.client_log_entry = r.payment_address ?? "");
             return new ResponseBalanceOperation { type = ResponseBalanceOperation.ResponseBalanceOperationType.SUCCESS, info_string = "Balance " + a.Balance.ToString("0.00") };
         }

@@ -74,11 +74,13 @@ namespace DradaRex.Terminal.Tests
         }
 
         [Fact]
-        public void WithdrawalLowersTheBalance()
+        public void WithdrawalLowersTheBalanceAndKeepsTheDepositAddress()
         {
+            string address = Ui.Run(() => Ui.M.Account.PaymentAddress);
             ErrorEventArgs error = Ui.Await<ErrorEventArgs>((m, done) => m.RequestBalanceOperation(-100m, "withdraw-address", e => done(e)));
             Assert.Null(error);
             Ui.Until(() => Ui.M.Account.Balance == 9900m);
+            Assert.Equal(address, Ui.Run(() => Ui.M.Account.PaymentAddress));
         }
     }
 }
