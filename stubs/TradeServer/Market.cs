@@ -60,14 +60,15 @@ namespace DradaRex.TradeServer
 
         double Gauss() { return Math.Sqrt(-2 * Math.Log(1 - _random.NextDouble())) * Math.Cos(2 * Math.PI * _random.NextDouble()); }
 
-        // History up to now: hourly bars for two years, then minute bars for the last week. The walk runs
-        // backwards from the current bid, so the live prices continue the stored ones.
+        // History up to now: hourly bars for two years, then minute bars for the last week (back to a whole
+        // hour, so the hourly bars start on the hour). The walk runs backwards from the current bid, so the
+        // live prices continue the stored ones.
         void BuildHistory(Instrument i, long now)
         {
             var bars = new List<Bar>();
             long t = now / Minute * Minute;
             double p = (double)i.Bid;
-            for (int n = 0; n < 7 * 24 * 60; n++) { p = BackBar(bars, i, t -= Minute, Minute, p, i.Sigma * 4); }
+            for (int n = 0; n < 7 * 24 * 60 || t % Hour != 0; n++) { p = BackBar(bars, i, t -= Minute, Minute, p, i.Sigma * 4); }
             for (int n = 0; n < 2 * 365 * 24; n++) { p = BackBar(bars, i, t -= Hour, Hour, p, i.Sigma * 31); }
             bars.Reverse();
             i.Bars.AddRange(bars);
@@ -114,7 +115,7 @@ namespace DradaRex.TradeServer
                 case RequestQuotationHistory.OHLCRange.HOUR2: return time / (2 * Hour);
                 case RequestQuotationHistory.OHLCRange.HOUR4: return time / (4 * Hour);
                 case RequestQuotationHistory.OHLCRange.DAY1: return time / Day;
-                case RequestQuotationHistory.OHLCRange.WEEK1: return (time + 3 * Day) / (7 * Day); // weeks start on Monday
+                case RequestQuotationHistory.OHLCRange.WEEK1: return (time + 4 * Day) / (7 * Day); // weeks start on Sunday, as the clients round them
             }
             DateTime d = new DateTime(1970, 1, 1).AddMilliseconds(time);
             return d.Year * 12 + d.Month;

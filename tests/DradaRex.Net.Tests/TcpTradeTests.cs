@@ -51,9 +51,12 @@ namespace DradaRex.Net.Tests
                 TickEventArgs tick = client.WaitFor<TickEventArgs>(e => e.Symbol == "EURUSD");
                 Assert.True(tick.Ask > tick.Bid);
 
-                QuotationInfo[] hours = client.Request<QuotationHistoryEventArgs>(t => t.RequestQuotationHistory("EURUSD", HistoryPeriod.H1, 50)).Quotations;
-                Assert.Equal(50, hours.Length);
+                QuotationInfo[] hours = client.Request<QuotationHistoryEventArgs>(t => t.RequestQuotationHistory("EURUSD", HistoryPeriod.H1, 200)).Quotations;
+                Assert.Equal(200, hours.Length);
                 Assert.InRange(Math.Abs(hours.Last().Close - tick.Bid), 0m, 0.01m);
+                // Bars start where the clients round them: hours on the hour, weeks on Sunday.
+                Assert.All(hours, h => Assert.Equal(0, h.Time.Minute));
+                Assert.All(client.Request<QuotationHistoryEventArgs>(t => t.RequestQuotationHistory("EURUSD", HistoryPeriod.W1, 10)).Quotations, w => Assert.Equal(DayOfWeek.Sunday, w.Time.DayOfWeek));
             }
         }
 
