@@ -51,7 +51,8 @@ namespace PhoneHost
             DependencyService.Register<ISettingsStorage, SettingsStorage>();
             DependencyService.Register<ICryptography, Cryptography>();
 
-            // --server HOST:PORT: the app's stored server list (the list it downloads otherwise) names that server.
+            // --server HOST:PORT: the app's stored server list (the list it downloads otherwise) names that server,
+            // with deposit and statements pages on this machine, their placeholders as the app fills them.
             int server = Array.IndexOf(args, "--server");
             if (server >= 0 && server + 1 < args.Length)
             {
@@ -61,6 +62,8 @@ namespace PhoneHost
                     Enabled = true, Name = args[server + 1], Address = args[server + 1], Company = args[server + 1],
                     UrlLogoOnWhite = "belrador.png", UrlLogoOnBlack = "belrador.png",
                     CanCreateDemo = true, ForexTrading = true, BinaryTrading = true, AllowRollers = true,
+                    UrlDeposit = "http://localhost/deposit?account=@accountId&name=@accountName&amount=@amount",
+                    UrlStatements = "http://localhost/statements?account=@accountId&name=@accountName",
                 } });
                 new SettingsStorage().SetValue("servers", list.ToString());
             }

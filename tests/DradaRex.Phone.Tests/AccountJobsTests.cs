@@ -25,12 +25,12 @@ namespace DradaRex.Phone.Tests
             _app.Screen = _app.ShowUntil(s => !s.Contains("[" + entry + "]"));
         }
 
-        /// <summary>The stored server list (the one the app downloads otherwise): the local server with its web pages, again plain, and one turned off.</summary>
+        /// <summary>The stored server list (the one the app downloads otherwise): the local server, again, and one turned off.</summary>
         void StoreServers()
         {
             _app.Show("(read-only)");
             string address = "127.0.0.1:" + _app.Port;
-            _app.Store("servers", $@"<Servers><Server Enabled=""True"" Name=""Local"" Address=""{address}"" UrlDeposit=""https://bank.example/@accountId/@amount"" UrlStatements=""https://bank.example/@accountName"" />
+            _app.Store("servers", $@"<Servers><Server Enabled=""True"" Name=""Local"" Address=""{address}"" />
 <Server Enabled=""True"" Name=""Local two"" Address=""{address}"" /><Server Enabled=""False"" Name=""Local off"" Address=""{address}"" /></Servers>");
             _app.Restart();
         }
@@ -104,7 +104,6 @@ namespace DradaRex.Phone.Tests
         [Fact]
         public void AccountFollowsTheServerOpensDepositAndStatementsAndLogsOut()
         {
-            StoreServers();
             LogIn();
             Menu(L.GEN_Account);
             string equity = L.GEN_Equity + ":\n10,000.00";
@@ -118,11 +117,11 @@ namespace DradaRex.Phone.Tests
             _app.Screen = _app.ShowUntil(s => s.Contains(L.GEN_Balance + ":\n10,000.00") && !s.Contains(equity));
             string id = Regex.Match(_app.Screen, L.GEN_AccountID + @":\n(\d+)").Groups[1].Value;
             _app.Tap("[" + L.GEN_Deposit + "]");
-            _app.Printed("open https://bank.example/" + id + "/1000");
+            _app.Printed("open http://localhost/deposit?account=" + id + "&name=demo&amount=1000");
             _app.Tap("[Client Banking");
-            _app.Printed("open https://bank.example/demo");
+            _app.Printed("open http://localhost/statements?account=" + id + "&name=demo");
             _app.Tap("(" + L.GEN_Logout + ")");
-            _app.Show("(Add)", "demo | Local", L.BTN_Login);
+            _app.Show("(Add)", "demo | 127.0.0.1", L.BTN_Login);
         }
 
         [Fact]

@@ -168,9 +168,6 @@ namespace DradaRex.Phone.Tests
         [Fact]
         public void DepositsShowTheServersBalanceOperationsAndOpenTheDepositPage()
         {
-            _app.Show("(read-only)");
-            _app.Store("servers", $@"<Servers><Server Enabled=""True"" Name=""Local"" Address=""127.0.0.1:{_app.Port}"" UrlDeposit=""https://bank.example/@accountId/@amount"" /></Servers>");
-            _app.Restart();
             LogIn();
             _app.Show("] menu");
             _app.Tap("menu");
@@ -182,8 +179,8 @@ namespace DradaRex.Phone.Tests
             _app.Send("pick " + PhoneAppTests.Item(_app.Screen, L.GEN_All) + " 2");
             _app.Show("*" + L.GEN_All + "*", "| 10,000.00 |");
             _app.Tap("[" + L.GEN_Deposit + "]");
-            _app.Printed("open https://bank.example/");
-            Assert.Matches(@"open https://bank\.example/\d+/1000", Output());
+            _app.Printed("open http://localhost/deposit");
+            Assert.Matches(@"open http://localhost/deposit\?account=\d+&name=demo&amount=1000", Output());
         }
 
         public void Dispose() => _app.Dispose();
