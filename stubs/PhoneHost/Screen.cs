@@ -50,12 +50,16 @@ namespace PhoneHost
             }
         }
 
-        /// <summary>Tells pages that came on or left the screen, as the platform's renderers do.</summary>
+        /// <summary>Tells pages that came on or left the screen, as the platform's renderers do, and lays out those that came on.</summary>
         public void Sync()
         {
             List<Page> shown = ShownPages();
             foreach (Page page in _shown.Except(shown).Reverse()) page.SendDisappearing();
-            foreach (Page page in shown.Except(_shown)) page.SendAppearing();
+            foreach (Page page in shown.Except(_shown))
+            {
+                page.SendAppearing();
+                if (page is ContentPage) LayOut(page);
+            }
             _shown = shown;
         }
 
@@ -270,19 +274,15 @@ namespace PhoneHost
 
         /// <summary>
         /// A finger put down and lifted at pixel X,Y of the last drawn canvas that takes touches (a
-        /// popup's lies above the page's). Its page is first laid out on the screen, as the device has
-        /// done before any touch, so the canvas has its size and picture.
+        /// popup's lies above the page's). A canvas that came after its page was laid out is laid out
+        /// first, as the device has done before any touch, so it has its size and picture.
         /// </summary>
         public void Touch(string x, string y)
         {
             if (_canvas == null || !int.TryParse(x, out int px) || !int.TryParse(y, out int py)) { Console.WriteLine("? touch X Y: pixels on a drawn canvas"); return; }
             Element page = _canvas;
             while (!(page is Page)) page = page.Parent;
-            if (_canvas.Width <= 0)
-            {
-                Render(page);
-                ((Page)page).Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
-            }
+            if (_canvas.Width <= 0) LayOut((Page)page);
             var touch = (SkiaSharp.Views.Forms.ISKCanvasViewController)_canvas;
             touch.OnTouch(new SkiaSharp.Views.Forms.SKTouchEventArgs(1, SkiaSharp.Views.Forms.SKTouchAction.Pressed, new SkiaSharp.SKPoint(px, py)));
             touch.OnTouch(new SkiaSharp.Views.Forms.SKTouchEventArgs(1, SkiaSharp.Views.Forms.SKTouchAction.Released, new SkiaSharp.SKPoint(px, py)));
@@ -300,6 +300,13 @@ namespace PhoneHost
                     for (int x = 0; x < bitmap.Width; x += 8) colours.Add(bitmap.GetPixel(x, y));
                 return $"(canvas {bitmap.Width}x{bitmap.Height}, {colours.Count} colours)";
             }
+        }
+
+        /// <summary>Lays a page out on the whole screen, as its renderer does when it comes on.</summary>
+        static void LayOut(Page page)
+        {
+            Render(page);
+            page.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
         }
 
         /// <summary>Marks the views as the renderers do when they take them on, so Forms lays them out.</summary>

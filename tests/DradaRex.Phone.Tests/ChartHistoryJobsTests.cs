@@ -20,13 +20,12 @@ namespace DradaRex.Phone.Tests
             _app.Show("*tab*");
         }
 
-        /// <summary>The chart tab with its restored symbol, touched once so its page is laid out as on the device.</summary>
+        /// <summary>The chart tab, freshly opened, with its restored symbol.</summary>
         void Chart()
         {
             LogIn();
             _app.Tap("tab " + L.GEN_Chart);
             _app.Show("(EURUSD)", "(M5)", "(canvas");
-            _app.Send("touch 10 10");
         }
 
         /// <summary>Picks the colour of the popup's first circle.</summary>
