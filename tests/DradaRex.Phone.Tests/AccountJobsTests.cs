@@ -86,9 +86,21 @@ namespace DradaRex.Phone.Tests
             _app.Show("Server: Local two (read-only)");
         }
 
-        [Fact]
-        public void DemoAccountRegistrationCreatesTheAccountOnTheServerAndLogsInWithIt()
+        /// <summary>Taps the Login button of the saved login's row.</summary>
+        void Enter(string login)
         {
+            _app.Show("| " + login + " |");
+            _app.Send("tap " + (int.Parse(PhoneAppTests.Item(_app.Screen, "| " + login + " |")) + 2));
+            _app.Show("*tab*");
+        }
+
+        [Fact]
+        public void DemoAccountRegistrationCreatesTheAccountOnTheServerLogsInWithItAndJoinsTheSavedLogins()
+        {
+            LogIn();
+            Menu(L.GEN_Logout);
+            _app.Show("(Add)");
+            _app.Tap("(Add)");
             _app.Show(L.BTN_RegisterDemoUser);
             _app.Tap(L.BTN_RegisterDemoUser);
             _app.Show(L.GEN_Register);
@@ -99,6 +111,17 @@ namespace DradaRex.Phone.Tests
             _app.Show("*tab*");
             Menu(L.GEN_Account);
             _app.Show(L.GEN_Balance, "alice");
+            string id = Regex.Match(_app.Screen, L.GEN_AccountID + @":\n(\d+)").Groups[1].Value;
+            _app.Tap("[" + L.GEN_ChangePassword + "]");
+            int field = int.Parse(PhoneAppTests.Item(_app.Show(L.GEN_CurrentPassword), L.GEN_CurrentPassword));
+            _app.Send($"type {field} alice123", $"type {field + 1} alice456", $"type {field + 2} alice456", $"tap {field + 3}");
+            _app.Printed(L.MSG_PasswordChangedSuccessfully);
+            Menu(L.GEN_Logout);
+            _app.Show("| demo |", "| " + id + " |");
+            _app.Restart();
+            Enter(id);
+            Menu(L.GEN_Logout);
+            Enter("demo");
         }
 
         [Fact]

@@ -31,23 +31,14 @@ namespace DradaRex.BO
 
         private void SaveLoginSettings()
         {
-            ISettingsStorage storage = DependencyService.Get<ISettingsStorage>();
+            LoginData loginData = new LoginData();
+            loginData.Server = this.Server;
+            loginData.Login = this.LoginMT;
+            loginData.Password = this.Password;
+            loginData.LastLoginTime = DateTime.UtcNow.ToString("s");
 
-            if (storage != null)
-            {
-                LoginData loginData = new LoginData();
-                loginData.Server = this.Server;
-                loginData.Login = this.LoginMT;
-                loginData.Password = this.Password;
-
-                StringBuilder sb = new StringBuilder();
-                XmlLoginDataSerializer serializer = new XmlLoginDataSerializer();
-                using (StringWriter sw = new StringWriter(sb))
-                {
-                    serializer.Serialize(sw, loginData);
-                }
-                storage.SetValue("login", sb.ToString());
-            }
+            App.Settings.UpdateLoginData(loginData);
+            App.Settings.SetCurrentLoginData(loginData);
         }
 
         #region Commands
