@@ -198,7 +198,7 @@ namespace DradaRex.Phone.Tests
         }
 
         [Fact]
-        public void RollersListShowsTheRollerItsDetailAndStopsIt()
+        public void RollerStartedOpensItsDetailThatCountsItsPositionsAndStopsIt()
         {
             LogIn();
             OpenBinary();
@@ -206,20 +206,13 @@ namespace DradaRex.Phone.Tests
             _app.Tap(L.GEN_Expiry, "1");
             _app.Show(L.GEN_MinBalance, L.GEN_Expiry + ": | 5с");
             _app.Tap("[" + L.GEN_UP + "]");
-            _app.Show("== " + L.GEN_PositionsRoller + " ==", "[" + L.GEN_Stop + "]");
-
-            _app.Show("tab " + L.GEN_Positions);
-            _app.Tap("tab " + L.GEN_Positions);
-            _app.Show("(" + L.GEN_Rollers + ")");
-            _app.Tap("(" + L.GEN_Rollers + ")");
-            _app.Show("5с | AUDUSD  " + L.GEN_UP + "  10.00");
-            _app.Tap("AUDUSD");
+            _app.Show("== " + L.GEN_PositionsRoller + " ==", "[" + L.GEN_Stop + "]", "AUDUSD", "5с", "10.00");
             _app.Screen = _app.ShowUntil(s => Regex.IsMatch(s, L.GEN_PositionsCount + @":\n[2-9]"));
             _app.Tap("[" + L.GEN_Stop + "]");
-            _app.Show(L.MSG_PositionsRollersListIsEmpty);
 
             // Once the last option has settled, the account holds the listed results.
-            _app.Send("back");
+            _app.Show("(Edit)", "tab " + L.GEN_Positions);
+            _app.Tap("tab " + L.GEN_Positions);
             string positions = _app.ShowUntil(s => s.Contains(L.GEN_Investments) && !Regex.IsMatch(s, @"/5s\) \n"), 30);
             Account(s => Money(s, L.GEN_Balance) == 10000m + Money(positions, L.GEN_Profit));
         }

@@ -12,8 +12,6 @@ namespace DradaRex.BO
         {
             InitializeComponent();
             _viewModel = new PositionsPageViewModel();
-
-            ToolbarItems.Add(new ToolbarItem(Localization.LocaleStrings.GEN_Rollers, null, () => Navigation.PushAsync(new PositionRollersPage())));
         }
 
         private PositionsPageViewModel _viewModel;
