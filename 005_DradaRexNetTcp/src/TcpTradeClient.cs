@@ -101,14 +101,11 @@ namespace DradaRex.Net.Tcp
             {
                 using (var wc = new WebClient())
                 {
-                    // The lookup gets one second, so a closed or slow network cannot hold up the
-                    // login; without an answer by then the address is null.
-                    var lookup = wc.DownloadStringTaskAsync("http://api.ipify.org");
-                    var myip = lookup.Wait(1000) ? lookup.Result : null;
+                    var myip = wc.DownloadString("http://api.ipify.org");
                     // Any reply longer than 16 characters is discarded, so the server then
                     // receives a null client address. A dotted IPv4 address is at most 15
                     // characters.
-                    if (myip != null && myip.Length > 16) myip = null;
+                    if (myip.Length > 16) myip = null;
                     return myip;
                 }
             }

@@ -26,6 +26,14 @@ namespace DradaRex.Trade.Tests
         public readonly int Port;
         public readonly TradeManager Manager = new TradeManager(new TcpTradeClient());
         public string Server { get { return "127.0.0.1:" + Port; } }
+        // As on stubs/PhoneHost: web requests (the client's address lookup) go to a local port bound but not listening.
+        static readonly Socket Offline = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+
+        static Phone()
+        {
+            Offline.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+            WebRequest.DefaultWebProxy = new WebProxy("http://" + Offline.LocalEndPoint);
+        }
 
         public Phone()
         {
