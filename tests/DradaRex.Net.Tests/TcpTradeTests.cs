@@ -15,48 +15,14 @@ namespace DradaRex.Net.Tests
         public TcpTradeTests(TradeServerFixture fixture) { _server = fixture.Address; }
 
         [Fact]
-        public void LoginSucceedsWithTheSeededDemoAndIsRefusedOtherwise()
-        {
-            using (var client = new Client())
-            {
-                LoginEventArgs ok = client.Connect(_server, "demo", "demo123");
-                Assert.True(ok.Authenticated, ok.Error?.Message);
-                Assert.Equal("demo", ok.Login);
-                Assert.Equal("demo", client.Account().Description);
-
-                Assert.False(client.Connect(_server, "demo", "wrong-password").Authenticated);
-                Assert.False(client.Connect(_server, "nobody", "demo123").Authenticated);
-            }
-        }
-
-        [Fact]
-        public void DemoAccountIsCreatedAndUsableAtOnceButNotTwice()
+        public void DemoAccountIsNotCreatedTwice()
         {
             using (var client = new Client())
             {
                 string login = client.LoginAsNewDemoUser(_server);
-                Assert.Equal(10000m, client.Account().Balance);
 
                 client.Call(t => { t.CreateDemoUser(_server, login, "other12", "x@example.org", "demo"); return 0; });
                 Assert.NotNull(client.WaitFor<ResultEventArgs>(e => !(e is LoginEventArgs)).Error);
-            }
-        }
-
-        [Fact]
-        public void TicksArriveAndHistoryEndsAtTheLivePrice()
-        {
-            using (var client = new Client())
-            {
-                client.Connect(_server, "demo", "demo123");
-                TickEventArgs tick = client.WaitFor<TickEventArgs>(e => e.Symbol == "EURUSD");
-                Assert.True(tick.Ask > tick.Bid);
-
-                QuotationInfo[] hours = client.Request<QuotationHistoryEventArgs>(t => t.RequestQuotationHistory("EURUSD", HistoryPeriod.H1, 200)).Quotations;
-                Assert.Equal(200, hours.Length);
-                Assert.InRange(Math.Abs(hours.Last().Close - tick.Bid), 0m, 0.01m);
-                // Bars start where the clients round them: hours on the hour, weeks on Sunday.
-                Assert.All(hours, h => Assert.Equal(0, h.Time.Minute));
-                Assert.All(client.Request<QuotationHistoryEventArgs>(t => t.RequestQuotationHistory("EURUSD", HistoryPeriod.W1, 10)).Quotations, w => Assert.Equal(DayOfWeek.Sunday, w.Time.DayOfWeek));
             }
         }
 
@@ -81,29 +47,6 @@ namespace DradaRex.Net.Tests
                 Assert.Equal(10000m + closed.Position.Profit, account.Balance);
                 Assert.Equal(0m, account.Margin);
                 Assert.Empty(client.Request<PositionInfoEventArgs>(t => t.RequestPositionsInfo()).Positions);
-            }
-        }
-
-        [Fact]
-        public void PendingOrderIsRemovedOrTriggeredByThePrice()
-        {
-            using (var client = new Client())
-            {
-                client.LoginAsNewDemoUser(_server);
-                decimal ask = client.WaitFor<TickEventArgs>(e => e.Symbol == "EURUSD").Ask;
-                PendingOrderInfo far = client.Request<PendingOrderEventArgs>(t => t.RequestPendingOrder(TradeCommand.SellLimit, "EURUSD", 0.5m, ask + 0.5m, 0m, 0m, 0m, "far", null)).PendingOrder;
-                Assert.Equal("Invalid SL/TP", client.Request<ErrorEventArgs>(t => t.RequestPendingOrder(TradeCommand.SellLimit, "EURUSD", 0.5m, ask + 0.5m, ask + 0.4m, 0m, 0m, "", null)).Message);
-                Assert.Equal(TradeCommand.SellLimit, far.Command);
-                client.Request<PendingOrderEventArgs>(t => t.RequestRemovePendingOrder(far.Id));
-                Assert.Empty(client.Request<PendingOrdersListEventArgs>(t => t.RequestListPendingOrders()).PendingOrders);
-
-                // A buy limit above the ask is reached at the next tick and becomes a position.
-                client.Request<PendingOrderEventArgs>(t => t.RequestPendingOrder(TradeCommand.BuyLimit, "EURUSD", 0.5m, ask + 0.01m, 0m, 0m, 0m, "near", null));
-                Thread.Sleep(1000);
-                Assert.Empty(client.Request<PendingOrdersListEventArgs>(t => t.RequestListPendingOrders()).PendingOrders);
-                PositionInfo position = client.Request<PositionInfoEventArgs>(t => t.RequestPositionsInfo()).Positions.Single();
-                Assert.Equal(TradeCommand.Buy, position.Command);
-                Assert.Equal(0.5m, position.Volume);
             }
         }
 

@@ -64,7 +64,6 @@ namespace DradaRex.Net.Tests
                 Trade.Connected += (s, e) => Add(e);
                 Trade.DemoUserCreated += (s, e) => Add(e);
                 Trade.GotResponse += (s, e) => Add(e);
-                Trade.Tick += (s, e) => Add(e);
                 ready.Set();
                 Dispatcher.PushFrame(_frame);  // Mono's Dispatcher.Run shares one static frame between threads
             }) { IsBackground = true }.Start();

@@ -72,16 +72,6 @@ namespace DradaRex.Trade.Tests
             }
         }
 
-        /// <summary>Starts a request and runs the loop until its handler has given the result.</summary>
-        public T Await<T>(Action<Action<T>> request, int seconds = 10)
-        {
-            T result = default(T);
-            bool done = false;
-            request(r => { result = r; done = true; });
-            Until(() => done, seconds);
-            return result;
-        }
-
         public void Connect(string login, string password)
         {
             Manager.Connect(Server, login, password, TradeOptions.Forex | TradeOptions.Binary);
