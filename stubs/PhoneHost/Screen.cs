@@ -90,12 +90,12 @@ namespace PhoneHost
                 case null: return;
                 case MasterDetailPage md:
                     Item(indent, "menu", md);
-                    if (md.IsPresented) { DrawPage(md.Master, indent + "  "); Console.WriteLine(indent + "---"); }
+                    if (md.IsPresented) { DrawPage(md.Master, indent + "  "); Console.WriteLine(indent + "  ---"); }
                     DrawPage(md.Detail, indent);
                     return;
                 case FlyoutPage fp:
                     Item(indent, "menu", fp);
-                    if (fp.IsPresented) { DrawPage(fp.Flyout, indent + "  "); Console.WriteLine(indent + "---"); }
+                    if (fp.IsPresented) { DrawPage(fp.Flyout, indent + "  "); Console.WriteLine(indent + "  ---"); }
                     DrawPage(fp.Detail, indent);
                     return;
                 case TabbedPage tabs:
