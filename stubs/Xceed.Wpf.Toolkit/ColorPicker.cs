@@ -2,7 +2,6 @@
 // holds the selected colour, shown as a text box bound both ways to it (a colour text such as #FF0080FF).
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
 using System.Windows.Media;
 
 namespace Xceed.Wpf.Toolkit
@@ -15,9 +14,7 @@ namespace Xceed.Wpf.Toolkit
 
         public ColorPicker()
         {
-            var textBox = new FrameworkElementFactory(typeof(TextBox));
-            textBox.SetBinding(TextBox.TextProperty, new Binding { Path = new PropertyPath(SelectedColorProperty), RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay });
-            Template = new ControlTemplate { VisualTree = textBox };
+            Template = TextBoxTemplate.BoundTo(SelectedColorProperty);
         }
 
         public Color SelectedColor

@@ -20,9 +20,7 @@ namespace Xceed.Wpf.Toolkit
 
         protected UpDownBase()
         {
-            var textBox = new FrameworkElementFactory(typeof(TextBox));
-            textBox.SetBinding(TextBox.TextProperty, new Binding { Path = new PropertyPath(ValueProperty), RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay });
-            Template = new ControlTemplate { VisualTree = textBox };
+            Template = TextBoxTemplate.BoundTo(ValueProperty);
         }
 
         public T Value
@@ -44,6 +42,17 @@ namespace Xceed.Wpf.Toolkit
         private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ((UpDownBase<T>)d).RaiseEvent(new RoutedPropertyChangedEventArgs<object>(e.OldValue, e.NewValue, ValueChangedEvent));
+        }
+    }
+
+    /// <summary>The look of the editors: a text box bound both ways to the control's value.</summary>
+    internal static class TextBoxTemplate
+    {
+        public static ControlTemplate BoundTo(DependencyProperty property)
+        {
+            var textBox = new FrameworkElementFactory(typeof(TextBox));
+            textBox.SetBinding(TextBox.TextProperty, new Binding { Path = new PropertyPath(property), RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay });
+            return new ControlTemplate { VisualTree = textBox };
         }
     }
 }
