@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Text;
 using Acr.UserDialogs;
 using Xamarin.Forms;
 using DradaRex.Core;
