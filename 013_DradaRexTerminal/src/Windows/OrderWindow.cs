@@ -410,11 +410,11 @@ namespace DradaRex.Terminal.Windows {
             bool openPricePrice = _symbol.ValidatePrice(openPrice);
 
             if (_tradeItem.Command == TradeCommand.BuyStop || _tradeItem.Command == TradeCommand.BuyLimit) {
-                stopLossPrice &= stopLoss == 0 || stopLoss >= openPrice + x;
-                takeProfitPrice &= takeProfit == 0 || takeProfit <= openPrice - x;
-            } else {
                 stopLossPrice &= stopLoss == 0 || stopLoss <= openPrice - x;
                 takeProfitPrice &= takeProfit == 0 || takeProfit >= openPrice + x;
+            } else {
+                stopLossPrice &= stopLoss == 0 || stopLoss >= openPrice + x;
+                takeProfitPrice &= takeProfit == 0 || takeProfit <= openPrice - x;
             }
 
             buttonModifyPendingOrder.IsEnabled = false;
