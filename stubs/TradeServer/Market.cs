@@ -40,6 +40,7 @@ namespace DradaRex.TradeServer
             Add("EURUSD", "Euro vs US Dollar", "EUR", "USD", 5, 1.08500m, 0.00002m, 0.00002);
             Add("GBPUSD", "Great Britain Pound vs US Dollar", "GBP", "USD", 5, 1.26800m, 0.00003m, 0.00002);
             Add("USDJPY", "US Dollar vs Japanese Yen", "USD", "JPY", 3, 151.200m, 0.020m, 0.00002);
+            Add("USDCAD", "US Dollar vs Canadian Dollar", "USD", "CAD", 5, 1.36500m, 0.00003m, 0.00002);
             // Binary options trade on instruments of their own: each symbol name is either forex or binary.
             Add("AUDUSD", "Australian Dollar vs US Dollar", "AUD", "USD", 5, 0.65800m, 0.00002m, 0.00002).Binary = true;
             Add("EURJPY", "Euro vs Japanese Yen", "EUR", "JPY", 3, 164.100m, 0.020m, 0.00002).Binary = true;
