@@ -1,6 +1,7 @@
 // Stand-in for Xceed.Wpf.AvalonDock's DockingManager: holds the layout tree and shows its visible documents
 // and anchorable panes as the tabs of a tab control, each headed by its Title; the selected tab's content is
-// the active content. It does not dock, drag, float or auto-hide.
+// the active content; a tab selects itself when a drag passes over its header, so a drop can reach a hidden
+// tab's content. It does not dock, drag, float or auto-hide.
 using System;
 using System.Linq;
 using System.Windows.Controls;
@@ -65,7 +66,8 @@ namespace Xceed.Wpf.AvalonDock
                 var tab = Items.Cast<TabItem>().FirstOrDefault(t => t.Tag == contents[i]);
                 if (tab == null)
                 {
-                    tab = new TabItem { Tag = contents[i] };
+                    tab = new TabItem { Tag = contents[i], AllowDrop = true };
+                    tab.DragEnter += (sender, e) => SelectedItem = sender;
                     tab.Content = contents[i] is LayoutDocument
                         ? new LayoutDocumentControl { Model = contents[i], Content = contents[i].Content }
                         : contents[i].Content;
