@@ -53,6 +53,7 @@ namespace DradaRex.Trade.Models.Settings
             // Reading replaces all current entries.
             settings.Clear();
 
+            bool isEmptyWrapper = reader.IsEmptyElement;
             // Steps past the wrapper element into its first child.
             reader.Read();
             reader.MoveToContent();
@@ -86,6 +87,11 @@ namespace DradaRex.Trade.Models.Settings
                 // Advances to the next sibling; each entry is assumed to be an empty element.
                 reader.Read();
                 reader.MoveToContent();
+            }
+
+            if (!isEmptyWrapper)
+            {
+                reader.ReadEndElement();
             }
         }
 
