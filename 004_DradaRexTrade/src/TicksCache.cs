@@ -101,35 +101,38 @@ namespace DradaRex.Trade
                 {
                     _cache.Add(tick.Symbol, new List<TickEventArgs>());
                 }
-            }
 
-            var list = _cache[tick.Symbol];
+                var list = _cache[tick.Symbol];
 
-            var lastTick = list.LastOrDefault();
+                var lastTick = list.LastOrDefault();
 
-            if (lastTick != null)
-            {
-                // A tick with the same bid and ask as the last one is dropped, so only price
-                // changes are kept.
-                if (lastTick.Bid == tick.Bid && lastTick.Ask == tick.Ask)
+                if (lastTick != null)
                 {
-                    return;
+                    // A tick with the same bid and ask as the last one is dropped, so only price
+                    // changes are kept.
+                    if (lastTick.Bid == tick.Bid && lastTick.Ask == tick.Ask)
+                    {
+                        return;
+                    }
                 }
-            }
 
-            list.Add(tick);
+                list.Add(tick);
 
-            if (list.Count > MaxCount)
-            {
-                // Only the oldest ticks are trimmed; for example, with MaxCount 200 and 201 ticks,
-                // the first one is removed.
-                list.RemoveRange(0, list.Count - MaxCount);
+                if (list.Count > MaxCount)
+                {
+                    // Only the oldest ticks are trimmed; for example, with MaxCount 200 and 201 ticks,
+                    // the first one is removed.
+                    list.RemoveRange(0, list.Count - MaxCount);
+                }
             }
         }
 
         public void Clear()
         {
-            _cache.Clear();
+            lock (_cache)
+            {
+                _cache.Clear();
+            }
         }
     }
 }
