@@ -301,14 +301,14 @@ namespace DradaRex.Trade
 
                 _requestProcessor.Stop();
 
-                _ticksUpdateTimer.Cancel();
-                _oneSecondTimer.Cancel();
+                _ticksUpdateTimer?.Cancel();
+                _oneSecondTimer?.Cancel();
                 _ticksCache.Clear();
 
                 _borollers.Clear();
 
                 // Cancelling this token stops any pending roller retries that were waiting on it.
-                _onDisconnectCancellation.Cancel();
+                _onDisconnectCancellation?.Cancel();
 
                 // The loop iterates over a copy because TradeItemRemove changes _tradeItems.
                 foreach (var tradeItem in _tradeItems.ToList())
@@ -1043,8 +1043,9 @@ namespace DradaRex.Trade
                 else
                 {
                     roller.UpdateProcessError(error);
-                    // A failed open retries every two seconds until it succeeds or the disconnect
-                    // token is cancelled. The limits are not checked on retries.
+                    // A failed open retries every two seconds until it succeeds, the roller is
+                    // stopped or the disconnect token is cancelled. The limits are not checked on
+                    // retries.
                     RetryOpenBinaryPositionByRoller(roller, _onDisconnectCancellation.Token);
                 }
             });
@@ -1059,7 +1060,7 @@ namespace DradaRex.Trade
             // check below then stops the retry.
             await Task.Delay(2000, token).ContinueWith(t => { });
 
-            if (token.IsCancellationRequested)
+            if (token.IsCancellationRequested || !_borollers.Contains(roller))
                 return;
 
             RequestBinaryOpenPosition(roller.Command, roller.Symbol, roller.Volume, roller.ExpirySeconds,
