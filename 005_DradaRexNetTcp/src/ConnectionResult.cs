@@ -98,6 +98,7 @@ namespace DradaRex.Net.Tcp
 			_tcpClient = new TcpClient(AddressFamily.InterNetworkV6);
 			try
 			{
+				_tcpClient.Client.DualMode = true;
 				IPAddress[] ipArr = Dns.GetHostAddresses(server);
 				_tcpClient.BeginConnect(ipArr, port, ConnectCallback, null);
 			}
