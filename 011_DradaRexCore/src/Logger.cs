@@ -15,13 +15,19 @@ namespace DradaRex.Core {
 		public static void Write(DateTime dt, LogItemType type, string method, string message) {
 			// Add raises CollectionChanged synchronously on the calling thread, so handlers run on
 			// whichever thread wrote the entry.
-			logItems.Add(new LogItem(dt, type, method, message));
+			lock (logItems) {
+				logItems.Add(new LogItem(dt, type, method, message));
+			}
 		}
 		public static void Write(LogItemType type, string method, string message) {
-			logItems.Add(new LogItem(type, method, message));
+			lock (logItems) {
+				logItems.Add(new LogItem(type, method, message));
+			}
 		}
 		public static void Write(LogItemType type, string message) {
-			logItems.Add(new LogItem(type, message));
+			lock (logItems) {
+				logItems.Add(new LogItem(type, message));
+			}
 		}
 	}
 
