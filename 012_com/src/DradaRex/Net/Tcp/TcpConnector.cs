@@ -85,7 +85,7 @@ namespace DradaRex.Net.Tcp
             _socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             _socketConnectEventArgs.RemoteEndPoint = new DnsEndPoint(server, port);
 
-            try { _socket.ConnectAsync(_socketConnectEventArgs); }
+            try { if (!_socket.ConnectAsync(_socketConnectEventArgs)) SocketConnect_Completed(_socket, _socketConnectEventArgs); }
             catch (Exception err) 
             {
                 _socket.Close();
