@@ -24,7 +24,8 @@ namespace DradaRex.Terminal
         {
             // The runtime still ends the process after this handler returns, so the window is a
             // last report.
-            new ExceptionWindow { Owner = Current.MainWindow }.ShowDialog((Exception)e.ExceptionObject);
+            Current.Dispatcher.Invoke(new Action(() =>
+                new ExceptionWindow { Owner = Current.MainWindow }.ShowDialog((Exception)e.ExceptionObject)));
         }
 
         void App_DispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
