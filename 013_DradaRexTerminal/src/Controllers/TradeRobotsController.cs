@@ -133,7 +133,7 @@ namespace DradaRex.Terminal.Controllers
         {
             // Writes into a MemoryStream with UTF8 and decodes the bytes back to a string. Because
             // the declaration comes from the writer settings, it says utf-8 rather than utf-16.
-            XmlWriterSettings settigns = new XmlWriterSettings { Indent = true, Encoding = Encoding.UTF8 };
+            XmlWriterSettings settigns = new XmlWriterSettings { Indent = true, Encoding = new UTF8Encoding(false) };
             using (MemoryStream stream = new MemoryStream())
             using (XmlWriter xmlWriter = XmlWriter.Create(stream, settigns))
             {
