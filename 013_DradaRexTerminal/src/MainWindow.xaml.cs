@@ -2,6 +2,7 @@ namespace DradaRex.Terminal
 {
     using System;
     using System.ComponentModel;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Reflection;
@@ -169,7 +170,7 @@ namespace DradaRex.Terminal
             Rect winRect = new Rect(new Point(this.Left, this.Top), new Size(this.Width, this.Height));
             // The Rect text is read back by Rect.Parse and the state text by Enum.TryParse in
             // RestoreWindow.
-            ConfigurationController.Instance.SetValue("mainwindowpos", winRect.ToString());
+            ConfigurationController.Instance.SetValue("mainwindowpos", winRect.ToString(CultureInfo.InvariantCulture));
             ConfigurationController.Instance.SetValue("mainwindowstate", this.WindowState.ToString());
 
             // save favorites
