@@ -482,6 +482,8 @@ namespace DradaRex.Terminal.Model
 
                     while (reader.Name == "TradeRobot")
                     {
+                        bool isEmptyRobot = reader.IsEmptyElement;
+
                         string name = null;
 
                         if (reader.MoveToAttribute("Name"))
@@ -509,7 +511,7 @@ namespace DradaRex.Terminal.Model
                         }
 
                         // A TradeRobot written as an empty element has no end tag to consume.
-                        if (reader.NodeType == XmlNodeType.EndElement)
+                        if (!isEmptyRobot && reader.NodeType == XmlNodeType.EndElement)
                         {
                             reader.ReadEndElement();
                             reader.MoveToContent();
