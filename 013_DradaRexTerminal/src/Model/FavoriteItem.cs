@@ -1,6 +1,7 @@
 namespace DradaRex.Terminal.Model
 {
     using System;
+    using System.Globalization;
     using System.Windows;
     using System.Xml;
     using System.Xml.Schema;
@@ -201,11 +202,13 @@ namespace DradaRex.Terminal.Model
                 IsBO = bool.Parse(reader.Value);
             if (reader.MoveToAttribute("Symbol"))
                 Symbol = reader.Value;
-            // decimal.Parse uses the current culture, just like Volume.ToString() in WriteXml, so
-            // a file written under a comma-decimal culture will not read back under a dot-decimal
-            // one.
+            // Volume is written with the invariant culture; a value that does not parse that way
+            // is read with the current culture, as older files were written.
+            decimal volume;
             if (reader.MoveToAttribute("Volume"))
-                Volume = decimal.Parse(reader.Value);
+                Volume = decimal.TryParse(reader.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out volume)
+                    ? volume
+                    : decimal.Parse(reader.Value);
             // A stored value above int.MaxValue throws here, even though the property itself is a
             // long.
             if (reader.MoveToAttribute("PeriodSeconds"))
@@ -222,7 +225,7 @@ namespace DradaRex.Terminal.Model
         {
             writer.WriteAttributeString("IsBO", IsBO.ToString());
             writer.WriteAttributeString("Symbol", Symbol);
-            writer.WriteAttributeString("Volume", Volume.ToString());
+            writer.WriteAttributeString("Volume", Volume.ToString(CultureInfo.InvariantCulture));
             writer.WriteAttributeString("PeriodSeconds", PeriodSeconds.ToString());
             writer.WriteAttributeString("BOGameType", BOGameType.ToString());
         }
