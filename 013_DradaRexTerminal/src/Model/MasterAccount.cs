@@ -61,8 +61,10 @@ namespace DradaRex.Terminal.Model
                 return;
 
             // Compares element by element, because reference equality would report a change for
-            // every new array. _availableAllocations must be non-null here.
-            if (!_availableAllocations.SequenceEqual(masterAccountInfo.AvailableAllocations))
+            // every new array. A null array on either side is compared by reference.
+            if (_availableAllocations == null || masterAccountInfo.AvailableAllocations == null
+                ? _availableAllocations != masterAccountInfo.AvailableAllocations
+                : !_availableAllocations.SequenceEqual(masterAccountInfo.AvailableAllocations))
             {
                 _availableAllocations = masterAccountInfo.AvailableAllocations;
                 OnPropertyChanged("AvailableAllocations");
