@@ -30,10 +30,10 @@ namespace DradaRex.Terminal.Model
 
             Precision = instrumentInfo.Precision;
             PriceFormat = "N" + instrumentInfo.Precision;
-            // Precision 5 gives Multiply 100000 and Point 0.000001; being odd, Pips becomes
-            // 0.00001. Precision 4 leaves Pips at 0.00001.
+            // Precision 5 gives Multiply 100000 and Point 0.00001; being odd, Pips becomes
+            // 0.0001. Precision 4 leaves Pips at 0.0001.
             Multiply = (decimal)Math.Pow(10, Precision);
-            Point = Pips = (decimal)0.1 / Multiply;
+            Point = Pips = 1 / Multiply;
             if (Precision % 2 != 0)
                 Pips *= 10;
         }
@@ -103,10 +103,8 @@ namespace DradaRex.Terminal.Model
         {
             get 
             {
-                // With Pips 0.00001, bid 1.10000 and ask 1.10025 give 25, which the loop scales to
-                // 2.5; any value is brought below 10 this way.
+                // With Pips 0.0001, bid 1.10000 and ask 1.10025 give 2.5.
                 decimal value = 1 / Pips * (_ask - _bid);
-                while (value >= 10) value /= 10;
                 return value;
             }
         }
@@ -206,7 +204,7 @@ namespace DradaRex.Terminal.Model
             Precision = instrumentInfo.Precision;
             PriceFormat = "N" + instrumentInfo.Precision;
             Multiply = (decimal)Math.Pow(10, Precision);
-            Point = Pips = (decimal)0.1 / Multiply;
+            Point = Pips = 1 / Multiply;
             if (Precision % 2 != 0)
                 Pips *= 10;
 
