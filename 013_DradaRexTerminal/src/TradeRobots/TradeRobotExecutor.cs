@@ -97,11 +97,11 @@ namespace DradaRex.Terminal.TradeRobots
         {
             while (_isRunning)
             {
-                if (_lastTick != null)
+                TickEventArgs tick = Interlocked.Exchange(ref _lastTick, null);
+                if (tick != null)
                 {
-                    double bid = (double)_lastTick.Bid;
-                    double ask = (double)_lastTick.Ask;
-                    _lastTick = null;
+                    double bid = (double)tick.Bid;
+                    double ask = (double)tick.Ask;
 
                     try
                     {
