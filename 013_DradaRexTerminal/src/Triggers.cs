@@ -62,7 +62,7 @@ namespace DradaRex.Terminal
       try
       {
         // Fire active operations.
-        foreach (Trigger operation in _activeOperations)
+        foreach (Trigger operation in _activeOperations.ToList())
         {
           if (operation.IsActive && !_inactiveOperations.Contains(operation))
           {
