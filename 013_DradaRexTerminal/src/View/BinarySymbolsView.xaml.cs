@@ -38,7 +38,7 @@ namespace DradaRex.Terminal.View
 
 			public int Compare( object x, object y )
 			{
-				// With an empty order list every pair compares as -1, so the resulting order is
+				// With an empty order list every pair compares as equal, so the resulting order is
 				// whatever the sort algorithm produces.
 				if( _symbolsOrder.Count > 0 )
 				{
@@ -47,7 +47,7 @@ namespace DradaRex.Terminal.View
 					return _symbolsOrder.IndexOf( symbol1 ).CompareTo( _symbolsOrder.IndexOf( symbol2 ) );
 				}
 				else
-					return -1;
+					return 0;
 			}
 
 			#endregion
