@@ -353,6 +353,9 @@ namespace DradaRex.Terminal.View
         {
             // The bullet is created once per view model and reused. ShowPriceLine adds or removes
             // this same instance, so it must exist before ShowPriceLine runs.
+            if (_eventBulletBid != null)
+                this.stockChart.Charts[0].EventBullets.Remove(_eventBulletBid);
+
             _eventBulletBid = new AmCharts.Windows.Stock.Primitives.EventBullet
             {
                 BulletType = EventBulletType.Info,
