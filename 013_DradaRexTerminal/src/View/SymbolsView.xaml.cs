@@ -39,9 +39,8 @@ namespace DradaRex.Terminal.View
                 }
                 else
                 {
-                    // With no saved order every comparison returns -1, so the resulting order is
-                    // left to the sort itself.
-                    return -1;
+                    // With no saved order every pair compares equal, so no order is imposed.
+                    return 0;
                 }
             }
         }
