@@ -583,16 +583,20 @@ namespace DradaRex.Terminal.Windows
                 TimeSpan remain = serverTime - _position.OpenTime;
                 decimal proportion = (decimal)(remain.TotalMilliseconds / total.TotalMilliseconds);
 
-                // Only Call is tested for a price above the open price. Every other command in
-                // this mode, including Put, is treated as winning below the open price.
+                // Call wins above the open price and Put below it. The digit-based game types
+                // use the same rules as the payout display.
                 bool positionWin = false;
                 if (_position.Command == TradeCommand.CallBinaryPosition)
                 {
                     positionWin = _currentPrice > _position.OpenPrice;
                 }
-                else
+                else if (_position.Command == TradeCommand.PutBinaryPosition)
                 {
                     positionWin = _currentPrice < _position.OpenPrice;
+                }
+                else
+                {
+                    positionWin = GetPositionWinState() == true;
                 }
                 if (positionWin)
                 {
