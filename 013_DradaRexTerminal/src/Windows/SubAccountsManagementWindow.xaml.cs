@@ -73,6 +73,8 @@ namespace DradaRex.Terminal.Windows
 
         private void buttonSaveChanges_Click(object sender, RoutedEventArgs e)
         {
+            if (comboboxAllocation.SelectedItem == null)
+                return;
             var newAllocation = (MatAllocationType)comboboxAllocation.SelectedItem;
             // Every row is sent, whether or not it was edited.
             var updatedSubAccounts = _collectionView.SourceCollection.Cast<SubAccount>().Select(sa => new MatSubAccountUpdateInfo(sa.Id, sa.Enabled, sa.PercentOrLots)).ToArray();
