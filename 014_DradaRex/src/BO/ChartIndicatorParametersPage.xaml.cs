@@ -76,8 +76,8 @@ namespace DradaRex.BO
                     promptConfigInt32.InputType = Acr.UserDialogs.InputType.Number;
                     promptConfigInt32.OnAction = (result) =>
                     {
-                        if (result.Ok)
-                            param.Value = int.Parse(GetValueOrZero(result.Value));
+                        if (result.Ok && int.TryParse(GetValueOrZero(result.Value), out var parsedInt32))
+                            param.Value = parsedInt32;
                     };
                     App.Controller.UserDialogService.Prompt(promptConfigInt32);
                     break;
@@ -91,8 +91,8 @@ namespace DradaRex.BO
                     promptConfigDouble.InputType = Acr.UserDialogs.InputType.DecimalNumber;
                     promptConfigDouble.OnAction = (result) =>
                     {
-                        if (result.Ok)
-                            param.Value = double.Parse(GetValueOrZero(result.Value));
+                        if (result.Ok && double.TryParse(GetValueOrZero(result.Value), out var parsedDouble))
+                            param.Value = parsedDouble;
                     };
                     App.Controller.UserDialogService.Prompt(promptConfigDouble);
                     break;
