@@ -91,8 +91,8 @@ namespace DradaRex.BO
                         InputType = InputType.Number,
                         OnAction = (result) =>
                         {
-                            if (result.Ok)
-                                param.Value = int.Parse(this.GetValueOrZero(result.Value));
+                            if (result.Ok && int.TryParse(this.GetValueOrZero(result.Value), out var intValue))
+                                param.Value = intValue;
                         }
                     });
                     break;
@@ -106,8 +106,8 @@ namespace DradaRex.BO
                         InputType = InputType.DecimalNumber,
                         OnAction = (result) =>
                         {
-                            if (result.Ok)
-                                param.Value = double.Parse(this.GetValueOrZero(result.Value));
+                            if (result.Ok && double.TryParse(this.GetValueOrZero(result.Value), out var doubleValue))
+                                param.Value = doubleValue;
                         }
                     });
                     break;
