@@ -12,8 +12,8 @@ namespace DradaRex.BO.Controls
     public partial class ColorPickerPopup
     {
         /// <summary>
-        /// Shared by every popup instance. Positions and radii are written into these items once,
-        /// so all instances lay out against the first canvas width seen.
+        /// Shared by every popup instance. Positions and radii are written into these items again
+        /// whenever the canvas width changes, so they match the latest canvas width painted.
         /// </summary>
         private static readonly List<ColorPickerItem> ColorPicks = new List<ColorPickerItem>
         {
@@ -57,10 +57,12 @@ namespace DradaRex.BO.Controls
         };
 
         /// <summary>
-        /// Static, so layout runs only for the first paint in the process. A later canvas of
-        /// another pixel width reuses the old positions.
+        /// Static, so layout runs for the first paint in the process and again whenever a canvas
+        /// of another pixel width is painted.
         /// </summary>
         private static bool _colorPicksInitialized = false;
+
+        private static int _colorPicksWidth;
 
         /// <summary>
         /// Five per row over 33 items gives seven rows, the last holding three.
@@ -116,7 +118,7 @@ namespace DradaRex.BO.Controls
 
             canvas.Clear();
 
-            if (!_colorPicksInitialized)
+            if (!_colorPicksInitialized || _colorPicksWidth != info.Width)
                 InitializeColorPicks(info.Width);
 
             foreach (var item in ColorPicks)
@@ -171,6 +173,7 @@ namespace DradaRex.BO.Controls
                 col++;
             }
 
+            _colorPicksWidth = skImageWidth;
             _colorPicksInitialized = true;
         }
 
