@@ -386,6 +386,7 @@ namespace DradaRex.BO.Controls
                     pane.YAxis.AxisStep = _mainPane.YAxis.AxisStep;
                     // Precision is read per position in the order list, one entry per pane.
                     pane.YAxis.Precision = chartContext.GetPrecision(index);
+                    pane.SeriesItemChanged += ChartPane_SeriesItemChanged;
                     _panes = _panes.Concat(new ChartPane[] { pane }).ToArray();
                 }
 
@@ -434,6 +435,7 @@ namespace DradaRex.BO.Controls
                     _mainPane.RemoveTools(e.Tools);
                     break;
             }
+            InvalidateSurface();
         }
 
         /// <summary>
@@ -961,7 +963,7 @@ namespace DradaRex.BO.Controls
                 {
                     pane.YAxis.SetMinMaxValues(pane.YAxis.MinValue, itemValue);
                 }
-                if (itemValue < pane.YAxis.MinValue)
+                if (itemValue < pane.YAxis.MinValue && itemValue != decimal.MinValue)
                 {
                     pane.YAxis.SetMinMaxValues(itemValue, pane.YAxis.MaxValue);
                 }
