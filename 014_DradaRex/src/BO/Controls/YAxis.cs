@@ -151,7 +151,7 @@ namespace DradaRex.BO.Controls
 			try
 			{
 				List<decimal> marks = new List<decimal>();
-				_axisRange = 0;
+				decimal axisRange = 0;
 
 				if (_height > 0)
 				{
@@ -210,11 +210,12 @@ namespace DradaRex.BO.Controls
 					if (marks.Count < 4) marks.Add(marks.Last() + ((decimal)axisMarksRange / _multiply));
 
 					// 计算价位高低range
-					_axisRange = Math.Abs(marks.Last() - marks.First());
+					axisRange = Math.Abs(marks.Last() - marks.First());
 				}
 
-				// Any failure leaves the previous marks in place.
+				// Any failure leaves the previous marks and range in place.
 				_axisMarks = marks.ToArray();
+				_axisRange = axisRange;
 			}
 			catch (Exception) { }
 		}
