@@ -84,7 +84,7 @@ namespace DradaRex.BO
       this.Detail = this._mainTabbedPage;
     }
 
-    private void NavigateToRatesPage()
+    private async void NavigateToRatesPage()
     {
       // Outside demo mode, rates are shown as a tab of the shared tabbed page, and any cached
       // stand-alone rates stack is popped, its top page's disposable binding context disposed, and
@@ -94,8 +94,8 @@ namespace DradaRex.BO
         if (_ratesPage != null)
         {
           var _navPage = (NavigationPage)_ratesPage;
-          // Wait() blocks the calling thread until the pop completes.
-          _navPage.PopToRootAsync().Wait();
+          // The rest of this method runs once the pop completes.
+          await _navPage.PopToRootAsync();
           if (_navPage.CurrentPage.BindingContext is IDisposable _disposable) { _disposable.Dispose(); }
           _ratesPage = null;
         }
@@ -135,7 +135,7 @@ namespace DradaRex.BO
       this.Detail = _settingsPage;
     }
 
-    private void NavigateToLoginPage()
+    private async void NavigateToLoginPage()
     {
       // With a null logins list a fresh login page is built on every call and never cached;
       // otherwise the logins stack is cached and popped back to its root on reuse.
@@ -154,7 +154,7 @@ namespace DradaRex.BO
       }
       else
       {
-        ((NavigationPage)_loginPage).PopToRootAsync().Wait();
+        await ((NavigationPage)_loginPage).PopToRootAsync();
       }
       _loginPage.SetValue(NavigationPage.BarBackgroundColorProperty, App.Theme.NavigationBarBackgroundColor);
       _loginPage.SetValue(NavigationPage.BarTextColorProperty, App.Theme.NavigationBarTextColor);
