@@ -162,8 +162,8 @@ namespace DradaRex.BO
             // add group separators for large volumes.
             if (decimal.TryParse(CloseVolumeText, out closeVolume) && closeVolume >= 0.01m && closeVolume <= _tradeItem.Volume)
             {
-                // A sell is closed at Bid and a buy at Ask, read at the moment of the request.
-                decimal closePrice = (_tradeItem.Command == TradeCommand.Sell) ? _forexSymbol.Bid : _forexSymbol.Ask;
+                // A sell is closed at Ask and a buy at Bid, read at the moment of the request.
+                decimal closePrice = (_tradeItem.Command == TradeCommand.Sell) ? _forexSymbol.Ask : _forexSymbol.Bid;
                 App.Controller.UserDialogService.ShowLoading();
                 App.Controller.TradeManager.RequestCloseOrder(_tradeItem.Id, closeVolume, closePrice, (positionNew, dealId, error) =>
                 {
