@@ -58,8 +58,9 @@ namespace DradaRex.BO
             base.OnAppearing();
             _viewModel.PageAppearing();
             // The handler is attached only while the page is shown and detached in OnDisappearing,
-            // so Period changes are ignored while the page is hidden.
+            // so the label is refreshed here to pick up Period changes made while the page was hidden.
             _viewModel.PropertyChanged += ViewModel_PropertyChanged;
+            _toolbarItemPeriod.Text = _viewModel.Period.ToString();
         }
 
         protected override void OnDisappearing()
