@@ -139,6 +139,9 @@ namespace DradaRex.BO
             // so the selection is taken again from the login view model.
             _allServerItems = _loginPageViewModel.Servers.Where(s => s.Enabled).Select(s => new ServerDataItem(s)).ToArray();
 
+            foreach (ServerDataItem item in _allServerItems)
+                _filteredServerItems.Add(item);
+
             ServerDataItem current = _allServerItems.FirstOrDefault(s => s.ServerName == _loginPageViewModel.Server);
 
             if (current != null)
