@@ -87,7 +87,8 @@ namespace DradaRex.BO
 
         public override decimal GetValue(DateTime time)
         {
-            return GetValue(GetIndex(time));
+            var index = GetIndex(time);
+            return CheckIndex(index) ? GetValue(index) : decimal.Zero;
         }
 
         public override decimal GetValueReversed(int index)
