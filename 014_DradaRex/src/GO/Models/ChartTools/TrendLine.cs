@@ -89,7 +89,7 @@ namespace DradaRex.GO.Models.ChartTools
 
                 var quotations = Quotations
                     .Skip(firstQuotation)
-                    .Take(lastQuotation - firstQuotation);
+                    .Take(lastQuotation - firstQuotation + 1);
 
                 // Both ends sit on bar highs; an empty range makes First and Last throw.
                 _anchors[0].Time = quotations.First().Time;
@@ -117,7 +117,7 @@ namespace DradaRex.GO.Models.ChartTools
 
             // Only points inside the box spanned by the anchors can hit; the line test below runs
             // on bar indices, not on times.
-            if (point.Time >= anchor0.Time && point.Time <= anchor1.Time && point.Value >= minValue && point.Value <= maxValue)
+            if (point.Time >= anchor0.Time && point.Time <= anchor1.Time && point.Value >= minValue - valueThreshold && point.Value <= maxValue + valueThreshold)
             {
                 int index0 = GetQuotationIndex(anchor0.Time);
                 if (index0 < 0)
