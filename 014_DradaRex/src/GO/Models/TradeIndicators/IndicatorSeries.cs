@@ -215,9 +215,9 @@ namespace DradaRex.GO.Models.TradeIndicators
         /// <param name="endIndex">End index (excluded)</param>
         public override decimal GetMaxValue(int startIndex, int endIndex)
         {
-            // Starts at -1, so -1 is returned when the range has no values, matching the no-value
+            // -1 is returned when the range has no values, matching the no-value
             // marker.
-            decimal max = -1;
+            decimal max = decimal.MinValue;
 
             for (int index = startIndex; index < endIndex; index++)
             {
@@ -229,7 +229,7 @@ namespace DradaRex.GO.Models.TradeIndicators
                 }
             }
 
-            return max;
+            return max == decimal.MinValue ? -1 : max;
         }
 
         /// <summary>
