@@ -254,10 +254,10 @@ namespace DradaRex.GO.Models.TradeIndicators
                 var paneOrders = new List<int>(8);
                 paneOrders.AddRange(_indicatorsSeries.Select(s => s.PaneOrder).Distinct());
 
-                // Indicator series on the price pane already supply 0; otherwise it is inserted so
-                // index 0 is always the price pane. Returns -1 for an unknown pane order.
-                if (paneOrders[0] != 0)
-                    paneOrders.Insert(0, 0);
+                // Any 0 from indicator series on the price pane is moved to the front so index 0
+                // is always the price pane. Returns -1 for an unknown pane order.
+                paneOrders.Remove(0);
+                paneOrders.Insert(0, 0);
 
                 return paneOrders.IndexOf(paneOrder);
             }
