@@ -279,7 +279,7 @@ namespace DradaRex.BO.Controls.Android
             get => _gridStep;
             set
             {
-                if (_gridStep != value && _gridStep > 0.0f)
+                if (_gridStep != value && value > 0.0f)
                 {
                     _gridStep = value;
                     Invalidate();
@@ -389,7 +389,7 @@ namespace DradaRex.BO.Controls.Android
             {
                 _values.RemoveAt(0);
 
-                if (_values.Count > 0)
+                if (_values.Count > 1)
                 {
                     _maxValue = _values.Take(_values.Count - 1).Max();
                     _minValue = _values.Take(_values.Count - 1).Min();
