@@ -55,12 +55,33 @@ namespace DradaRex.BO.Controls.Android
         {
             base.OnElementPropertyChanged(sender, e);
 
-            // Only HorizontalLinesSource is forwarded after creation. Changes to other element
-            // properties do not reach the native control.
+            // Element property changes are forwarded to the native control after creation.
             if (e.PropertyName == TickChart.HorizontalLinesSourceProperty.PropertyName)
             {
                 Control.HorizontalLinesSource = Element.HorizontalLinesSource;
             }
+            else if (e.PropertyName == nameof(TickChart.ItemsSource))
+                Control.ItemsSource = Element.ItemsSource;
+            else if (e.PropertyName == nameof(TickChart.Header))
+                Control.Header = Element.Header;
+            else if (e.PropertyName == nameof(TickChart.MaxValuesCount))
+                Control.MaxValuesCount = Element.MaxValuesCount;
+            else if (e.PropertyName == nameof(TickChart.ValuesPrecision))
+                Control.ValuesPrecision = Element.ValuesPrecision;
+            else if (e.PropertyName == nameof(TickChart.GridMargin))
+                Control.GridMargin = Element.GridMargin;
+            else if (e.PropertyName == nameof(TickChart.GridStep))
+                Control.GridStep = (float)Element.GridStep;
+            else if (e.PropertyName == nameof(TickChart.GridStroke))
+                Control.GridStroke = Element.GridStroke.ToAndroid();
+            else if (e.PropertyName == nameof(TickChart.GridValuesForeground))
+                Control.GridValuesForeground = Element.GridValuesForeground.ToAndroid();
+            else if (e.PropertyName == nameof(TickChart.GridValuesFontSize))
+                Control.GridValuesFontSize = (float)Element.GridValuesFontSize;
+            else if (e.PropertyName == nameof(TickChart.Stroke))
+                Control.Stroke = Element.Stroke.ToAndroid();
+            else if (e.PropertyName == nameof(TickChart.StrokeWidth))
+                Control.StrokeWidth = (float)Element.StrokeWidth;
         }
     }
 }
