@@ -46,8 +46,10 @@ namespace DradaRex.BO {
             base.OnAppearing();
             _viewModel.PageAppearing();
             // Subscribing only while the page is visible pairs with the unsubscribe in
-            // OnDisappearing, so repeated appearances never attach the handler twice.
+            // OnDisappearing, so repeated appearances never attach the handler twice. The label is
+            // refreshed here to pick up Period changes made while the page was hidden.
             _viewModel.PropertyChanged += ViewModel_PropertyChanged;
+            _toolbarItemPeriod.Text = _viewModel.Period.ToString();
         }
 
         protected override void OnDisappearing() {
