@@ -20,12 +20,11 @@ namespace DradaRex.Trade.Models
             PriceFormat = "N" + instrumentInfo.Precision;
             // Multiply converts a price difference to points, e.g. precision 5 gives 100000.
             Multiply = (decimal)Math.Pow(10, instrumentInfo.Precision);
-            // Point is one tenth of a price unit at this precision, e.g. precision 5 gives
-            // 0.000001.
-            Point = Pips = 0.1M / (decimal)Math.Pow(10, Precision);
+            // Point is one price unit at this precision, e.g. precision 5 gives 0.00001.
+            Point = Pips = 1M / (decimal)Math.Pow(10, Precision);
 
             // For odd precision (3 or 5 digits) a pip is ten points, e.g. precision 5 gives Pips
-            // 0.00001.
+            // 0.0001.
             if ((Precision % 2) != 0)
                 Pips *= 10;
         }
@@ -46,7 +45,7 @@ namespace DradaRex.Trade.Models
             Precision = instrumentInfo.Precision;
             PriceFormat = "N" + instrumentInfo.Precision;
             Multiply = (decimal)Math.Pow(10, instrumentInfo.Precision);
-            Point = Pips = 0.1M / (decimal)Math.Pow(10, Precision);
+            Point = Pips = 1M / (decimal)Math.Pow(10, Precision);
             if ((Precision % 2) != 0)
                 Pips *= 10;
 
