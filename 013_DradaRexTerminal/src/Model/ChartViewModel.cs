@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 using System.Xml.Schema;
@@ -567,12 +568,19 @@ namespace DradaRex.Terminal.Model
 
                         if (converter != null && converter.CanConvertFrom(typeof(String)))
                         {
+                            // Values are written with the invariant culture; a value that does not
+                            // convert that way is read with the current culture, as older layouts
+                            // were written.
+                            object value;
+                            try { value = converter.ConvertFromInvariantString(propertyValue); }
+                            catch (Exception) { value = converter.ConvertFrom(propertyValue); }
+
                             robotProperties.Add(new TradeRobotProperty
                             {
                                 Name = name,
                                 DisplayName = displayName,
                                 PropertyType = type,
-                                Value = converter.ConvertFrom(propertyValue)
+                                Value = value
                             });
                         }
                     }
@@ -623,9 +631,9 @@ namespace DradaRex.Terminal.Model
                     System.ComponentModel.TypeConverter converter = System.ComponentModel.TypeDescriptor.GetConverter(robotProperty.PropertyType);
 
                     if (converter != null && converter.CanConvertTo(typeof(String)))
-                        writer.WriteAttributeString("Value", (String)converter.ConvertTo(robotProperty.Value, typeof(String)));
+                        writer.WriteAttributeString("Value", converter.ConvertToInvariantString(robotProperty.Value));
                     else
-                        writer.WriteAttributeString("Value", Convert.ToString(robotProperty.Value));
+                        writer.WriteAttributeString("Value", Convert.ToString(robotProperty.Value, CultureInfo.InvariantCulture));
 
                     writer.WriteAttributeString("Type", robotProperty.PropertyType.AssemblyQualifiedName);
                     writer.WriteEndElement();
