@@ -99,5 +99,17 @@ namespace DradaRex.BO.Tests
                     $"{name}, {(loaded == 1 ? "live" : "loaded")}: {text}");
             }
         }
+
+        [Fact]
+        public void EachPaneOrderMapsToItsPlaceAmongThePanes()
+        {
+            // A separate-pane indicator, one on the price pane, then another separate one: the chart routes each pane's
+            // updates by GetPaneIndex to the pane it built from GetPaneOrders.
+            var context = new TradeChartContext();
+            foreach (string name in new[] { "RSI", "SMA", "CCI" })
+                context.AddIndicator((TradeIndicator)Gallery.GetMethod("CreateIndicator").Invoke(null, new object[] { name }));
+            var orders = context.GetPaneOrders();
+            Assert.Equal(Enumerable.Range(0, orders.Length), orders.Select(context.GetPaneIndex));
+        }
     }
 }
