@@ -26,6 +26,8 @@ namespace DradaRex.Terminal.Tests
             Ui.Login(_server, login, "secret1");
             Ui.Until(() => Ui.M.TradeItems.OfType<Model.Position>().Any(p => p.Symbol == "EURUSD" && p.Volume == 0.1m));
             Assert.Contains(Ui.Run(() => Ui.M.Symbols.Select(s => s.Symbol).ToList()), s => s == "EURUSD");
+            // EURUSD has five digits, so a point, the unit of the stop level and the price steps, is 0.00001.
+            Assert.Equal(0.00001m, Ui.Run(() => Ui.M.Symbols.Single(s => s.Symbol == "EURUSD").Point));
         }
 
         [Fact]
