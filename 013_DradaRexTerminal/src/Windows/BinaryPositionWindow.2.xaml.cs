@@ -1098,15 +1098,19 @@ namespace DradaRex.Terminal.Windows
 
                 // Calculate currency position 'win' value
                 bool isCurrencyPositionWin = false;
-                // Only UpDown is tested directly. Every other command, including Even/Odd,
-                // Big/Small and Range, is scored here as a Down bet.
+                // Up wins above the open price and Down below it. Even/Odd, Big/Small and Range
+                // use the same rules as the payout display.
                 if (_position.Command == TradeCommand.UP)
                 {
                     isCurrencyPositionWin = _currentPrice > _position.OpenPrice;
                 }
-                else // DownUp
+                else if (_position.Command == TradeCommand.DOWN)
                 {
                     isCurrencyPositionWin = _currentPrice < _position.OpenPrice;
+                }
+                else
+                {
+                    isCurrencyPositionWin = GetPositionWinState() == true;
                 }
 
                 if (isCurrencyPositionWin)
