@@ -1,4 +1,4 @@
-// Stand-in for the platform server's client connection: the server side of 012's TcpConnector and
+// Stand-in for the platform server's client connection: the server side of DradaRex.Net.Tcp's TcpConnector and
 // ChunkBuffer (a big-endian int32 length, then the payload; AES per frame once START_ENCRYPTION is
 // answered) and the answer to every request that TcpTrade and TcpTradeClient send.
 using System;

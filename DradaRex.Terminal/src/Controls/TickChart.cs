@@ -14,7 +14,7 @@ namespace DradaRex.Terminal.Controls
     /// Draws the last ticks of one symbol as a bid line and an ask line under a price axis that
     /// moves in whole steps of ten points, with optional horizontal lines (open price, range
     /// limits) that carry a header and their value. The window keeps as many ticks as fit in the
-    /// width at two stroke widths each; the phone's TickChart (014/015) has the same design.
+    /// width at two stroke widths each; the phone's TickChart (DradaRex.BO and DradaRex.BO.Android) has the same design.
     /// </summary>
     public class TickChart : FrameworkElement
     {
