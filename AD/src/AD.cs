@@ -96,7 +96,7 @@ namespace AD
             int limit;
             int counted_bars = this.IndicatorCounted();
             int bars = this.SelectedChart.Bars.Length;
-            double[] smpp = (double[])this.SelectedChart.Bars.Select(b => b.PriceMedian).ToArray();
+            double[] medianPrices = (double[])this.SelectedChart.Bars.Select(b => b.PriceMedian).ToArray();
 
             // Steps back one bar so the newest already-counted bar, which may still be forming, is
             // recalculated.
@@ -106,45 +106,45 @@ namespace AD
             for (int i = 0; i < limit; i++)
             {
                 // Short minus long simple average of median prices; index 0 is the newest bar.
-                ExtBuffer3[i] = smpp.iMAOnArray(5, 0, MovingAverageMode.Simple, i) - smpp.iMAOnArray(34, 0, MovingAverageMode.Simple, i);
+                ExtBuffer3[i] = medianPrices.iMAOnArray(5, 0, MovingAverageMode.Simple, i) - medianPrices.iMAOnArray(34, 0, MovingAverageMode.Simple, i);
             }
 
             // The 5-period average in the next loop needs values beyond the recalculated range, so
             // the whole buffer is read, not just the first limit entries.
-            double[] smp0All = ExtBuffer3.GetArray(bars);
+            double[] aoValues = ExtBuffer3.GetArray(bars);
 
             for (int i = 0; i < limit; i++)
             {
-                ExtBuffer4[i] = smp0All.iMAOnArray(5, 0, MovingAverageMode.Simple, i);
+                ExtBuffer4[i] = aoValues.iMAOnArray(5, 0, MovingAverageMode.Simple, i);
             }
 
             bool enableDrawUp = true;
-            double smp0, smp1;
+            double current, previous;
             // Walks from older bars towards bar 0 so each bar is compared with the one before it
             // in time; the oldest bar in the range has no older partner and is skipped.
             for (int i = limit - 2; i >= 0; i--)
             {
-                smp0 = ExtBuffer3[i] - ExtBuffer4[i];
-                smp1 = ExtBuffer3[i + 1] - ExtBuffer4[i + 1];
+                current = ExtBuffer3[i] - ExtBuffer4[i];
+                previous = ExtBuffer3[i + 1] - ExtBuffer4[i + 1];
                 // When the two values are equal neither branch fires, so the bar keeps the colour
                 // of the newer bar just processed rather than resetting.
-                if (smp0 > smp1) { enableDrawUp = true; }
-                if (smp0 < smp1) { enableDrawUp = false; }
+                if (current > previous) { enableDrawUp = true; }
+                if (current < previous) { enableDrawUp = false; }
 
                 // Exactly one of the two histogram buffers holds the value on each bar; the other
                 // gets NaN so only one coloured bar is drawn.
                 if (!enableDrawUp)
                 {
-                    ExtBuffer2[i] = smp0; 
+                    ExtBuffer2[i] = current; 
                     ExtBuffer1[i] = double.NaN;
                 }
                 else
                 {
-                    ExtBuffer1[i] = smp0; 
+                    ExtBuffer1[i] = current; 
                     ExtBuffer2[i] = double.NaN; 
                 }
 
-                ExtBuffer0[i] = smp0;
+                ExtBuffer0[i] = current;
             }
         }
     }

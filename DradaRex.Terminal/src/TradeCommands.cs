@@ -1618,14 +1618,14 @@ namespace DradaRex.Terminal
             {
                 // Any exception, such as an inaccessible folder, ends the whole search and shows
                 // the message; the method then returns null.
-                foreach (var x1 in Directory.GetDirectories(rootPath))
+                foreach (var dir in Directory.GetDirectories(rootPath))
                 {
-                    var path = x1 + @"\bin\SharpDevelop.exe";
+                    var path = dir + @"\bin\SharpDevelop.exe";
                     if (File.Exists(path)) return path;
 
-                    foreach (var x2 in Directory.GetDirectories(x1))
+                    foreach (var subDir in Directory.GetDirectories(dir))
                     {
-                        path = x2 + @"\bin\SharpDevelop.exe";
+                        path = subDir + @"\bin\SharpDevelop.exe";
                         if (File.Exists(path)) return path;
                     }
                 }

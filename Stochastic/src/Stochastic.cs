@@ -87,14 +87,14 @@ namespace Stochastic
             {
                 // The starting value of 1000000 only works when every low in the window is below
                 // it; the highest-high pass uses -1000000 the same way.
-                double lowestHigh = 1000000;
+                double lowestLow = 1000000;
                 for (k = i + KPeriod - 1; k >= i; k--)
                 {
                     price = lo[k];
-                    if (lowestHigh > price)
-                        lowestHigh = price;
+                    if (lowestLow > price)
+                        lowestLow = price;
                 }
-                LowesBuffer[i] = lowestHigh;
+                LowesBuffer[i] = lowestLow;
                 i--;
             }
             //---- calculate highest high values

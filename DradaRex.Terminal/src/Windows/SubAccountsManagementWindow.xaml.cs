@@ -24,9 +24,9 @@ namespace DradaRex.Terminal.Windows
             // The grid edits this separate list of Copy() results, so adding, removing or
             // reordering rows leaves TradeManager.Instance.SubAccounts as it is until the save
             // request goes out.
-            List<SubAccount> subAccounts2 = new List<SubAccount>();
-            subAccounts2.AddRange(TradeManager.Instance.SubAccounts.Select(sa => sa.Copy())); // make a copy of subaccount list
-            _collectionView = new ListCollectionView(subAccounts2);
+            List<SubAccount> subAccountCopies = new List<SubAccount>();
+            subAccountCopies.AddRange(TradeManager.Instance.SubAccounts.Select(sa => sa.Copy())); // make a copy of subaccount list
+            _collectionView = new ListCollectionView(subAccountCopies);
             // The sort applies only to the view. The save handler reads SourceCollection, so rows
             // are sent in copy order, not in Id order.
             _collectionView.SortDescriptions.Add(new SortDescription("Id", ListSortDirection.Ascending));

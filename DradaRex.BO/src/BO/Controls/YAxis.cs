@@ -167,20 +167,20 @@ namespace DradaRex.BO.Controls
 					{
 						// When there are more units than pixels the step grows, rounded up to a
 						// multiple of 10 above 10.
-						int num = (diffV / _height) + 1;
-						if (num > 10)
+						int unitsPerPixel = (diffV / _height) + 1;
+						if (unitsPerPixel > 10)
 						{
-							while ((num % 10) != 0)
-								num++;
+							while ((unitsPerPixel % 10) != 0)
+								unitsPerPixel++;
 						}
-						axisMarksRange = (num * _axisStep);
+						axisMarksRange = (unitsPerPixel * _axisStep);
 					}
 					else
 					{
-						int num2 = (_height / _axisStep);
+						int markRows = (_height / _axisStep);
 						// Otherwise the step is the range split over the mark rows, raised towards
 						// a multiple of 10.
-						axisMarksRange = diffV / (num2 == 0 ? 1 : num2);
+						axisMarksRange = diffV / (markRows == 0 ? 1 : markRows);
 						if (axisMarksRange == 0)
 							axisMarksRange = 1;
 						while ((axisMarksRange % 10) != 0 && axisMarksRange < diffV)

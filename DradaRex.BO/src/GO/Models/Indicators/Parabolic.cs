@@ -52,7 +52,7 @@ namespace DradaRex.GO.Models.Indicators
             int i, start;
             int counted_bars = BarsCounted;
             int bars = Bars;
-            bool bFirstLow;
+            bool directionLong;
             double dLow, dHigh, dStep, dMax, dCurrentEP, dCurrentSAR;
 
             // The step needs bars i - 1 and i - 2, so at least three bars are required.
@@ -67,8 +67,8 @@ namespace DradaRex.GO.Models.Indicators
             ExtSarStep = SARStep;
             ExtSarMaximum = SARMaximum;
 
-            double[] LowHourly = Quotations.Select(q => (double)q.Low).ToArray();
-            double[] HighHourly = Quotations.Select(q => (double)q.High).ToArray();
+            double[] lows = Quotations.Select(q => (double)q.Low).ToArray();
+            double[] highs = Quotations.Select(q => (double)q.High).ToArray();
 
             // Last counted bar will be recounted
             i = counted_bars - 1;
@@ -78,7 +78,7 @@ namespace DradaRex.GO.Models.Indicators
             {
                 ExtLastReverse = 0;
                 // First bars will be empty!
-                bFirstLow = true;
+                directionLong = true;
                 dStep = ExtSarStep;
                 // Sentinel extremes so the first real high and low replace them.
                 dHigh = -10000000.0;
@@ -88,32 +88,32 @@ namespace DradaRex.GO.Models.Indicators
                 for (; j < bars - 1; j++)
                 {
                     ExtLastReverse = j;
-                    if (dLow > LowHourly[j]) dLow = LowHourly[j];
-                    if (dHigh < HighHourly[j]) dHigh = HighHourly[j];
+                    if (dLow > lows[j]) dLow = lows[j];
+                    if (dHigh < highs[j]) dHigh = highs[j];
                     // A higher high and a higher low starts an uptrend; the reverse starts a
                     // downtrend. With neither, the scan ends at bars - 2 still assuming up.
-                    if (HighHourly[j] > HighHourly[j - 1] && LowHourly[j] > LowHourly[j - 1]) break;
-                    if (HighHourly[j] < HighHourly[j - 1] && LowHourly[j] < LowHourly[j - 1])
+                    if (highs[j] > highs[j - 1] && lows[j] > lows[j - 1]) break;
+                    if (highs[j] < highs[j - 1] && lows[j] < lows[j - 1])
                     {
-                        bFirstLow = false;
+                        directionLong = false;
                         break;
                     }
                 }
-                if (bFirstLow)
+                if (directionLong)
                 {
                     // The first SAR sits on the previous bar's extreme opposite to the trend, and
                     // the extreme point is this bar's.
-                    SARBuffer[j] = LowHourly[j - 1];
-                    dCurrentEP = HighHourly[j];
+                    SARBuffer[j] = lows[j - 1];
+                    dCurrentEP = highs[j];
                 }
                 else
                 {
-                    SARBuffer[j] = HighHourly[j - 1];
-                    dCurrentEP = LowHourly[j];
+                    SARBuffer[j] = highs[j - 1];
+                    dCurrentEP = lows[j];
                 }
                 // The state after the scan is kept for the next run only when the scan found a
                 // direction on finished bars; otherwise the next run scans again.
-                if (j < bars - 1) SaveLastReverse(j + 1, bFirstLow, dStep, dLow, dHigh, dCurrentEP, dCurrentSAR); else ExtLastStep = 0;
+                if (j < bars - 1) SaveLastReverse(j + 1, directionLong, dStep, dLow, dHigh, dCurrentEP, dCurrentSAR); else ExtLastStep = 0;
                 i = j + 1;
             }
             else
@@ -122,7 +122,7 @@ namespace DradaRex.GO.Models.Indicators
                 // recomputing every bar after it since SAR depends on history.
                 i = ExtLastReverse;
                 dStep = ExtLastStep;
-                bFirstLow = ExtDirectionLong;
+                directionLong = ExtDirectionLong;
                 dHigh = ExtLastHigh;
                 dLow = ExtLastLow;
                 dCurrentEP = ExtLastEP;
@@ -135,26 +135,26 @@ namespace DradaRex.GO.Models.Indicators
             {
                 // Price crossing the previous SAR flips the trend; the new SAR is the extreme of
                 // the ended trend and the step resets.
-                if (bFirstLow &&
-                    LowHourly[i] < SARBuffer[i - 1])
+                if (directionLong &&
+                    lows[i] < SARBuffer[i - 1])
                 {
-                    SaveLastReverse(i, true, dStep, LowHourly[i], dHigh, dCurrentEP, dCurrentSAR);
+                    SaveLastReverse(i, true, dStep, lows[i], dHigh, dCurrentEP, dCurrentSAR);
                     dStep = ExtSarStep;
                     // Switch to downtrend
-                    bFirstLow = false;
-                    dCurrentEP = LowHourly[i];
-                    dLow = LowHourly[i];
+                    directionLong = false;
+                    dCurrentEP = lows[i];
+                    dLow = lows[i];
                     SARBuffer[i++] = dHigh;
                 }
                 else
-                if (!bFirstLow && HighHourly[i] > SARBuffer[i - 1])
+                if (!directionLong && highs[i] > SARBuffer[i - 1])
                 {
-                    SaveLastReverse(i, false, dStep, dLow, HighHourly[i], dCurrentEP, dCurrentSAR);
+                    SaveLastReverse(i, false, dStep, dLow, highs[i], dCurrentEP, dCurrentSAR);
                     dStep = ExtSarStep;
                     // Switch to uptrend
-                    bFirstLow = true;
-                    dCurrentEP = HighHourly[i];
-                    dHigh = HighHourly[i];
+                    directionLong = true;
+                    dCurrentEP = highs[i];
+                    dHigh = highs[i];
                     SARBuffer[i++] = dLow;
                 }
                 else
@@ -163,50 +163,50 @@ namespace DradaRex.GO.Models.Indicators
                     // 0.02, SAR 1.1000, EP 1.1050 gives 1.1001.
                     dCurrentSAR = SARBuffer[i - 1] + dStep * (dCurrentEP - SARBuffer[i - 1]);
                     // Search Highest High or Lowest Low
-                    if (bFirstLow)
+                    if (directionLong)
                     {
                         // A new extreme grows the step by one increment, never past the maximum:
                         // 0.02, 0.04 up to 0.2.
-                        if (dCurrentEP < HighHourly[i] && dStep + ExtSarStep <= ExtSarMaximum) dStep += ExtSarStep;
-                        if (HighHourly[i] < HighHourly[i - 1] && i == 2) dCurrentSAR = SARBuffer[i - 1];
+                        if (dCurrentEP < highs[i] && dStep + ExtSarStep <= ExtSarMaximum) dStep += ExtSarStep;
+                        if (highs[i] < highs[i - 1] && i == 2) dCurrentSAR = SARBuffer[i - 1];
                         // In an uptrend the SAR may not rise above the lows of the last two bars.
-                        if (dCurrentSAR > LowHourly[i - 1]) dCurrentSAR = LowHourly[i - 1];
-                        if (dCurrentSAR > LowHourly[i - 2]) dCurrentSAR = LowHourly[i - 2];
+                        if (dCurrentSAR > lows[i - 1]) dCurrentSAR = lows[i - 1];
+                        if (dCurrentSAR > lows[i - 2]) dCurrentSAR = lows[i - 2];
                         // Check for reverse
-                        if (dCurrentSAR > LowHourly[i])
+                        if (dCurrentSAR > lows[i])
                         {
-                            SaveLastReverse(i, true, dStep, LowHourly[i], dHigh, dCurrentEP, dCurrentSAR);
+                            SaveLastReverse(i, true, dStep, lows[i], dHigh, dCurrentEP, dCurrentSAR);
                             dStep = ExtSarStep;
                             // Switch to downtrend
-                            bFirstLow = false;
-                            dCurrentEP = LowHourly[i];
-                            dLow = LowHourly[i];
+                            directionLong = false;
+                            dCurrentEP = lows[i];
+                            dLow = lows[i];
                             SARBuffer[i++] = dHigh;
                             continue;
                         }
-                        if (dCurrentEP < HighHourly[i]) dCurrentEP = dHigh = HighHourly[i];
+                        if (dCurrentEP < highs[i]) dCurrentEP = dHigh = highs[i];
                     }
                     else
                     {
-                        if (dCurrentEP > LowHourly[i] && dStep + ExtSarStep <= ExtSarMaximum) dStep += ExtSarStep;
-                        if (LowHourly[i] < LowHourly[i - 1] && i == 2) dCurrentSAR = SARBuffer[i - 1];
+                        if (dCurrentEP > lows[i] && dStep + ExtSarStep <= ExtSarMaximum) dStep += ExtSarStep;
+                        if (lows[i] < lows[i - 1] && i == 2) dCurrentSAR = SARBuffer[i - 1];
                         // In a downtrend the SAR may not fall below the highs of the last two
                         // bars.
-                        if (dCurrentSAR < HighHourly[i - 1]) dCurrentSAR = HighHourly[i - 1];
-                        if (dCurrentSAR < HighHourly[i - 2]) dCurrentSAR = HighHourly[i - 2];
+                        if (dCurrentSAR < highs[i - 1]) dCurrentSAR = highs[i - 1];
+                        if (dCurrentSAR < highs[i - 2]) dCurrentSAR = highs[i - 2];
                         // Check for reverse
-                        if (dCurrentSAR < HighHourly[i])
+                        if (dCurrentSAR < highs[i])
                         {
-                            SaveLastReverse(i, false, dStep, dLow, HighHourly[i], dCurrentEP, dCurrentSAR);
+                            SaveLastReverse(i, false, dStep, dLow, highs[i], dCurrentEP, dCurrentSAR);
                             dStep = ExtSarStep;
                             // Switch to uptrend
-                            bFirstLow = true;
-                            dCurrentEP = HighHourly[i];
-                            dHigh = HighHourly[i];
+                            directionLong = true;
+                            dCurrentEP = highs[i];
+                            dHigh = highs[i];
                             SARBuffer[i++] = dLow;
                             continue;
                         }
-                        if (dCurrentEP > LowHourly[i]) dCurrentEP = dLow = LowHourly[i];
+                        if (dCurrentEP > lows[i]) dCurrentEP = dLow = lows[i];
                     }
                     SARBuffer[i++] = dCurrentSAR;
                 }

@@ -69,7 +69,7 @@ namespace DradaRex.GO.Models.Indicators
 			//--- last counted bar will be recounted
 			var Limit = Bars;
 			var CountedBars = BarsCounted;
-			var extremumFunc = start + ExtDepth - 1;
+			var firstBar = start + ExtDepth - 1;
 			// Backstep must be smaller than Depth, and the history must hold at least one Depth
 			// window.
 			if(Limit < ExtDepth || ExtBackstep >= ExtDepth)
@@ -85,39 +85,39 @@ namespace DradaRex.GO.Models.Indicators
 				int i, counterZ;
 				// Scans back from the newest bar for the last three plotted points, capped at 100
 				// bars.
-				for(i = 0, counterZ = 0, extremumFunc = Limit - 1; counterZ < level && i < 100; i++)
+				for(i = 0, counterZ = 0, firstBar = Limit - 1; counterZ < level && i < 100; i++)
 				{ // look for 3 extremums from last uncounted bar
-					if(!double.IsNaN(ZigzagBuffer[extremumFunc])) counterZ++;
-					extremumFunc--;
+					if(!double.IsNaN(ZigzagBuffer[firstBar])) counterZ++;
+					firstBar--;
 				}
 				// With no point found the whole history is recounted from the first full Depth
 				// window.
 				if(counterZ == 0)
-				extremumFunc = ExtDepth - 1;
-				else if(extremumFunc < ExtDepth - 1)
+				firstBar = ExtDepth - 1;
+				else if(firstBar < ExtDepth - 1)
 				{ // fewer points than that in the whole history: recount it like a first run
 					ZigzagBuffer.Clear();
-					extremumFunc = ExtDepth - 1;
+					firstBar = ExtDepth - 1;
 				}
 				else
 				{ // search for the third extremum
 					// The loop overshoots by one; this returns to the oldest found point and
 					// resumes the search from its side.
-					extremumFunc++;
-					if(LowMapBuffer[extremumFunc] != 0)
+					firstBar++;
+					if(LowMapBuffer[firstBar] != 0)
 					{
-						curlow = LowMapBuffer[extremumFunc];
+						curlow = LowMapBuffer[firstBar];
 						whatlookfor = 1;
 					}
 					else
 					{
-						curhigh = HighMapBuffer[extremumFunc];
+						curhigh = HighMapBuffer[firstBar];
 						whatlookfor = -1;
 					}
 					// Maps and plotted points after that point are cleared so they are rebuilt
 					// from it.
-					extremumFunc++;
-					for(i = extremumFunc; i < Limit; i++)
+					firstBar++;
+					for(i = firstBar; i < Limit; i++)
 					{
 						ZigzagBuffer[i] = double.NaN; //remove zigzag extremums
 						LowMapBuffer[i] = 0.0;
@@ -127,10 +127,10 @@ namespace DradaRex.GO.Models.Indicators
 			}
 
 			//--- calculate Highs and Lows
-			for(int shiftFunc = extremumFunc; shiftFunc < Limit; shiftFunc++)
+			for(int bar = firstBar; bar < Limit; bar++)
 			{
 				//--- low
-				extremum = low[TechnicalAnalysis.iLowestOnArray(low, ExtDepth, shiftFunc - ExtDepth + 1)];
+				extremum = low[TechnicalAnalysis.iLowestOnArray(low, ExtDepth, bar - ExtDepth + 1)];
 				// A lowest low equal to the last one is the same swing, not a new candidate.
 				if(extremum == lastlow)
 					extremum = 0.0;
@@ -139,13 +139,13 @@ namespace DradaRex.GO.Models.Indicators
 					lastlow = extremum;
 					// The bar's low must lie within Deviation points of the window's lowest, else
 					// the bar is no candidate.
-					if((low[shiftFunc] - extremum) > ExtDeviation * point)
+					if((low[bar] - extremum) > ExtDeviation * point)
 						extremum = 0.0;
 					else
 					{
 						for(back = 1; back <= ExtBackstep; back++)
 						{
-							shift = shiftFunc - back;
+							shift = bar - back;
 							// A new lower low removes higher low candidates from the previous
 							// Backstep bars.
 							if((LowMapBuffer[shift] != 0) && (LowMapBuffer[shift] > extremum))
@@ -153,34 +153,34 @@ namespace DradaRex.GO.Models.Indicators
 						}
 					}
 				}
-				if(low[shiftFunc] == extremum)
-					LowMapBuffer[shiftFunc] = extremum;
+				if(low[bar] == extremum)
+					LowMapBuffer[bar] = extremum;
 				else
-					LowMapBuffer[shiftFunc] = 0.0;
+					LowMapBuffer[bar] = 0.0;
 
 				//--- high
-				extremum = high[TechnicalAnalysis.iHighestOnArray(high, ExtDepth, shiftFunc - ExtDepth + 1)];
+				extremum = high[TechnicalAnalysis.iHighestOnArray(high, ExtDepth, bar - ExtDepth + 1)];
 				if(extremum == lasthigh)
 					extremum = 0.0;
 				else
 				{
 					lasthigh = extremum;
-					if((extremum - high[shiftFunc]) > ExtDeviation * point)
+					if((extremum - high[bar]) > ExtDeviation * point)
 						extremum = 0.0;
 					else
 					{
 						for(back = 1; back <= ExtBackstep; back++)
 						{
-							shift = shiftFunc - back;
+							shift = bar - back;
 							if((HighMapBuffer[shift] != 0) && (HighMapBuffer[shift] < extremum))
 								HighMapBuffer[shift] = 0.0;
 						}
 					}
 				}
-				if(high[shiftFunc] == extremum)
-					HighMapBuffer[shiftFunc] = extremum;
+				if(high[bar] == extremum)
+					HighMapBuffer[bar] = extremum;
 				else
-					HighMapBuffer[shiftFunc] = 0.0;
+					HighMapBuffer[bar] = 0.0;
 			}
 
 			// final cutting 
@@ -194,7 +194,7 @@ namespace DradaRex.GO.Models.Indicators
 				lastlow = curlow;
 				lasthigh = curhigh;
 			}
-			for(int shiftFunc = extremumFunc; shiftFunc < Limit; shiftFunc++)
+			for(int bar = firstBar; bar < Limit; bar++)
 			{
 				switch(whatlookfor)
 				{
@@ -203,54 +203,54 @@ namespace DradaRex.GO.Models.Indicators
 						// on the same bar overrides the high.
 						if(lastlow == 0.0 && lasthigh == 0.0)
 						{
-							if(HighMapBuffer[shiftFunc] != 0)
+							if(HighMapBuffer[bar] != 0)
 							{
-								lasthigh = high[shiftFunc];
-								lasthighpos = shiftFunc;
+								lasthigh = high[bar];
+								lasthighpos = bar;
 								whatlookfor = -1;
-								ZigzagBuffer[shiftFunc] = lasthigh;
+								ZigzagBuffer[bar] = lasthigh;
 							}
-							if(LowMapBuffer[shiftFunc] != 0.0)
+							if(LowMapBuffer[bar] != 0.0)
 							{
-								lastlow = low[shiftFunc];
-								lastlowpos = shiftFunc;
+								lastlow = low[bar];
+								lastlowpos = bar;
 								whatlookfor = 1;
-								ZigzagBuffer[shiftFunc] = lastlow;
+								ZigzagBuffer[bar] = lastlow;
 							}
 						}
 						break;
 					case 1: // look for peak
 						// A lower low before any high moves the last point to this bar rather than
 						// adding a point.
-						if(LowMapBuffer[shiftFunc] != 0.0 && LowMapBuffer[shiftFunc] < lastlow && HighMapBuffer[shiftFunc] == 0.0)
+						if(LowMapBuffer[bar] != 0.0 && LowMapBuffer[bar] < lastlow && HighMapBuffer[bar] == 0.0)
 						{
 							ZigzagBuffer[lastlowpos] = double.NaN;
-							lastlowpos = shiftFunc;
-							lastlow = LowMapBuffer[shiftFunc];
-							ZigzagBuffer[shiftFunc] = lastlow;
+							lastlowpos = bar;
+							lastlow = LowMapBuffer[bar];
+							ZigzagBuffer[bar] = lastlow;
 						}
 						// A high alone on the bar completes the low and turns the search to highs.
-						if(HighMapBuffer[shiftFunc] != 0.0 && LowMapBuffer[shiftFunc] == 0.0)
+						if(HighMapBuffer[bar] != 0.0 && LowMapBuffer[bar] == 0.0)
 						{
-							lasthigh = HighMapBuffer[shiftFunc];
-							lasthighpos = shiftFunc;
-							ZigzagBuffer[shiftFunc] = lasthigh;
+							lasthigh = HighMapBuffer[bar];
+							lasthighpos = bar;
+							ZigzagBuffer[bar] = lasthigh;
 							whatlookfor = -1;
 						}
 						break;
 					case -1: // look for lawn
-						if(HighMapBuffer[shiftFunc] != 0.0 && HighMapBuffer[shiftFunc] > lasthigh && LowMapBuffer[shiftFunc] == 0.0)
+						if(HighMapBuffer[bar] != 0.0 && HighMapBuffer[bar] > lasthigh && LowMapBuffer[bar] == 0.0)
 						{
 							ZigzagBuffer[lasthighpos] = double.NaN;
-							lasthighpos = shiftFunc;
-							lasthigh = HighMapBuffer[shiftFunc];
-							ZigzagBuffer[shiftFunc] = lasthigh;
+							lasthighpos = bar;
+							lasthigh = HighMapBuffer[bar];
+							ZigzagBuffer[bar] = lasthigh;
 						}
-						if(LowMapBuffer[shiftFunc] != 0.0 && HighMapBuffer[shiftFunc] == 0.0)
+						if(LowMapBuffer[bar] != 0.0 && HighMapBuffer[bar] == 0.0)
 						{
-							lastlow = LowMapBuffer[shiftFunc];
-							lastlowpos = shiftFunc;
-							ZigzagBuffer[shiftFunc] = lastlow;
+							lastlow = LowMapBuffer[bar];
+							lastlowpos = bar;
+							ZigzagBuffer[bar] = lastlow;
 							whatlookfor = 1;
 						}
 						break;
