@@ -96,7 +96,7 @@ namespace AD
             int limit;
             int counted_bars = this.IndicatorCounted();
             int bars = this.SelectedChart.Bars.Length;
-            double[] medianPrices = (double[])this.SelectedChart.Bars.Select(b => b.PriceMedian).ToArray();
+            double[] medianPrices = this.SelectedChart.Bars.Select(b => b.PriceMedian).ToArray();
 
             // Steps back one bar so the newest already-counted bar, which may still be forming, is
             // recalculated.

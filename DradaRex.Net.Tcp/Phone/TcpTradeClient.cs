@@ -190,8 +190,7 @@ namespace DradaRex.Net.Tcp
             {
                 // The "as" cast yields null if the decoded object is not a Response. The null then
                 // fails inside ProcessResponse, where the exception is swallowed.
-                var response = _dtoSerializer.Deserialize(stream, null, typeof(com.solralio.tradeplatform.commons.protobufs.Response)) as com.solralio.tradeplatform.commons.protobufs.Response;
-                return  response;
+                return _dtoSerializer.Deserialize(stream, null, typeof(com.solralio.tradeplatform.commons.protobufs.Response)) as com.solralio.tradeplatform.commons.protobufs.Response;
             }
         }
 

@@ -79,8 +79,7 @@ namespace DradaRex.Terminal
     {
       if (reader.Name == name)
       {
-        bool value = Convert.ToBoolean(reader.ReadElementContentAsString());
-        return value;
+        return Convert.ToBoolean(reader.ReadElementContentAsString());
       }
 
       return defaultValue;

@@ -47,8 +47,7 @@ namespace DradaRex.BO
             // Clearing the selection lets the same row be tapped again and keeps it from staying
             // highlighted after the editor closes.
             listviewParams.SelectedItem = null;
-            var item = e.Item;
-            ChartToolParameter param = item as ChartToolParameter;
+            ChartToolParameter param = e.Item as ChartToolParameter;
             if (param == null) return;
 
             switch (param.TypeName)

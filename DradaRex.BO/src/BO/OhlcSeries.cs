@@ -236,8 +236,7 @@ namespace DradaRex.BO
 
                 case HistoryPeriod.H1:
                     {
-                        int hour = time.Hour;
-                        return time.Date.AddHours(hour);
+                        return time.Date.AddHours(time.Hour);
                     }
 
                 case HistoryPeriod.H2:

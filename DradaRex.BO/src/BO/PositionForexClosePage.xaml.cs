@@ -45,7 +45,7 @@ namespace DradaRex.BO
             tradechart.GridFontSize = (int)Math.Max(10 * density, 18);
             tradechart.MainPane.YAxis.Precision = viewModel.PricePrecision;
 
-            tradechart.MainPane.AddSeries((IEnumerable<ChartSeries>)viewModel.ChartSeries);
+            tradechart.MainPane.AddSeries(viewModel.ChartSeries);
         }
 
         protected override void OnAppearing()

@@ -94,8 +94,7 @@ namespace DradaRex.Terminal.Controllers
         {
             get
             {
-                string s = GetValue("logins");
-                return (s != null);
+                return GetValue("logins") != null;
             }
         }
 

@@ -104,8 +104,7 @@ namespace DradaRex.Terminal.Model
             get 
             {
                 // With Pips 0.0001, bid 1.10000 and ask 1.10025 give 2.5.
-                decimal value = 1 / Pips * (_ask - _bid);
-                return value;
+                return 1 / Pips * (_ask - _bid);
             }
         }
 

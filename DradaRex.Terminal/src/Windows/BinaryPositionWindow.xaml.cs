@@ -490,7 +490,7 @@ namespace DradaRex.Terminal.Windows
                 decimal percent = selectedItem != null ? selectedItem.ProfitPercent : 0;
                 // Shows the total return, stake plus profit. A stake of 100 at 0.8 shows 180.00.
                 // Without a selected expiry the percent is 0, so the value equals the stake.
-                textblockPayoutValue.Text = (investment * (1 + (decimal)percent)).ToString("N2");
+                textblockPayoutValue.Text = (investment * (1 + percent)).ToString("N2");
             }
             else
             {

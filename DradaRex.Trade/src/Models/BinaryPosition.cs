@@ -289,7 +289,7 @@ namespace DradaRex.Trade.Models
                     // Example: precision 5 and price 1.23456 give 12345.6; the first dropped digit
                     // is 6, which is 5 or more, so the result is true.
                     decimal touchPrecisionD1 = (decimal)Math.Pow(10, _symbol.Precision - 1);
-                    decimal touchPriceD1 = (decimal)CurrentPrice * touchPrecisionD1;
+                    decimal touchPriceD1 = CurrentPrice * touchPrecisionD1;
 
                     if ((int)((touchPriceD1 - (int)touchPriceD1) * 10) >= 5)
                     {
@@ -301,7 +301,7 @@ namespace DradaRex.Trade.Models
                 case TradeCommand.SMALL:
 
                     decimal notTouchPrecisionD1 = (decimal)Math.Pow(10, _symbol.Precision - 1);
-                    decimal notTouchPriceD1 = (decimal)CurrentPrice * notTouchPrecisionD1;
+                    decimal notTouchPriceD1 = CurrentPrice * notTouchPrecisionD1;
 
                     if ((int)((notTouchPriceD1 - (int)notTouchPriceD1) * 10) < 5)
                     {

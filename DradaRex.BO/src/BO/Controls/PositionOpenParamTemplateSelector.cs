@@ -17,8 +17,7 @@ namespace DradaRex.BO.Controls
             PositionOpenParam positionOpenParam = item as PositionOpenParam;
             if (positionOpenParam != null)
             {
-                PositionOpenParamType type = positionOpenParam.Type;
-                switch (type)
+                switch (positionOpenParam.Type)
                 {
                     // Stop loss and take profit, the values that can be cleared, share the template
                     // with up/down and clear controls.

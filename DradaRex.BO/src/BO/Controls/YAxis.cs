@@ -123,7 +123,7 @@ namespace DradaRex.BO.Controls
 				{
 					// Measures from the lowest mark, so row 0 is the bottom mark; a failure
 					// returns Int32.MinValue.
-					return (int)Math.Round(((value - ((IEnumerable<decimal>)_axisMarks).First()) * _height) / _axisRange, 0);
+					return (int)Math.Round(((value - _axisMarks.First()) * _height) / _axisRange, 0);
 				}
 				catch { }
 			}

@@ -101,8 +101,7 @@ namespace DradaRex.GO.Models.TradeIndicators
             var result = new double[count];
             for (var i = 0; i < count; i++)
             {
-                var value = this[i];
-                result[i] = value;
+                result[i] = this[i];
             }
             return result;
         }
