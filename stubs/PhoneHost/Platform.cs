@@ -146,7 +146,7 @@ namespace PhoneHost
         public PhoneDeviceInfo(double density) { ScalingFactor = density; }
 
         public override Size PixelScreenSize => new Size(1080, 1920);
-        public override Size ScaledScreenSize => new Size(1080 / ScalingFactor, 1920 / ScalingFactor);
+        public override Size ScaledScreenSize => new Size(PixelScreenSize.Width / ScalingFactor, PixelScreenSize.Height / ScalingFactor);
         public override double ScalingFactor { get; }
     }
 

@@ -527,7 +527,7 @@ namespace DradaRex.TradeServer
                 }
             }
             // Settled options stay listed with their result for a minute, as the clients expect.
-            _binaries.RemoveAll(t => t.Item2.type != BinaryOptionsPositionInfo.BinaryOptionsPositionType.LIVE && t.Item2.close_time < now - 60000);
+            _binaries.RemoveAll(t => t.Item2.type != BinaryOptionsPositionInfo.BinaryOptionsPositionType.LIVE && t.Item2.close_time < now - Minute);
             foreach (var t in _binaries.Where(t => t.Item2.type == BinaryOptionsPositionInfo.BinaryOptionsPositionType.LIVE && t.Item2.expire_time <= now).ToList())
             {
                 Instrument i = Market.Find(t.Item2.symbol);

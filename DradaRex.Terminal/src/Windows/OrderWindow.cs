@@ -166,7 +166,7 @@ namespace DradaRex.Terminal.Windows {
 
         private void comboBoxOrderType_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e) {
             rowPendingOrderDetails.Height = new GridLength(comboBoxOrderType.SelectedIndex == 0 ? 0 : 30);
-            if (comboBoxOrderType.SelectedIndex == 1 && _symbol != null) {
+            if (IsPendingOrder && _symbol != null) {
                 numericOpenPrice.Value = _symbol.RoundPrice(_symbol.Bid);
             }
 
