@@ -583,21 +583,9 @@ namespace DradaRex.Terminal.Windows
                 TimeSpan remain = serverTime - _position.OpenTime;
                 decimal proportion = (decimal)(remain.TotalMilliseconds / total.TotalMilliseconds);
 
-                // Call wins above the open price and Put below it. The digit-based game types
-                // use the same rules as the payout display.
-                bool positionWin = false;
-                if (_position.Command == TradeCommand.CallBinaryPosition)
-                {
-                    positionWin = _currentPrice > _position.OpenPrice;
-                }
-                else if (_position.Command == TradeCommand.PutBinaryPosition)
-                {
-                    positionWin = _currentPrice < _position.OpenPrice;
-                }
-                else
-                {
-                    positionWin = GetPositionWinState() == true;
-                }
+                // Judged by the same rules as the payout display; a tie with the open price
+                // counts as no win.
+                bool positionWin = GetPositionWinState() == true;
                 if (positionWin)
                 {
                     // An early-close win is the full profit scaled by the elapsed share, minus the

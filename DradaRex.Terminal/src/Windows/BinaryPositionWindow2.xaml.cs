@@ -1096,22 +1096,9 @@ namespace DradaRex.Terminal.Windows
                 // gives 0.25.
                 decimal calculatedVerifyParameter = (decimal)(durationSinceOpenTime.TotalMilliseconds / (_position.ExpiryTime - _position.OpenTime).TotalMilliseconds);
 
-                // Calculate currency position 'win' value
-                bool isCurrencyPositionWin = false;
-                // Up wins above the open price and Down below it. Even/Odd, Big/Small and Range
-                // use the same rules as the payout display.
-                if (_position.Command == TradeCommand.UP)
-                {
-                    isCurrencyPositionWin = _currentPrice > _position.OpenPrice;
-                }
-                else if (_position.Command == TradeCommand.DOWN)
-                {
-                    isCurrencyPositionWin = _currentPrice < _position.OpenPrice;
-                }
-                else
-                {
-                    isCurrencyPositionWin = GetPositionWinState() == true;
-                }
+                // Calculate currency position 'win' value, by the same rules as the payout
+                // display; a tie with the open price counts as no win.
+                bool isCurrencyPositionWin = GetPositionWinState() == true;
 
                 if (isCurrencyPositionWin)
                 {
