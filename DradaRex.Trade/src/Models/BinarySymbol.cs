@@ -21,7 +21,7 @@ namespace DradaRex.Trade.Models
             // Multiply converts a price difference to points, e.g. precision 5 gives 100000.
             Multiply = (decimal)Math.Pow(10, instrumentInfo.Precision);
             // Point is one price unit at this precision, e.g. precision 5 gives 0.00001.
-            Point = Pips = 1M / (decimal)Math.Pow(10, Precision);
+            Point = Pips = 1M / Multiply;
 
             // For odd precision (3 or 5 digits) a pip is ten points, e.g. precision 5 gives Pips
             // 0.0001.
@@ -45,7 +45,7 @@ namespace DradaRex.Trade.Models
             Precision = instrumentInfo.Precision;
             PriceFormat = "N" + instrumentInfo.Precision;
             Multiply = (decimal)Math.Pow(10, instrumentInfo.Precision);
-            Point = Pips = 1M / (decimal)Math.Pow(10, Precision);
+            Point = Pips = 1M / Multiply;
             if ((Precision % 2) != 0)
                 Pips *= 10;
 

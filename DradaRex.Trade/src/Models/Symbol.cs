@@ -20,7 +20,7 @@ namespace DradaRex.Trade.Models
             PriceFormat = "N" + instrumentInfo.Precision;
             Multiply = (decimal)Math.Pow(10, instrumentInfo.Precision);
             // Same rule as binary symbols: precision 4 gives Point and Pips 0.0001.
-            Point = Pips = 1M / (decimal)Math.Pow(10, Precision);
+            Point = Pips = 1M / Multiply;
 
             // Odd precision makes a pip ten points, e.g. precision 3 gives Pips 0.01.
             if ((Precision % 2) != 0)
@@ -42,7 +42,7 @@ namespace DradaRex.Trade.Models
             Precision = instrumentInfo.Precision;
             PriceFormat = "N" + instrumentInfo.Precision;
             Multiply = (decimal)Math.Pow(10, instrumentInfo.Precision);
-            Point = Pips = 1M / (decimal)Math.Pow(10, Precision);
+            Point = Pips = 1M / Multiply;
             if ((Precision % 2) != 0)
                 Pips *= 10;
 
