@@ -58,10 +58,10 @@ namespace DradaRex.BO
             {
               await _mainTabbedPage.PopAllTabsToRoot();
             }
-            this.NavigateToLoginPage();
+            await this.NavigateToLoginPage();
           }
           break;
-        case AppPage.Rates: this.NavigateToRatesPage(); break;
+        case AppPage.Rates: await this.NavigateToRatesPage(); break;
         case AppPage.Chart:
         case AppPage.Positions:
         case AppPage.History: this.NavigateToTab(apppage); break;
@@ -84,7 +84,7 @@ namespace DradaRex.BO
       this.Detail = this._mainTabbedPage;
     }
 
-    private async void NavigateToRatesPage()
+    private async Task NavigateToRatesPage()
     {
       // Outside demo mode, rates are shown as a tab of the shared tabbed page, and any cached
       // stand-alone rates stack is popped, its top page's disposable binding context disposed, and
@@ -135,7 +135,7 @@ namespace DradaRex.BO
       this.Detail = _settingsPage;
     }
 
-    private async void NavigateToLoginPage()
+    private async Task NavigateToLoginPage()
     {
       // With a null logins list a fresh login page is built on every call and never cached;
       // otherwise the logins stack is cached and popped back to its root on reuse.
