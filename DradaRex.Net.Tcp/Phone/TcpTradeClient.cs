@@ -382,8 +382,11 @@ namespace DradaRex.Net.Tcp
                         ProcessMatActivityLogResponse(response);
                         break;
 
-                    // Response types with no case here, including balance-operation replies, are
-                    // ignored.
+                    case com.solralio.tradeplatform.commons.protobufs.RequestResponseType.BALANCE_OPERATION:
+                        ProcessBalanceOperationResponse(response);
+                        break;
+
+                    // Response types with no case here are ignored.
                     default:
                         break;
                 }

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace DradaRex.Trade.Tests
 {
-    /// <summary>What no phone test reaches: a dropped connection and an absent server.</summary>
+    /// <summary>What no phone test reaches: a dropped connection, an absent server and a balance operation.</summary>
     public class ConnectionTests
     {
         [Fact]
@@ -40,6 +40,21 @@ namespace DradaRex.Trade.Tests
                 phone.Until(() => state != null, 5);
                 Assert.Equal(ConnectionState.Failed, state.State);
                 Assert.Equal(TradeError.LostAccess, ((TradeException)state.Error).ErrorCode);
+            }
+        }
+
+        [Fact]
+        public void BalanceOperationGetsTheServersAnswer()
+        {
+            using (var phone = new Phone())
+            {
+                phone.Connect("demo", "demo123");
+                var answers = new System.Collections.Generic.List<ErrorEventArgs>();
+                phone.Manager.RequestBalanceOperation(-100m, "withdraw-address", e => answers.Add(e));
+                phone.Manager.RequestBalanceOperation(0m, "withdraw-address", e => answers.Add(e));
+                phone.Until(() => answers.Count == 2, 5);
+                Assert.Null(answers[0]);
+                Assert.Equal("Amount is zero.", answers[1].Message);
             }
         }
     }
