@@ -991,7 +991,8 @@ namespace DradaRex.Net.Tcp
             // The order type travels in the request itself; left unset it would always be BUY_LIMIT.
             request.request_pending_order.type = (com.solralio.tradeplatform.commons.protobufs.RequestPendingOrder.PendingOrderType)Convert(command);
             request.request_pending_order.pending_open_order = new com.solralio.tradeplatform.commons.protobufs.OpenOrder();
-            request.request_pending_order.pending_open_order.sell = command == TradeCommand.Sell;
+            request.request_pending_order.pending_open_order.sell = (command == TradeCommand.SellLimit ||
+                command == TradeCommand.SellStop || command == TradeCommand.SellStopLimit);
             request.request_pending_order.pending_open_order.symbol = symbol;
             request.request_pending_order.pending_open_order.volume = DecimalToProtocolLong(volume);
             request.request_pending_order.pending_open_order.price = DecimalToProtocolLong(price);

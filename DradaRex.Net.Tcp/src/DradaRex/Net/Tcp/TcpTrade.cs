@@ -797,7 +797,7 @@ namespace DradaRex.Net.Tcp
                                                                  type = (RequestPendingOrder.PendingOrderType)Convert(command),
                                                                  pending_open_order = new com.solralio.tradeplatform.commons.protobufs.OpenOrder
                                                                                           {
-                                                                                              sell = command == TradeCommand.Sell,
+                                                                                              sell = command == TradeCommand.SellLimit || command == TradeCommand.SellStop || command == TradeCommand.SellStopLimit,
                                                                                               symbol = symbol,
                                                                                               volume = DecimalToProtocolLong(volume),
                                                                                               price = DecimalToProtocolLong(price),
