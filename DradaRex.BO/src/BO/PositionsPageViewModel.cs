@@ -138,11 +138,11 @@ namespace DradaRex.BO
         {
             if (_tradeItems.Count > 0)
             {
-                // Snapshots the list on the timer thread so the UI-thread loop is not iterating a
-                // collection that may change meanwhile.
-                var binaryPositions = _tradeItems.OfType<BinaryPosition>().ToList();
                 Device.BeginInvokeOnMainThread(() =>
                 {
+                    // The list is read on the main thread, where trade items are added and removed,
+                    // not on the timer's thread while it may change.
+                    var binaryPositions = _tradeItems.OfType<BinaryPosition>().ToList();
                     foreach (var position in binaryPositions)
                     {
                         if (position.Status == BinaryPositionStatus.LIVE)
