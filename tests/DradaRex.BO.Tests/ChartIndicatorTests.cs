@@ -57,6 +57,10 @@ namespace DradaRex.BO.Tests
             // %D = mean of 2 %K.
             Row("Stochastic", "K Period=2;D Period=2;Slowing=2", "- - 45.4545 33.3333 71.4286 64.2857 36.3636 | - - - 39.3939 52.381 67.8571 50.3247"),
             Row("ZigZag", "Depth=3;Deviation=5;Backstep=1", "- - - 7 - 16 -"),   // lowest low 7 (bar 3), then the highest high 16 (bar 5)
+            // Highs 24 (bar 3) and 26 (bar 7) alternate with lows 18 (bar 4) and 21 (bar 8). Live, each tick recounts from the
+            // oldest of the last three points and must end where the whole history does.
+            Row("ZigZag", "Depth=3;Deviation=5;Backstep=1", "- - - 24 18 - - 26 21 -",
+                "20 21 19 21, 21 23 20 22, 22 22 20 21, 21 24 20 23, 23 24 18 19, 19 24 18 23, 23 25 22 25, 25 26 25 25, 25 26 21 22, 22 22 21 21"),
             // SMA5-SMA34 of a line is 14.5; +170 at bar 39 lifts SMA5 by 34, SMA34 by 5: 43.5 at bars 39-40. Signal (SMA5 of it):
             // (4*14.5+43.5)/5 = 20.3, (3*14.5+2*43.5)/5 = 26.1. AC 0 0 (up, first) 23.2 (rising: up) 17.4 (falling: down).
             Row("Accelerator/Decelerator", "", None(37) + " 0 0 23.2 - | " + None(40) + " 17.4", AdBars),

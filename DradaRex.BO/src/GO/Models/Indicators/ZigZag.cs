@@ -107,11 +107,13 @@ namespace DradaRex.GO.Models.Indicators
 					if(LowMapBuffer[firstBar] != 0)
 					{
 						curlow = LowMapBuffer[firstBar];
+						lastlowpos = firstBar;
 						whatlookfor = 1;
 					}
 					else
 					{
 						curhigh = HighMapBuffer[firstBar];
+						lasthighpos = firstBar;
 						whatlookfor = -1;
 					}
 					// Maps and plotted points after that point are cleared so they are rebuilt
