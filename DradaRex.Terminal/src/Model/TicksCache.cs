@@ -83,9 +83,8 @@ namespace DradaRex.Terminal.Model
             TickEventArgs last = ticks.LastOrDefault();
             if (last != null)
             {
-                // A tick is skipped when either bid or ask matches the previous one, not only when
-                // both do.
-                if (last.Bid == e.Bid || last.Ask == e.Ask)
+                // A tick is skipped only when both bid and ask match the previous one.
+                if (last.Bid == e.Bid && last.Ask == e.Ask)
                     return;
             }
 
